@@ -1,0 +1,16 @@
+namespace AmplifyColor
+{
+    public enum Quality
+    {
+        Mobile,
+        Standard
+    }
+
+    public enum Tonemapping
+    {
+        Disabled,
+        Photographic,
+        FilmicHable,
+        FilmicACES
+    }
+}

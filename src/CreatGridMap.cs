@@ -1,0 +1,225 @@
+using System.Threading;
+using UnityEngine;
+
+public class CreatGridMap : MonoBehaviour
+{
+    public Mesh instanceMesh;
+    public Material instanceMaterial;
+    [Header("点云缓存数量")]
+    public int instanceCount = 26000;
+    private int cachedInstanceCount = -1;
+    private ComputeBuffer positionBuffer;
+    private ComputeBuffer argsBuffer;
+    private ComputeBuffer colorBuffer;
+    private uint[] args = new uint[5] { 0, 0, 0, 0, 0 };
+    private uint numIndices;
+
+    private Vector4[] positions;
+    private Vector4[] colors;
+    public Thread WorkerthreadC;
+
+    private int boxlen;
+    private int tempBoxlen;
+
+    private void Awake()
+    {
+    }
+    // Start is called before the first frame update
+    private System.Collections.IEnumerator enumerator;
+    void Start()
+    {
+        argsBuffer = new ComputeBuffer(5, 4, ComputeBufferType.IndirectArguments);
+        UpdateBuffers();
+        enumerator = DrawPointClouds();
+
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(StartOccupancyGridTrackBox); // 绘制点云（线程）
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CloseOccupancyGridTrackBox);
+    }
+    void initGridMapThread()
+    {
+        CloseThread_Accu();
+        WorkerthreadC = new Thread(GetOccupancyGridData);
+        WorkerthreadC.Start();
+        Debug.Log("开启绘制Occupancy Grid");
+    }
+    void StartOccupancyGridTrackBox()
+    {
+        if (enumerator != null)
+        {
+            StopCoroutine(enumerator);
+        }
+        StartCoroutine(enumerator);
+
+        initGridMapThread();
+    }
+    void CloseOccupancyGridTrackBox()
+    {
+        StopCoroutine(enumerator);
+        CloseThread_Accu();
+    }
+    void Update()
+    {
+        if (cachedInstanceCount != instanceCount)
+        {
+            UpdateBuffers();
+        }
+    }
+    System.Collections.IEnumerator DrawPointClouds()
+    {
+        yield return new WaitForSeconds(1f);
+        while (true)
+        {
+            yield return new WaitForSeconds(0.02f);
+            if (Singleton<ManageData>.instance.Is_Display_SingleFramePoint)
+            {
+                positionBuffer.SetData(positions);
+                colorBuffer.SetData(colors);
+                instanceMaterial.SetBuffer("positionBuffer", positionBuffer);
+                instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
+                Graphics.DrawMeshInstancedIndirect(instanceMesh, 0, instanceMaterial, new Bounds(Vector3.zero, new Vector3(1000, 1000, 1000)), argsBuffer);
+            }
+        }
+    }
+    void CreatMap()
+    {
+        int index = -1;
+        for (int h = -20; h < 20; h++)
+        {
+            for (int k = 0; k < 200; k++)
+            {
+                index = index + 1;
+                positions[index] = new Vector4(-1 * k, -0.2f, h, 1);
+                colors[index] = new Vector4(11.0f /255, 11.0f / 255, 11.0f / 255, 0);
+            }
+        }
+    }
+
+    void GetOccupancyGridData()
+    {
+        float scaley = 0.5f;
+        while (true)
+        {
+            scaley = Singleton<ManageData>.instance._cellGridSize;
+            try
+            {
+                Thread.Sleep(20);
+                if (Singleton<ManageData>.instance.Is_Display_SingleFramePoint)
+                {
+                    lock (Singleton<ManageData>.instance._lookObject)
+                    {
+                        int index = -1;
+                        boxlen = Singleton<ManageData>.instance._occupancyGridV3.Count;
+                        for (int i = 0; i < boxlen; i++)
+                        {
+                            for (int j = 0; j < Singleton<ManageData>.instance._occupancyGridV3[i].Count; j++)
+                            {
+                                int value = (int)((Singleton<ManageData>.instance._occupancyGridV3[i][j].z / scaley));
+                                for (int k = 0; k < value; k++)
+                                {
+                                    index = index + 1;                                   
+                                    positions[index] = new Vector4(Singleton<ManageData>.instance._occupancyGridV3[i][j].x * scaley + scaley / 2, k * scaley, Singleton<ManageData>.instance._occupancyGridV3[i][j].y * scaley + scaley / 2, scaley);
+                                    colors[index] = new Vector4(1, 1, 1, 1);
+                                }
+                            }
+                        }
+
+                        if (tempBoxlen < index)
+                        {
+                            tempBoxlen = index;
+                        }
+                        else
+                        {
+                            Hidepoints(index + 1);
+                        }
+                    }
+                }
+                else
+                {
+                    Hidepoints(0);
+                }
+
+            }
+            catch (System.Exception e)
+            {
+                e.ToString();
+            }
+        }
+
+    }
+    private void Hidepoints(int index)
+    {
+        try
+        {
+            for (int h = index; h < tempBoxlen + 1; h++)
+            {
+                positions[h] = new Vector4(0, 0, 0, 0);
+                colors[h] = new Vector4(1, 0, 0, 1);
+            }
+        }
+        catch (System.Exception e)
+        {
+            e.ToString();
+        }
+    }
+    private void UpdateBuffers()
+    {
+        // Positions
+        if (instanceCount < 1)
+        {
+            instanceCount = 1;
+        }
+        if (positionBuffer != null)
+            positionBuffer.Release();
+        if (colorBuffer != null)
+            colorBuffer.Release();
+        positionBuffer = new ComputeBuffer(instanceCount, 16);
+        colorBuffer = new ComputeBuffer(instanceCount, 16);
+        positions = new Vector4[instanceCount];
+        colors = new Vector4[instanceCount];
+        positionBuffer.SetData(positions);
+        colorBuffer.SetData(colors);
+        instanceMaterial.SetBuffer("positionBuffer", positionBuffer);
+        instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
+
+        // Indirect args
+        numIndices = (uint)((instanceMesh != null) ? (int)instanceMesh.GetIndexCount(0) : 0);
+        args[0] = numIndices;
+        args[1] = (uint)instanceCount;
+        argsBuffer.SetData(args);
+        cachedInstanceCount = instanceCount;
+    }
+    void OnDisable()
+    {
+        if (positionBuffer != null)
+            positionBuffer.Release();
+        positionBuffer = null;
+
+        if (colorBuffer != null)
+            colorBuffer.Release();
+        colorBuffer = null;
+
+        if (argsBuffer != null)
+            argsBuffer.Release();
+        argsBuffer = null;
+    }
+    public void SetPointCloudSize(float size)
+    {
+        Singleton<ManageData>.instance.PointCloudSize = size;
+    }
+    void OnApplicationQuit()
+    {
+
+        CloseThread_Accu();
+
+
+    }
+    public void CloseThread_Accu()
+    {
+        if (WorkerthreadC != null)
+        {
+            WorkerthreadC.Interrupt();
+            WorkerthreadC.Abort();
+        }
+    }
+
+}

@@ -1,0 +1,14 @@
+public class Feature2D_TrackInfo_DEBUG : BaseTrackInfo
+{
+    void Start()
+    {
+        InitTrackBoxInfo(5);
+        SingletonManager.Instance.AttachMethod(OnChangeTrack_DEBUG);
+    }
+
+    void OnChangeTrack_DEBUG()
+    {
+        SwitchTrackingBoxInfo();
+    }
+    
+}

@@ -1,0 +1,14 @@
+public class Feature2D_TrackInfo_DEBUG_BASE_DLL : BaseTrackInfo
+{
+    void Start()
+    {
+        InitTrackBoxInfo(7);
+        SingletonManager.Instance.AttachMethod(OnChangeTrack_DEBUG_BASE_DLL);
+    }
+
+    void OnChangeTrack_DEBUG_BASE_DLL()
+    {
+        SwitchTrackingBoxInfo();
+    }
+    
+}

@@ -1,0 +1,21 @@
+/*
+ * Gives every listed InfiniteScrollView a total count of 100 and then initializes it, once, when
+ * this object starts.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Feature_ListInfo : MonoBehaviour
+{
+    public List<InfiniteScrollView> All_data_item = new List<InfiniteScrollView>();
+
+    void Start()
+    {
+        for (int i = 0; i < All_data_item.Count; i++)
+        {
+            All_data_item[i].SetTotalCount(100);
+            All_data_item[i].Init();
+        }
+    }
+
+}

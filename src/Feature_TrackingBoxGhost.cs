@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Feature_TrackingBoxGhost : BaseTrack
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        InitTrackBox(4);
+        SingletonManager.Instance.AttachMethod(SwitchGhostTrackBox);
+    }
+
+    void SwitchGhostTrackBox()
+    {
+        SwitchBaseTrackBox();
+    }
+    
+}

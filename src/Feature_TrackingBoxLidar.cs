@@ -1,0 +1,29 @@
+using DataSpace;
+using UnityEngine;
+
+public class Feature_TrackingBoxLidar : BaseTrack
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        InitTrackBox(1);
+        SingletonManager.Instance.AttachMethod(SwitchLidarTrackBox);
+        SingletonManager.Instance.AttachMethod(OpenLidarTrackBox);
+        SingletonManager.Instance.AttachMethod(CloseLidarTrackBox);
+    }
+
+    void SwitchLidarTrackBox()
+    {
+        SwitchBaseTrackBox();
+    }
+    void OpenLidarTrackBox()
+    {
+        OpenBaseTrackingBox();
+    }
+
+    void CloseLidarTrackBox()
+    {
+        CloseBaseTrackingBox();
+    }
+
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.Design;
+
+using UnityEngine;
+
+namespace ObvaFen.BaseTest
+{
+    public interface BaseUIInterface
+    { 
+        void Method();
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Mono类型单例
+/// </summary>
+/// <typeparam name="T"></typeparam>
+public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+{
+    /// <summary>
+    /// 实例对象
+    /// </summary>
+    public static T Instance { get; protected set; }
+
+    protected void Awake()
+    {
+        //场景挂载多个类型对象，会将其他对象销毁保留最先挂载的实例
+        //如果是从DontDestroyOnLoad中过来的，destroy会失败
+        if (Instance != null) GameObject.DestroyImmediate(Instance.gameObject);
+
+        //将第一个挂载类型的实例，赋值给Instance
+        Instance = this as T;
+    }
+}

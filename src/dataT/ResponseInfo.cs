@@ -1,0 +1,7 @@
+namespace dataT
+{
+    public struct ResponseInfo
+    {
+        public float temp;
+    }
+}
