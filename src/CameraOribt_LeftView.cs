@@ -5,7 +5,6 @@
  */
 using DataSpace;
 using System;
-using Unity.Profiling;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

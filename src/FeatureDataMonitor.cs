@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Newtonsoft.Json.Serialization;
+using System;
 
 public class FeatureDataMonitor : MonoBehaviour
 {

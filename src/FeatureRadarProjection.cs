@@ -1,4 +1,3 @@
-using BaiduAVP.Common;
 using DataSpace;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 /*
- * Gives every listed InfiniteScrollView a total count of 100 and then initializes it, once, when
+ * Gives every listed ScrollNew a total count of 100 and then initializes it, once, when
  * this object starts.
  */
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class Feature_ListInfo : MonoBehaviour
 {
-    public List<InfiniteScrollView> All_data_item = new List<InfiniteScrollView>();
+    public List<ScrollNew> All_data_item = new List<ScrollNew>();
 
     void Start()
     {

@@ -1,12 +1,10 @@
 using DataSpace;
-using DG.Tweening;
 using LitJson;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using RALDATIA;
 
 public class Feature_TOS_TrackBox : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using LitJson;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using UnityEngine;
-using RALDATIA;
 
 public class FreeSpaceObstaclePoly_Property : MonoBehaviour
 {

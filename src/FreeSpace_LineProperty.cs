@@ -1,7 +1,6 @@
 using DataSpace;
 using Newtonsoft.Json;
 using UnityEngine;
-using RALDATIA;
 
 public class FreeSpace_LineProperty : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using DataSpace;
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 
 public class LabelTrackBoxProperty : MonoBehaviour

@@ -2,9 +2,7 @@ using DataSpace;
 using LitJson;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using Unity.VisualScripting;
 using UnityEngine;
-using RALDATIA;
 
 public class LaneProperty : MonoBehaviour
 {

@@ -16,7 +16,6 @@ using WebSocketSharp.Server;
 using Google.Protobuf;
 using ObvaFen.Testweb;
 using PacketData;
-using SPUnityTools;
 
 public class MYWebSocketServer : MonoBehaviour
 {
@@ -108,7 +107,7 @@ public class MYWebSocketServer : MonoBehaviour
                 {
                     for (int i = 0; i < _ComdataPackets.Count; i++)
                     {
-                        client.WebSocket.SendAsync(_ComdataPackets[i].ToByteArray(), null);
+                        client.Context.WebSocket.SendAsync(_ComdataPackets[i].ToByteArray(), null);
                     }
                 }
             }

@@ -16,6 +16,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using DataSpace;
 
 //在线
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Runtime.InteropServices;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 

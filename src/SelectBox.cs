@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Fensavex;
 using DataSpace;
 using Seting.pointcloud;
-using pb;
 
 public class SelectBox : MonoBehaviour
 {

@@ -11,7 +11,6 @@ using System.Text;
 using UnityEngine;
 using DataSpace;
 using Google.Protobuf;
-using SPUnityTools;
 public class SendDataMethod : MonoBehaviour
 {
     /// <summary>

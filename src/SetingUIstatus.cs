@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DataSpace;
-using MoleMole.Config;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Experimental.Rendering;

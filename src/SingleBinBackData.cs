@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MoleMole.Config;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,4 +1,4 @@
-using ObvaFen;
+using BaseTest = ObvaFen.BaseTest;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-using ObvaFen;
+using BaseTest = ObvaFen.BaseTest;
 using UnityEngine;
 
 public class TestB : MonoBehaviour, BaseTest.BaseUIInterface

@@ -37,3 +37,9 @@ public enum tos_collision_danger_level_e
     FULL_BRAKE,
     COLLISION_UNAVOIDABLE
 }
+
+public static class CoordinateSystemTypeTOS
+{
+    // cdl_type of an obstacle in the leading lanes; below it (0) nothing is drawn.
+    public const byte kSodLeadingLanes = 1;
+}

@@ -1,7 +1,6 @@
 using DataSpace;
 using System.Collections.Generic;
 using UnityEngine;
-using RALDATIA;
 
 public class Tos_TrackProperty : MonoBehaviour
 {

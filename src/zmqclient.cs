@@ -9,8 +9,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using DataSpace;
 using Google.Protobuf;
-using MiddleWare.TPP;
-using MiddleWare.TPP.Enum;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NetMQ;

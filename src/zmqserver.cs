@@ -1,5 +1,4 @@
 using AsyncIO;
-using Convert;
 using DataSpace;
 using NetMQ;
 using NetMQ.Sockets;

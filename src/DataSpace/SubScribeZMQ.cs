@@ -5,7 +5,6 @@ using AsyncIO;
 using System.Runtime.CompilerServices;
 using NetMQ;
 using UnityEngine;
-using Ur3DPointCloud;
 
 public enum SubscriberTopicType
 {

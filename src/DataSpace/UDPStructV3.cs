@@ -202,6 +202,11 @@ namespace DataSpace
     public struct Recorder
     {
         public int recorderID;
+
+        // recorderID values: 1 recording, 3 ended (as RequestRecorder sends them), 4 failed.
+        public const int Recording = 1;
+        public const int RecordingEnd = 3;
+        public const int RecordingFailure = 4;
     }
 
     public struct RequestFeatureCommand

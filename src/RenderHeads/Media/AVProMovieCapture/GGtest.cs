@@ -11,7 +11,6 @@ using System.Runtime.InteropServices;
 using DataSpace;
 using System.Text;
 using Newtonsoft.Json;
-using Controller;
 
 
 namespace RenderHeads.Media.AVProMovieCapture

@@ -1,0 +1,182 @@
+// Stand-in for the Unity engine: Component and Behaviour. Only the members the scripts call.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+
+        // Lifecycle state kept by the object model.
+        internal bool m_awoken;
+        internal bool m_enableCalled;
+        internal bool m_started;
+
+        public GameObject gameObject
+        {
+            get { return m_gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return m_gameObject == null ? null : m_gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return m_gameObject == null ? base.name : m_gameObject.name; }
+            set
+            {
+                if (m_gameObject == null)
+                {
+                    base.name = value;
+                }
+                else
+                {
+                    m_gameObject.name = value;
+                }
+            }
+        }
+
+        public string tag
+        {
+            get { return m_gameObject.tag; }
+            set { m_gameObject.tag = value; }
+        }
+
+        // Enabled for the lifecycle: Behaviour uses its enabled flag, other components are always on.
+        internal virtual bool IsEnabledSelf
+        {
+            get { return true; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_gameObject.CompareTag(tag);
+        }
+
+        public T GetComponent<T>()
+        {
+            return m_gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return m_gameObject.GetComponent(type);
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return m_gameObject.GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return m_gameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return m_gameObject.GetComponentInChildren(type, false);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            return m_gameObject.GetComponentInChildren(type, includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return m_gameObject.GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            m_gameObject.GetComponentsInChildren<T>(false, results);
+        }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            m_gameObject.GetComponentsInChildren<T>(includeInactive, results);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return m_gameObject.GetComponentInParent<T>();
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            return m_gameObject.GetComponentInParent(type);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            m_gameObject.SendMessage(methodName);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            m_gameObject.SendMessage(methodName, value);
+        }
+
+        internal override void DestroyNow()
+        {
+            if (m_destroyed)
+            {
+                return;
+            }
+            if (m_gameObject != null && this is Transform)
+            {
+                m_gameObject.DestroyNow();
+                return;
+            }
+            if (m_gameObject != null)
+            {
+                m_gameObject.RemoveComponent(this);
+            }
+            else
+            {
+                m_destroyed = true;
+            }
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_enabled = true;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value)
+                {
+                    return;
+                }
+                m_enabled = value;
+                if (m_gameObject != null && !m_destroyed)
+                {
+                    Engine.UpdateEnableState(this);
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
+        }
+
+        internal override bool IsEnabledSelf
+        {
+            get { return m_enabled; }
+        }
+    }
+}
