@@ -22,7 +22,7 @@ public class Feature_ImageFrame : MonoBehaviour
     
     void Open_ImageFrame()
     {
-        SingletonManager.Instance.InvokeMethod("subscriberActionEvent",SubscriberTopicType.sub_S2C_ResponseFramesImage);
+        SingletonManager.Instance.InvokeMethod<object>("subscriberActionEvent",SubscriberTopicType.sub_S2C_ResponseFramesImage);
         if(enumerator!=null) StopCoroutine(enumerator);
         StartCoroutine(enumerator);
 
@@ -31,7 +31,7 @@ public class Feature_ImageFrame : MonoBehaviour
 
     void Close_ImageFrame()
     {
-        SingletonManager.Instance.InvokeMethod("subscriberActionEvent",SubscriberTopicType.unsub_S2C_ResponseFramesImage);
+        SingletonManager.Instance.InvokeMethod<object>("subscriberActionEvent",SubscriberTopicType.unsub_S2C_ResponseFramesImage);
         StopCoroutine(enumerator);
         
         Debug.Log("关闭图像");

@@ -27,11 +27,11 @@ public class MYWebSocketServer : MonoBehaviour
     /// </summary>
     private Google.Protobuf.Collections.RepeatedField<DataPacket> _ComdataPackets = new Google.Protobuf.Collections.RepeatedField<DataPacket>();
     private DataPacket _dataPacket = new DataPacket();
-    IPAddress ip = IPAddress.Parse("192.168.10.54");
-    int port = 8088;
+    public string ip = "192.168.10.54";
+    public int port = 8088;
     void Start()
     {
-        wssv = new WebSocketServer(ip, port);
+        wssv = new WebSocketServer(IPAddress.Parse(ip), port);
         // Each connection to this path gets its own Chat instance. The broadcast loop looks up the
         // same "/chat" key, so the two strings must match.
         wssv.AddWebSocketService<Chat>("/chat");

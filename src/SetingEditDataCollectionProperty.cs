@@ -90,7 +90,7 @@ public class SetingEditDataCollectionProperty : UIDrag {
     }
 
     public void CloseDataUIAndUnsubTopic() {
-        MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<object>("subscriberActionEvent", SubscriberTopicType.unsub_S2C_DataMonitItemStatus);
+        MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<object>("subscriberActionEvent", SubscriberTopicType.unsub_S2C_AllEdit_Data_Collection);
     }
 
     #region 更新采集类型UI显示

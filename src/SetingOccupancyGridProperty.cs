@@ -47,7 +47,7 @@ public class SetingOccupancyGridProperty : UIDrag {
                 MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("StartOccupancyGridTrackBox");
             } else {
                 MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("CloseOccupancyGridTrackBox");
-                MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("OpenGridDataCalculate");
+                MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("CloseGridDataCalculate");
             }
             ShowGridObj();
         });

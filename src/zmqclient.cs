@@ -29,7 +29,7 @@ public class zmqclient : MonoBehaviour
     List<byte[]> data2;
     bool isTrackIngBox, isImageData;
     private ushort cmdPort, videoPort;
-    private int cameraW, cameraH;
+    private int cameraW = 720, cameraH = 540; // DataSpace.ImageData: 720 x 540 RGB after a 16-byte header
 
     public ushort CmdPort
     {
@@ -139,6 +139,8 @@ public class zmqclient : MonoBehaviour
 
             // 初始化 byte[]空間
             Singleton<ManageData>.instance._cameraImageData = new byte[cameraW * cameraH * 3];
+            Singleton<ManageData>.instance._cameraWidth = cameraW;
+            Singleton<ManageData>.instance._cameraHeight = cameraH;
             Singleton<ManageData>.instance._roadBoundData = new byte[ 256 * 256*3];
 
             Dictionary<string, Action<byte[]>> actions = new Dictionary<string, Action<byte[]>>();
@@ -172,7 +174,7 @@ public class zmqclient : MonoBehaviour
             
             actions.Add(string.Format("{0}", TopicType.S2C_Radar_System_Data_T), (data) => { Singleton<ManageData>.instance._system_Data_T = DataSpace.DataParser.TransferDataRead<DataSpace.system_data_t>(Singleton<ManageData>.instance._system_Data_T, data); });
             actions.Add("RoadLaneData", (data) => { Singleton<ManageData>.instance._frameData = DeserializeProtoData<Simulation.Data.FrameData>(data); });
-            actions.Add("RoadBoundData", (data) => { Singleton<ManageData>.instance._roadBoundData = data; });
+            actions.Add("RoadBound", (data) => { Singleton<ManageData>.instance._roadBoundData = data; });
             actions.Add("PointV3Data", (data) => { Singleton<ManageData>.instance._cloudV3Data = DeserializeProtoData<Simulation.Data.PointCloudV3Data>(data); });
             actions.Add("VehicleInfoData", (data) => { Singleton<ManageData>.instance._vehicleInfo = DeserializeProtoData<Simulation.Data.VehicleInfo>(data); });
             actions.Add("TrafficLightData", (data) => { Singleton<ManageData>.instance._trafficLightInfo = DeserializeProtoData<Simulation.Data.TrafficLightInfo>(data); });
