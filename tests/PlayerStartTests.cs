@@ -1,0 +1,41 @@
+// Test of the player's start: the scene as the player builds it starts up as the viewer does.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PlayerStartTests
+{
+    [Fact]
+    public void SceneStartsUp_ReadsItsDataFiles_AndShowsPage0()
+    {
+        Application.SetStreamingAssetsPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"));
+        ManageData.instance._ip = null;
+        ManageData.instance.networkMode = -1;
+        Scene.Build();
+        try
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Engine.Frame(1 / 30f);
+            }
+            Assert.Equal("127.0.0.1", ManageData.instance._ip);
+            Assert.Equal(0, ManageData.instance.networkMode);
+            Assert.True(GameObject.Find("zmq").activeInHierarchy);
+            Component ui = GameObject.Find("MainUI").GetComponent(Scene.ComponentType("MainUI_2D"));
+            Assert.Equal(0, ui.GetType().GetProperty("SwitchID").GetValue(ui));
+            Assert.True(GameObject.Find("Page0").activeInHierarchy);
+
+            for (int i = 0; i < 30; i++)
+            {
+                Engine.Frame(1 / 30f);
+            }
+            Assert.Equal("Settings", ManageData.instance._Localization_English["Settings"]);
+            Assert.True(ManageData.instance._allradarActionerror.ContainsKey("2"));
+        }
+        finally
+        {
+            Engine.Quit();
+        }
+    }
+}
