@@ -75,7 +75,7 @@ public static class Commands
 
     static bool languagesShown;
 
-    /// <summary>The start-up as it goes: what was read, which page shows, when the languages are in.</summary>
+    /// <summary>The start-up as it goes: what was read, which page shows, when the languages are in; then the heartbeats and frames.</summary>
     public static void StartupStatus(int frame)
     {
         ManageData data = ManageData.instance;
@@ -83,6 +83,11 @@ public static class Commands
         {
             Console.WriteLine("[player] start-up: IP " + data._ip + ", network mode " + data.networkMode
                 + ", page " + Value(FindComponent("MainUI_2D"), "SwitchID") + " shown");
+        }
+        if (frame % 150 == 0 && data.HeartCount > 0)
+        {
+            Console.WriteLine("[player] heartbeats " + data.HeartCount + ", server mode " + data._sysStatus.mode
+                + ", frame " + data._responseFramesData.dataFrame.id + " with " + data._responseFramesData.dataFrame.pointcloudlength + " points");
         }
         if (!languagesShown && data._Localization_English.Count > 0)
         {

@@ -433,12 +433,16 @@ namespace UnityEngine
         }
 
         // A component is being destroyed: OnDisable (if enabled) then OnDestroy (if it woke up).
-        internal static void ComponentGoingAway(Component c, bool active)
+        internal static void ComponentGoingAway(Component c, bool active, bool destroy = true)
         {
             if (c.m_enableCalled)
             {
                 c.m_enableCalled = false;
                 CallLifecycle(c, "OnDisable");
+            }
+            if (!destroy)
+            {
+                return;
             }
             if (c.m_awoken)
             {

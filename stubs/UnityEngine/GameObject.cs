@@ -178,6 +178,19 @@ namespace UnityEngine
             c.m_destroyed = true;
         }
 
+        // As Unity: the whole hierarchy gets OnDisable before any of it is destroyed.
+        void DisableTree()
+        {
+            foreach (Component c in m_components.ToArray())
+            {
+                Engine.ComponentGoingAway(c, false, false);
+            }
+            foreach (Transform child in m_transform.m_children.ToArray())
+            {
+                child.m_gameObject.DisableTree();
+            }
+        }
+
         internal override void DestroyNow()
         {
             if (m_destroyed)
@@ -185,6 +198,7 @@ namespace UnityEngine
                 return;
             }
             bool active = activeInHierarchy;
+            DisableTree();
             foreach (Transform child in m_transform.m_children.ToArray())
             {
                 child.m_gameObject.DestroyNow();
