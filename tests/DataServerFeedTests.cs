@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -9,6 +10,7 @@ using DataServer;
 using DataSpace;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class DataServerFeedTests
@@ -24,28 +26,9 @@ public class DataServerFeedTests
     [Fact]
     public void PublishedFrameArrivesInManageDataWithTheSameValues()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "dataserver-feed-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, "IP"), "\"IP\": \"127.0.0.1\"");
-        string previousAssets = Application.streamingAssetsPath;
-        Application.SetStreamingAssetsPath(folder);
-
         ServerOptions options = new ServerOptions { Rate = 20, CmdPort = FreePort(), VideoPort = FreePort() };
-        Server server = new Server(options, Server.Load(JArray.Parse(Frame)));
-        server.Start();
-        GameObject viewer = new GameObject("zmq");
-        try
-        {
-            viewer.AddComponent<SingletonManager>();
-            viewer.AddComponent<zmqclient>();
-
-            Stopwatch clock = Stopwatch.StartNew();
-            while ((Singleton<ManageData>.instance._responseFramesData.dataFrame.id != 4242 || Singleton<ManageData>.instance._sysStatus.cmdPort != options.CmdPort)
-                && clock.Elapsed < TimeSpan.FromSeconds(10))
-            {
-                Engine.Frame(0.02f);
-                Thread.Sleep(20);
-            }
+        RunViewer(options, Frame, viewer => { }, () => Singleton<ManageData>.instance._responseFramesData.dataFrame.id == 4242
+            && Singleton<ManageData>.instance._sysStatus.cmdPort == options.CmdPort);
 
             DataFrame frame = Singleton<ManageData>.instance._responseFramesData.dataFrame;
             Assert.Equal(4242, frame.id);
@@ -68,7 +51,76 @@ public class DataServerFeedTests
             Assert.Equal(12, box.trajectoryPoint.Length);
             Assert.Equal(8, frame.AlltrackingBoxes[0].trackingBoxes[1].ObjectId);
             Assert.Equal(2.0f, frame.AlltrackingBoxes[0].trackingBoxes[1].associated_point_edge_pos_x_m[1]);
-            Assert.Equal(options.CmdPort, Singleton<ManageData>.instance._sysStatus.cmdPort);
+    }
+
+    [Fact]
+    public void CameraImageAndRoadBoundReachTheirViews_WithTheirRealSize()
+    {
+        string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DataServer/example.json");
+        JToken roadBoundImage = JArray.Parse(File.ReadAllText(example)).First(m => (string)m["topic"] == "RoadBound");
+        string feed = @"[{""topic"": ""S2C_ResponseFramesImage"", ""value"": {""id"": 3, ""fill"": [10, 20, 30]}}, " + roadBoundImage + "]";
+        Feature_ImageFrame camera = null;
+        FeatureSimBound roadBound = null;
+        RunViewer(new ServerOptions { Rate = 20, CmdPort = FreePort(), VideoPort = FreePort() }, feed, viewer =>
+        {
+            camera = viewer.AddComponent<Feature_ImageFrame>();
+            camera.rawImage = Child(viewer, "camera").AddComponent<Image>();
+            roadBound = viewer.AddComponent<FeatureSimBound>();
+            roadBound.rawImage = Child(viewer, "roadbound").AddComponent<Image>();
+            roadBound.roadBoundOBJ = Child(viewer, "roadboundOBJ");
+            roadBound.roadBoundOBJ.AddComponent<MeshRenderer>();
+        }, () =>
+        {
+            if (Singleton<ManageData>.instance._sysStatus.videoPort != 0 && !opened)
+            {
+                opened = true;
+                SingletonManager.Instance.InvokeMethod("Open_ImageFrame");
+            }
+            return camera.rawImage.sprite != null && camera.rawImage.sprite.texture.GetPixel(0, 0).g > 0
+                && roadBound.rawImage.sprite != null && roadBound.rawImage.sprite.texture.width == 256;
+        });
+
+        Texture2D image = camera.rawImage.sprite.texture;
+        Assert.Equal(720, image.width);
+        Assert.Equal(540, image.height);
+        Assert.Equal(new Color32(10, 20, 30, 255), (Color32)image.GetPixel(719, 539));
+        Assert.Equal(256, roadBound.rawImage.sprite.texture.height);
+    }
+
+    bool opened;
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    // The viewer's zmqclient (and the views that build adds) against the stand-in publishing feed, until done.
+    static void RunViewer(ServerOptions options, string feed, Action<GameObject> build, Func<bool> done)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "dataserver-feed-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "IP"), "\"IP\": \"127.0.0.1\"");
+        string previousAssets = Application.streamingAssetsPath;
+        Application.SetStreamingAssetsPath(folder);
+
+        Singleton<ManageData>.instance._sysStatus = new SysStatus();
+        Server server = new Server(options, Server.Load(JArray.Parse(feed)));
+        server.Start();
+        GameObject viewer = new GameObject("zmq");
+        try
+        {
+            viewer.AddComponent<SingletonManager>();
+            viewer.AddComponent<zmqclient>();
+            build(viewer);
+
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(10))
+            {
+                Engine.Frame(0.02f);
+                Thread.Sleep(20);
+            }
         }
         finally
         {

@@ -173,7 +173,7 @@ namespace DataServer
 
         /// <summary>
         /// The payload of one input message: DataSpace struct topics through DataParser.StructToBytes, protobuf
-        /// topics as protobuf bytes, RoadBound as raw RGB bytes (256 x 256), image frames as ImageFrame lays them out.
+        /// topics as protobuf bytes, RoadBound as the encoded image (PNG/JPEG, base64 in "image") FeatureSimBound loads, image frames as ImageFrame lays them out.
         /// </summary>
         public static byte[] Encode(string topic, JToken value)
         {
@@ -197,7 +197,7 @@ namespace DataServer
             }
             if (topic == RoadBoundTopic)
             {
-                return Pixels(value, 256, 256);
+                return Convert.FromBase64String((string)value["image"]);
             }
             throw new ArgumentException("unknown topic " + topic);
         }

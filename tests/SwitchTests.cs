@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SwitchTests
+{
+    static T Part<T>(GameObject parent) where T : Component
+    {
+        var child = new GameObject(typeof(T).Name);
+        child.transform.SetParent(parent.transform);
+        return child.AddComponent<T>();
+    }
+
+    [Fact]
+    public void OccupancyGrid_TrackBoxSwitchOffStopsTheGridCalculation()
+    {
+        var root = new GameObject("grid");
+        root.SetActive(false);
+        root.AddComponent<SingletonManager>();
+        var grid = root.AddComponent<GridManagerTwo>();
+        var panel = root.AddComponent<SetingOccupancyGridProperty>();
+        panel.pointToggle = Part<Toggle>(root);
+        panel.trockBoxToggle = Part<Toggle>(root);
+        panel.ObstaclesToggle = Part<Toggle>(root);
+        panel.button2D3DTrackBox = Part<Button>(root);
+        panel.button3D3DObstacles = Part<Button>(root);
+        panel.gridBackOBJ = new GameObject("back");
+        panel.grid_1 = new GameObject("grid_1");
+        panel.grid_2 = new GameObject("grid_2");
+        root.SetActive(true);
+        Engine.Frame(1 / 30f);
+        FieldInfo thread = typeof(GridManagerTwo).GetField("threadWorkGrid", BindingFlags.Instance | BindingFlags.NonPublic);
+        try
+        {
+            panel.trockBoxToggle.isOn = true;
+            Assert.True(((Thread)thread.GetValue(grid)).IsAlive);
+            panel.trockBoxToggle.isOn = false;
+            Assert.True(((Thread)thread.GetValue(grid)).Join(2000));
+        }
+        finally
+        {
+            ((Thread)thread.GetValue(grid))?.Abort();
+            Object.DestroyImmediate(root);
+            Object.DestroyImmediate(panel.gridBackOBJ);
+            Object.DestroyImmediate(panel.grid_1);
+            Object.DestroyImmediate(panel.grid_2);
+        }
+    }
+
+    readonly List<object> topics = new List<object>();
+    void subscriberActionEvent(object topic) { topics.Add(topic); }
+
+    [Fact]
+    public void EditDataCollection_UnsubscribesTheTopicItSubscribed()
+    {
+        var root = new GameObject("editdata");
+        var manager = root.AddComponent<SingletonManager>();
+        manager.AttachMethod<object>(subscriberActionEvent);
+        root.SetActive(false);
+        var panel = root.AddComponent<SetingEditDataCollectionProperty>();
+
+        panel.UpdateDataUI();
+        panel.CloseDataUIAndUnsubTopic();
+        Assert.Equal(new object[] { SubscriberTopicType.sub_S2C_AllEdit_Data_Collection, SubscriberTopicType.unsub_S2C_AllEdit_Data_Collection }, topics);
+        Object.DestroyImmediate(root);
+    }
+}
