@@ -360,8 +360,7 @@ public class AccumulationMap : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            // Interrupt wakes the worker from Thread.Sleep before Abort is requested.
-            WorkerthreadC.Interrupt();
+            // Abort wakes the worker from Thread.Sleep and ends it.
             WorkerthreadC.Abort();
             Debug.Log("关闭点云数据线程");
         }

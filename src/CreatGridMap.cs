@@ -217,7 +217,6 @@ public class CreatGridMap : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
         }
     }

@@ -171,7 +171,6 @@ public class Feature_freespace : MonoBehaviour
     {
         if (WorkerthreadCC != null)
         {
-            WorkerthreadCC.Interrupt();
             WorkerthreadCC.Abort();
             Debug.Log("关闭freeSpace三角化线程");
         }

@@ -31,7 +31,6 @@ public class GridManagerPloy : MonoBehaviour
     {
         if (threadWorkPoly != null)
         {
-            threadWorkPoly.Interrupt();
             threadWorkPoly.Abort();
         }
     }
@@ -184,7 +183,6 @@ public class GridManagerPloy : MonoBehaviour
     {
         if (threadWorkPoly != null)
         {
-            threadWorkPoly.Interrupt();
             threadWorkPoly.Abort();
         }
     }

@@ -27,7 +27,6 @@ public class GridManagerTwo : MonoBehaviour
     {
         if (threadWorkGrid != null)
         {
-            threadWorkGrid.Interrupt();
             threadWorkGrid.Abort();
         }
     }
@@ -185,7 +184,6 @@ public class GridManagerTwo : MonoBehaviour
     {
         if (threadWorkGrid != null)
         {
-            threadWorkGrid.Interrupt();
             threadWorkGrid.Abort();
         }
     }

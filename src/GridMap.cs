@@ -215,7 +215,6 @@ public class GridMap : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
             Debug.Log("关闭点云数据线程");
         }

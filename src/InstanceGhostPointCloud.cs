@@ -225,7 +225,6 @@ public class InstanceGhostPointCloud : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
             Debug.Log("关闭Ghost点云数据线程");
         }

@@ -265,7 +265,6 @@ public class InstancedAccuPoint : MonoBehaviour
 
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
             Debug.Log("关闭点云数据线程");
         }

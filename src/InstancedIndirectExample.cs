@@ -326,7 +326,6 @@ public class InstancedIndirectExample : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
         }
 

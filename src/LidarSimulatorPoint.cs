@@ -205,7 +205,6 @@ public class LidarSimulatorPoint : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
         }
     }

@@ -268,7 +268,6 @@ public class ObstacleOccupancyGrid : MonoBehaviour
     {
         if (WorkerthreadC != null)
         {
-            WorkerthreadC.Interrupt();
             WorkerthreadC.Abort();
         }
 

@@ -137,7 +137,6 @@ public class UdpClient : MonoBehaviour
     {
         if (Server_ReceiveThread != null)
         {
-            Server_ReceiveThread.Interrupt();
             Server_ReceiveThread.Abort();
         }
         if (socket_ServerReceive != null)

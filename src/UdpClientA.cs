@@ -118,7 +118,6 @@ public class UdpClientA : MonoBehaviour
     {
         if (ReceiveDataThread != null)
         {
-            ReceiveDataThread.Interrupt();
             ReceiveDataThread.Abort();
         }
         if(clientSocket_Send != null)

@@ -82,7 +82,6 @@ public class UdpClientB : MonoBehaviour
         //关闭Ounity线程
         if (ReceiveDataThread != null)
         {
-            ReceiveDataThread.Interrupt();
             ReceiveDataThread.Abort();
         }
         //关闭socket

@@ -91,7 +91,6 @@ public class UdpServer : MonoBehaviour
         //关闭Ounnity线程
         if (Server_ReceiveThread != null)
         {
-            Server_ReceiveThread.Interrupt();
             Server_ReceiveThread.Abort();
         }
         //关闭Socket

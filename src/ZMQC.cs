@@ -1,5 +1,5 @@
 /*
- * Runs a caller-supplied action once on a new background thread and can interrupt and abort that
+ * Runs a caller-supplied action once on a new background thread and can abort that
  * thread later. Instance is an instance property, so an existing ZMQC object is needed to reach
  * the shared one.
  */
@@ -62,8 +62,7 @@ public class ZMQC{
         //强制关闭ZMQ客户端
         if (WorkerthreadC != null)
         {
-            // Interrupt wakes the thread if it is blocked, and Abort then ends it.
-            WorkerthreadC.Interrupt();
+            // Abort wakes the thread if it sleeps and ends it.
             WorkerthreadC.Abort();
             Debug.Log("关闭ZMQ订阅数据线程");
         }

@@ -1,6 +1,6 @@
 /*
- * Starts a caller-supplied action on a background thread with _Run set to true, and can interrupt
- * and abort it later. WorkEvent is one such action. It binds a NetMQ publisher on TCP port 5557
+ * Starts a caller-supplied action on a background thread with _Run set to true, and can abort
+ * it later. WorkEvent is one such action. It binds a NetMQ publisher on TCP port 5557
  * and, once a second, publishes a two-frame message: topic "A", then a running counter. It keeps
  * going while _Run is true.
  */
@@ -60,7 +60,6 @@ public class ZMQS
     {
         if (WorkerthreadS != null)
         {
-            WorkerthreadS.Interrupt();
             WorkerthreadS.Abort();
         }
     }
@@ -88,7 +87,6 @@ public class ZMQS
         //强制关闭ZMQ服务端
         if (WorkerthreadS != null)
         {
-            WorkerthreadS.Interrupt();
             WorkerthreadS.Abort();
             Debug.Log("关闭ZMQ Dealer数据线程");
         }
