@@ -1,6 +1,7 @@
 // The start: builds the viewer's scene, then runs frames at about 30 a second and applies the
 // commands typed on standard input, one a line, at the next frame (see Commands).
-// Option: --streaming-assets DIR reads the data files from DIR instead of StreamingAssets beside the exe.
+// Options: --streaming-assets DIR reads the data files from DIR instead of StreamingAssets beside the exe;
+// --open-file PATH is what the file dialog's stand-in (stubs/Native/Comdlg32.c) answers when a recording is opened.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -20,6 +21,10 @@ public static class Program
             if (args[i] == "--streaming-assets")
             {
                 Application.SetStreamingAssetsPath(args[i + 1]);
+            }
+            if (args[i] == "--open-file")
+            {
+                Environment.SetEnvironmentVariable("RADARVIEWER_OPEN_FILE", args[i + 1]);
             }
         }
         Scene.Build();

@@ -78,8 +78,8 @@ public class CommonFeature : MonoBehaviour
     {
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("Switch_Popup", 0);
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("Switch_Page", 3);
-        // OpenFile is reached through a delayed invoke, issued after the popup and page have been
-        // switched.
+        // OpenFile (OpenFileByWin32: the file dialog, then BackData_2D.OnLoadFileData) is reached
+        // through a delayed invoke, issued after the popup and page have been switched.
         InvokeRepeating("openfile", 0.5f, 0);
     }
 
