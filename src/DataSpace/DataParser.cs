@@ -283,6 +283,8 @@ namespace DataSpace
             Byte[] bytes = new Byte[size];
             // 分配结构体大小的内存空间
             IntPtr structPtr = Marshal.AllocHGlobal(size);
+            // Zeroed first: Mono writes a char array only up to its first NUL and leaves the rest as it finds it.
+            Marshal.Copy(new Byte[size], 0, structPtr, size);
 
             // StructureToPtr gets false because the buffer was just allocated and holds no earlier
             // structure to free.

@@ -267,32 +267,7 @@ namespace DataServer
             {
                 return null;
             }
-            object value = DataParser.TransferDataRead<object>(Activator.CreateInstance(type), payload);
-            // The viewer marshals char arrays shorter than SizeConst into an unzeroed buffer (the tail is heap
-            // garbage), and Mono turns a char ByValArray whose bytes are not valid UTF-8 into all NULs; so the text
-            // is read from the bytes (one byte a char): as many as the int length field just before it says
-            // (pathLen, name_len, Filename_len, fileNameLen: UTF-8 byte counts), else up to a NUL.
-            FieldInfo[] fields = type.GetFields();
-            for (int i = 0; i < fields.Length; i++)
-            {
-                MarshalAsAttribute marshalAs = fields[i].GetCustomAttribute<MarshalAsAttribute>();
-                if (fields[i].FieldType == typeof(char[]) && marshalAs != null && marshalAs.Value == UnmanagedType.ByValArray)
-                {
-                    int offset = (int)Marshal.OffsetOf(type, fields[i].Name);
-                    int length;
-                    if (i > 0 && fields[i - 1].FieldType == typeof(int))
-                    {
-                        length = Math.Max(0, Math.Min(marshalAs.SizeConst, (int)fields[i - 1].GetValue(value)));
-                    }
-                    else
-                    {
-                        int end = Array.IndexOf(payload, (byte)0, offset, marshalAs.SizeConst);
-                        length = (end < 0 ? offset + marshalAs.SizeConst : end) - offset;
-                    }
-                    fields[i].SetValue(value, Encoding.UTF8.GetString(payload, offset, length).ToCharArray());
-                }
-            }
-            return value;
+            return DataParser.TransferDataRead<object>(Activator.CreateInstance(type), payload);
         }
 
         /// <summary>
