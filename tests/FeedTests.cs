@@ -8,17 +8,6 @@ using Xunit;
 
 public class FeedTests
 {
-    static bool RunFrames(Func<bool> done, float seconds = 10f)
-    {
-        var end = DateTime.Now.AddSeconds(seconds);
-        while (!done() && DateTime.Now < end)
-        {
-            Engine.Frame(1 / 30f);
-            Thread.Sleep(10);
-        }
-        return done();
-    }
-
     static DataFrame FrameWithPoints(params PointCloudV4[] points)
     {
         var frame = new DataFrame { tboxlength = new int[15], AlltrackingBoxes = new TrackBoxs[15], pointClouds = new PointCloudV4[15000] };
@@ -41,9 +30,9 @@ public class FeedTests
         try
         {
             ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = FrameWithPoints(new PointCloudV4 { X = 1, SNR_dB = float.NaN }) };
-            Assert.True(RunFrames(() => ManageData.instance._MonitorPointCloudV4Count));
+            Assert.True(Play.Until(() => ManageData.instance._MonitorPointCloudV4Count));
             ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = FrameWithPoints(new PointCloudV4 { X = 1, SNR_dB = 12 }) };
-            Assert.True(RunFrames(() => !ManageData.instance._MonitorPointCloudV4Count));
+            Assert.True(Play.Until(() => !ManageData.instance._MonitorPointCloudV4Count));
         }
         finally
         {
@@ -78,7 +67,7 @@ public class FeedTests
             client.Connect();
             try
             {
-                Assert.True(RunFrames(() => { lock (packets) return packets.Any(p => p.PacketIndex == p.PacketCount - 1 && packets.Count(q => q.FrameId == p.FrameId) == p.PacketCount); }));
+                Assert.True(Play.Until(() => { lock (packets) return packets.Any(p => p.PacketIndex == p.PacketCount - 1 && packets.Count(q => q.FrameId == p.FrameId) == p.PacketCount); }));
             }
             finally
             {

@@ -7,13 +7,6 @@ using Xunit;
 
 public class SwitchTests
 {
-    static T Part<T>(GameObject parent) where T : Component
-    {
-        var child = new GameObject(typeof(T).Name);
-        child.transform.SetParent(parent.transform);
-        return child.AddComponent<T>();
-    }
-
     [Fact]
     public void OccupancyGrid_TrackBoxSwitchOffStopsTheGridCalculation()
     {
@@ -22,11 +15,11 @@ public class SwitchTests
         root.AddComponent<SingletonManager>();
         var grid = root.AddComponent<GridManagerTwo>();
         var panel = root.AddComponent<SetingOccupancyGridProperty>();
-        panel.pointToggle = Part<Toggle>(root);
-        panel.trockBoxToggle = Part<Toggle>(root);
-        panel.ObstaclesToggle = Part<Toggle>(root);
-        panel.button2D3DTrackBox = Part<Button>(root);
-        panel.button3D3DObstacles = Part<Button>(root);
+        panel.pointToggle = Play.Part<Toggle>(root);
+        panel.trockBoxToggle = Play.Part<Toggle>(root);
+        panel.ObstaclesToggle = Play.Part<Toggle>(root);
+        panel.button2D3DTrackBox = Play.Part<Button>(root);
+        panel.button3D3DObstacles = Play.Part<Button>(root);
         panel.gridBackOBJ = new GameObject("back");
         panel.grid_1 = new GameObject("grid_1");
         panel.grid_2 = new GameObject("grid_2");
