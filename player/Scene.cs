@@ -231,6 +231,10 @@ public static class Scene
                 groups[i].GetComponent<LabelProperty>().hierarchyKey = (i + 1).ToString();
             }
         },
+        // The zoom range must hold the view presets' distances (up to 291, and 400 for the side view):
+        // Update clamps to it every frame. The upper ends are those of the scripts' MapValue ranges.
+        ["CameraOrbit"] = c => ((CameraOrbit)c).distanceMax = 400f,
+        ["CameraOribt_LeftView"] = c => ((CameraOribt_LeftView)c).distanceMax = 500f,
         ["Json_View_Move"] = c => Add(c.GetComponent<ScrollRect>().content.gameObject, typeof(GridLayoutGroup)),
         ["MYWebSocketServer"] = c => ((MYWebSocketServer)c).ip = "127.0.0.1",
     };

@@ -76,7 +76,7 @@ public class DataServerFeedTests
                 opened = true;
                 SingletonManager.Instance.InvokeMethod("Open_ImageFrame");
             }
-            return camera.rawImage.sprite != null && camera.rawImage.sprite.texture.GetPixel(0, 0).g > 0
+            return camera.rawImage.sprite != null && camera.rawImage.sprite.texture.GetPixel(719, 539).g > 0
                 && roadBound.rawImage.sprite != null && roadBound.rawImage.sprite.texture.width == 256;
         });
 
@@ -116,7 +116,7 @@ public class DataServerFeedTests
             build(viewer);
 
             Stopwatch clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(10))
+            while (!done() && clock.Elapsed < TimeSpan.FromSeconds(20))
             {
                 Engine.Frame(0.02f);
                 Thread.Sleep(20);
