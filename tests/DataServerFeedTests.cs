@@ -3,8 +3,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using DataServer;
 using DataSpace;
@@ -26,7 +24,7 @@ public class DataServerFeedTests
     [Fact]
     public void PublishedFrameArrivesInManageDataWithTheSameValues()
     {
-        ServerOptions options = new ServerOptions { Rate = 20, CmdPort = FreePort(), VideoPort = FreePort() };
+        ServerOptions options = new ServerOptions { Rate = 20, CmdPort = Play.FreePort(), VideoPort = Play.FreePort() };
         RunViewer(options, Frame, viewer => { }, () => Singleton<ManageData>.instance._responseFramesData.dataFrame.id == 4242
             && Singleton<ManageData>.instance._sysStatus.cmdPort == options.CmdPort);
 
@@ -61,7 +59,7 @@ public class DataServerFeedTests
         string feed = @"[{""topic"": ""S2C_ResponseFramesImage"", ""value"": {""id"": 3, ""fill"": [10, 20, 30]}}, " + roadBoundImage + "]";
         Feature_ImageFrame camera = null;
         FeatureSimBound roadBound = null;
-        RunViewer(new ServerOptions { Rate = 20, CmdPort = FreePort(), VideoPort = FreePort() }, feed, viewer =>
+        RunViewer(new ServerOptions { Rate = 20, CmdPort = Play.FreePort(), VideoPort = Play.FreePort() }, feed, viewer =>
         {
             camera = viewer.AddComponent<Feature_ImageFrame>();
             camera.rawImage = Child(viewer, "camera").AddComponent<Image>();
@@ -132,12 +130,4 @@ public class DataServerFeedTests
         }
     }
 
-    static ushort FreePort()
-    {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return (ushort)port;
-    }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using DataSpace;
 using UnityEngine;
 using Xunit;
@@ -45,11 +44,7 @@ public class FeedTests
     [Fact]
     public void WebSocketFeed_SendsTheFramePointsInNumberedPackets()
     {
-        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-
+        int port = Play.FreePort();
         var points = Enumerable.Range(0, 300).Select(i => new PointCloudV4 { X = i, Y = 2, Z = 3, type = 1 }).ToArray();
         ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = FrameWithPoints(points) };
         var go = new GameObject("websocket");

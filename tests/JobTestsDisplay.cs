@@ -64,7 +64,7 @@ public class JobTestsDisplay
     // The viewer's scene, run past the moments (1 s and 2 s) when SetingUIstatus applies the saved settings.
     static void BuildScene()
     {
-        Scene.Build();
+        Play.BuildScene();
         for (int i = 0; i < 3; i++)
         {
             Engine.Frame(1f);

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using DataServer;
 using DataSpace;
 using Newtonsoft.Json.Linq;
@@ -56,15 +55,6 @@ public class JobTestsFeeds
         Engine.MakePrefab(go);
         Fill(go.AddComponent<T>());
         return go;
-    }
-
-    static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
     }
 
     [Fact]
@@ -219,7 +209,7 @@ public class JobTestsFeeds
         File.WriteAllText(Path.Combine(folder, "IP"), "\"IP\": \"127.0.0.1\"");
         string previousAssets = Application.streamingAssetsPath;
         Application.SetStreamingAssetsPath(folder);
-        var server = new Server(new ServerOptions { Rate = 20, CmdPort = (ushort)FreePort(), VideoPort = (ushort)FreePort() }, Server.Load(JArray.Parse(SimFeed)));
+        var server = new Server(new ServerOptions { Rate = 20, CmdPort = Play.FreePort(), VideoPort = Play.FreePort() }, Server.Load(JArray.Parse(SimFeed)));
         server.Start();
         var root = new GameObject("sim");
         try
@@ -290,7 +280,7 @@ public class JobTestsFeeds
         ManageData data = ManageData.instance;
         string[] kept = { data._port_FrameData, data._port_Camera, data._port_Command };
         int takenPort = ((IPEndPoint)taken.LocalEndpoint).Port;
-        data._port_FrameData = FreePort().ToString();
+        data._port_FrameData = Play.FreePort().ToString();
         data._port_Camera = "not a port";
         data._port_Command = takenPort.ToString();
         var popup = new GameObject("PortCheckPopup", typeof(RectTransform));

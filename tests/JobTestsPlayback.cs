@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DataSpace;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,33 +32,6 @@ public class JobTestsPlayback
         managers.AddComponent<SendDataMethod>();
         manager.AttachMethod<string, byte[]>(ZMQSendMoreData);
         return manager;
-    }
-
-    // What the inspector would hold: a new child with the component for each reference field, empty lists.
-    static T Place<T>(string name) where T : MonoBehaviour
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(false);
-        T script = go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
-            {
-                var child = new GameObject(f.Name, typeof(RectTransform));
-                child.transform.SetParent(go.transform);
-                if (typeof(Selectable).IsAssignableFrom(f.FieldType))
-                {
-                    child.AddComponent<Image>();
-                }
-                f.SetValue(script, f.FieldType == typeof(GameObject) ? child : typeof(Transform).IsAssignableFrom(f.FieldType) ? (object)child.transform : child.AddComponent(f.FieldType));
-            }
-            else if (f.FieldType == typeof(List<GameObject>))
-            {
-                f.SetValue(script, new List<GameObject>());
-            }
-        }
-        go.SetActive(true);
-        return script;
     }
 
     static void Frames(int count)
@@ -143,9 +115,9 @@ public class JobTestsPlayback
         files[1] = Bin("b.bin", 1, 101, 250);
         ManageData.instance._singleFileInfoArr = new SingleFileInfoArr { fileInfoSize = 2, fileInfo = files };
         Managers();
-        BackData_2D back = Place<BackData_2D>("BackData");
-        SliderClipData_2D clip = Place<SliderClipData_2D>("ClipData");
-        SetingSingleBinProperty bins = Place<SetingSingleBinProperty>("SingleBin");
+        BackData_2D back = Play.Place<BackData_2D>("BackData");
+        SliderClipData_2D clip = Play.Place<SliderClipData_2D>("ClipData");
+        SetingSingleBinProperty bins = Play.Place<SetingSingleBinProperty>("SingleBin");
         try
         {
             Frames(2);
@@ -197,9 +169,9 @@ public class JobTestsPlayback
         boxes.TrackingBoxParentObj = new GameObject("Boxes");
         boxes.TrackingBoxPrefab = new GameObject("TrackingBox");
         boxes.TrackingBoxPrefab.SetActive(false);
-        RechargeData_2D recharge = Place<RechargeData_2D>("RechargeData");
-        SingleBinBackData list = Place<SingleBinBackData>("SingleBinBackData");
-        list.bindataPrefabObj = Place<BinDataInfoProperty>("BinDataInfo").gameObject;
+        RechargeData_2D recharge = Play.Place<RechargeData_2D>("RechargeData");
+        SingleBinBackData list = Play.Place<SingleBinBackData>("SingleBinBackData");
+        list.bindataPrefabObj = Play.Place<BinDataInfoProperty>("BinDataInfo").gameObject;
         list.bindataPrefabObj.SetActive(false);
         try
         {
@@ -254,14 +226,14 @@ public class JobTestsPlayback
         boxes.TrackingBoxParentObj = new GameObject("Boxes");
         boxes.TrackingBoxPrefab = new GameObject("TrackingBox");
         boxes.TrackingBoxPrefab.SetActive(false);
-        OnlineData_2D online = Place<OnlineData_2D>("OnlineData");
-        BackDataRadarActionerror faults = Place<BackDataRadarActionerror>("RadarActionerror");
+        OnlineData_2D online = Play.Place<OnlineData_2D>("OnlineData");
+        BackDataRadarActionerror faults = Play.Place<BackDataRadarActionerror>("RadarActionerror");
         for (int i = 0; i < 20; i++)
         {
             faults.AllErrorObjs.Add(Play.Part<BackDataRadarActionerrorpProperty>(faults.gameObject));
             faults.AllErrorObjs[i].text = Play.Part<Text>(faults.AllErrorObjs[i].gameObject);
         }
-        Feature_LabelSeting labels = Place<Feature_LabelSeting>("LabelSeting");
+        Feature_LabelSeting labels = Play.Place<Feature_LabelSeting>("LabelSeting");
         labels.canvas.gameObject.SetActive(false);
         labels.scrollRect.content = (RectTransform)Play.Part<Image>(labels.scrollRect.gameObject).transform;
         for (int i = 0; i < 12; i++)

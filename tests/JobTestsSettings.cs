@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DataSpace;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,20 +29,6 @@ public class JobTestsSettings : IDisposable
             Directory.Delete(prefsFolder, true);
         }
         restoreManageData();
-    }
-
-    // The scene as the player builds it. The scripts' static events (Feature_UpdateCallBack.OnUpdateCallBack, ...)
-    // still hold the handlers of scenes built before in this process, whose first failure would stop the rest:
-    // they are emptied first, as a fresh player process has them.
-    static void BuildScene()
-    {
-        foreach (string e in new[] { "Feature_UpdateCallBack.OnUpdateCallBack", "Feature_TrackIngBoxID.OnCallBackTrackingBox",
-            "Feature_TrackingBox.OnCallBackTrackingBox", "Feature_LableTrackingBox.OnCallBackTrackingBox", "UdpServer.CallBackAction", "UdpClient.CallBackAction" })
-        {
-            string[] parts = e.Split('.');
-            typeof(SingletonManager).Assembly.GetType(parts[0]).GetField(parts[1], BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        }
-        Scene.Build();
     }
 
     // ManageData's values (settings, modes, view state, frames) as they are, to be put back after the test.
@@ -78,7 +63,7 @@ public class JobTestsSettings : IDisposable
         ManageData data = ManageData.instance;
         try
         {
-            BuildScene();
+            Play.BuildScene();
             Run(2.5f);
             var settings = GameObject.Find("Settings").GetComponent<SetingUIstatus>();
             var labels = settings.GetComponent<LocalizationSetupUI>();
@@ -96,7 +81,7 @@ public class JobTestsSettings : IDisposable
             // The next start: ManageData as a new process has it, the settings only in the PlayerPrefs file.
             data.Is_DisPlay_TrackingBox = true;
             data._LanguagesID = 1;
-            BuildScene();
+            Play.BuildScene();
             Run(2.5f);
             settings = GameObject.Find("Settings").GetComponent<SetingUIstatus>();
             Assert.Equal("设置", settings.GetComponent<LocalizationSetupUI>().textSettings.text);
@@ -116,10 +101,10 @@ public class JobTestsSettings : IDisposable
         const string feed = @"[{""topic"": ""S2C_Radar_System_Data_T"", ""value"": {""header"": {""frame_cnt"": 4242},
             ""vehicle_type_info"": {""vehicle_length_mm"": 4800}, ""key_monitor_info"": {""vol_info"": {""vol_input"": 1234}}}}]";
         Application.SetStreamingAssetsPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"));
-        var server = new DataServer.Server(new DataServer.ServerOptions { Rate = 20, CmdPort = FreePort(), VideoPort = FreePort() },
+        var server = new DataServer.Server(new DataServer.ServerOptions { Rate = 20, CmdPort = Play.FreePort(), VideoPort = Play.FreePort() },
             DataServer.Server.Load(Newtonsoft.Json.Linq.JArray.Parse(feed)));
         server.Start();
-        BuildScene();
+        Play.BuildScene();
         try
         {
             Frames(2);
@@ -148,15 +133,6 @@ public class JobTestsSettings : IDisposable
         }
     }
 
-    static ushort FreePort()
-    {
-        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return (ushort)port;
-    }
-
     // The mouse moves to the screen point of a world point (y = 0) seen from the camera, and clicks there.
     static void Click(Camera camera, Vector3 world)
     {
@@ -179,7 +155,7 @@ public class JobTestsSettings : IDisposable
             tboxlength = new int[15], AlltrackingBoxes = new TrackBoxs[15] } };
         data._sysStatus = new SysStatus { mode = 3 };
         data.Is_Display_SingleFramePoint = true;
-        BuildScene();
+        Play.BuildScene();
         var region = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 8002)) { Client = { ReceiveTimeout = 3000 } };
         try
         {
@@ -232,7 +208,7 @@ public class JobTestsSettings : IDisposable
     public void CameraViews_PresetsZoomPanAndOrbit()
     {
         ManageData data = ManageData.instance;
-        BuildScene();
+        Play.BuildScene();
         try
         {
             Frames(2);

@@ -4,11 +4,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using BaiduAVP.Common;
 using DataSpace;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class OpenRecordingTests
@@ -32,33 +30,6 @@ public class OpenRecordingTests
         }
     }
 
-    // What the inspector would hold: a new object with the component for each reference field, empty lists.
-    static T Place<T>(string name) where T : MonoBehaviour
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(false);
-        T script = go.AddComponent<T>();
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
-            {
-                var child = new GameObject(f.Name, typeof(RectTransform));
-                child.transform.SetParent(go.transform);
-                if (typeof(Selectable).IsAssignableFrom(f.FieldType))
-                {
-                    child.AddComponent<Image>();
-                }
-                f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)child : child.AddComponent(f.FieldType));
-            }
-            else if (f.FieldType == typeof(List<GameObject>))
-            {
-                f.SetValue(script, new List<GameObject>());
-            }
-        }
-        go.SetActive(true);
-        return script;
-    }
-
     void OpenRecording(string answer, out OpenFileByWin32 open)
     {
         SysStatus kept = ManageData.instance._locationSysStatus;
@@ -73,8 +44,8 @@ public class OpenRecordingTests
             managers.AddComponent<SendDataMethod>();
             open = managers.AddComponent<OpenFileByWin32>();
             manager.AttachMethod<string, byte[]>(ZMQSendMoreData);
-            CommonFeature common = Place<CommonFeature>("MainUI");
-            Place<BackData_2D>("BackData");
+            CommonFeature common = Play.Place<CommonFeature>("MainUI");
+            Play.Place<BackData_2D>("BackData");
             Engine.Frame(1 / 30f);
 
             common.Rechargemode();

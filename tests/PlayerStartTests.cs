@@ -12,7 +12,7 @@ public class PlayerStartTests
         Application.SetStreamingAssetsPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"));
         ManageData.instance._ip = null;
         ManageData.instance.networkMode = -1;
-        Scene.Build();
+        Play.BuildScene();
         try
         {
             for (int i = 0; i < 10; i++)
