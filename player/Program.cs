@@ -47,7 +47,7 @@ public static class Program
         double resume = 0;
         int frame = 0;
         bool quit = false;
-        while (!quit && !Application.QuitRequested)
+        while (!quit)
         {
             double start = clock.Elapsed.TotalSeconds;
             if (start >= resume && lines.TryDequeue(out string command))

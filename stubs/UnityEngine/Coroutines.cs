@@ -23,48 +23,13 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
     // An operation that finishes later; a coroutine yielding it waits until isDone.
-    // The engine polls isDone once a frame and fires completed when it turns true; a derived class may
-    // override isDone/progress or call SetDone() itself.
+    // The engine polls isDone once a frame and marks it completed when it turns true; a derived class may
+    // override isDone or call SetDone() itself.
     public class AsyncOperation : YieldInstruction
     {
         bool m_done;
         bool m_completedFired;
-        Action<AsyncOperation> m_completed;
 
         public AsyncOperation()
         {
@@ -74,34 +39,6 @@ namespace UnityEngine
         public virtual bool isDone
         {
             get { return m_done; }
-        }
-
-        public virtual float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_completedFired)
-                {
-                    value(this);
-                }
-                else
-                {
-                    m_completed += value;
-                }
-            }
-            remove
-            {
-                m_completed -= value;
-            }
         }
 
         protected internal void SetDone()
@@ -117,19 +54,6 @@ namespace UnityEngine
                 return;
             }
             m_completedFired = true;
-            Action<AsyncOperation> c = m_completed;
-            m_completed = null;
-            if (c != null)
-            {
-                try
-                {
-                    c(this);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
 
         internal bool CompletedFired
@@ -151,7 +75,6 @@ namespace UnityEngine
 
         internal MonoBehaviour m_owner;
         internal IEnumerator m_routine;
-        internal string m_methodName;
         internal List<IEnumerator> m_stack = new List<IEnumerator>();
         internal bool m_done;
         internal Wait m_wait;
@@ -161,11 +84,10 @@ namespace UnityEngine
         internal AsyncOperation m_waitOperation;
         bool m_running;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
             m_routine = routine;
-            m_methodName = methodName;
             m_stack.Add(routine);
         }
 

@@ -173,14 +173,6 @@ namespace UnityEngine
             }
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            lock (s_lock)
-            {
-                return s_roots.IndexOf(go);
-            }
-        }
-
         internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
         {
             List<Object> found = new List<Object>();
@@ -277,28 +269,6 @@ namespace UnityEngine
             {
                 mb.StartCoroutine(e);
             }
-        }
-
-        // SendMessage: the method with the argument, or without one. True if the component had it.
-        internal static bool CallMessage(Component c, string name, object value)
-        {
-            MethodInfo m = FindMethod(c.GetType(), name, 1);
-            if (m != null && (value == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(value)))
-            {
-                Call(c, m, new object[] { value });
-                return true;
-            }
-            m = FindMethod(c.GetType(), name, 0);
-            if (m != null)
-            {
-                object r = Call(c, m, null);
-                if (r is IEnumerator e && c is MonoBehaviour mb)
-                {
-                    mb.StartCoroutine(e);
-                }
-                return true;
-            }
-            return false;
         }
 
         static bool HasPerFrameMethod(Type type)

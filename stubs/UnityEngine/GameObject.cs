@@ -102,11 +102,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -129,12 +124,10 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                Type t = req.m_Type0;
+                if (t != null && !t.IsAbstract && GetComponent(t) == null)
                 {
-                    if (t != null && !t.IsAbstract && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(t);
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -304,17 +297,6 @@ namespace UnityEngine
             return got ? found : default(T);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            Component found = null;
-            Walk(includeInactive, go =>
-            {
-                found = go.GetComponent(type);
-                return found == null;
-            });
-            return found;
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponentsInChildren<T>(false);
@@ -325,11 +307,6 @@ namespace UnityEngine
             List<T> list = new List<T>();
             GetComponentsInChildren<T>(includeInactive, list);
             return list.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren<T>(false, results);
         }
 
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
@@ -363,23 +340,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                if (!t.m_gameObject.activeInHierarchy)
-                {
-                    continue;
-                }
-                Component c = t.m_gameObject.GetComponent(type);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         // ---- Finding ----
@@ -417,29 +377,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        // ---- Messages ----
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            bool received = false;
-            foreach (Component c in m_components.ToArray())
-            {
-                if (!c.m_destroyed && c is MonoBehaviour)
-                {
-                    received |= Engine.CallMessage(c, methodName, value);
-                }
-            }
-            if (!received)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
     }
 }

@@ -1,53 +1,12 @@
-// Stand-in for the Unity engine: MonoBehaviour (coroutines, Invoke, print). Lifecycle calls are made by Engine.
+// Stand-in for the Unity engine: MonoBehaviour (coroutines, Invoke). Lifecycle calls are made by Engine.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return StartCoroutineNamed(routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-            if (m == null && value == null)
-            {
-                m = Engine.FindMethod(GetType(), methodName, 1);
-            }
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
-            IEnumerator routine;
-            try
-            {
-                routine = m.Invoke(this, args) as IEnumerator;
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException);
-                return null;
-            }
-            if (routine == null)
-            {
-                return null;
-            }
-            return StartCoroutineNamed(routine, methodName);
-        }
-
-        Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
         {
             if (routine == null)
             {
@@ -58,7 +17,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(this, routine, methodName);
+            Coroutine c = new Coroutine(this, routine);
             Engine.AddCoroutine(c);
             c.Step();
             return c;
@@ -67,19 +26,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             Engine.StopCoroutines(this, c => c.m_routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.m_methodName == methodName);
         }
 
         public void Invoke(string methodName, float time)
@@ -91,21 +37,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvokes(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -12,11 +12,6 @@ namespace UnityEngine
         public float distance { get; set; }
 
         public Collider collider { get; set; }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public class Collider : Component
@@ -45,16 +40,6 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             return false;
-        }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            if (!IsLive)
-            {
-                hitInfo = new RaycastHit();
-                return false;
-            }
-            return RayTest(new Ray(ray.origin, ray.direction.normalized), maxDistance, out hitInfo);
         }
     }
 

@@ -59,15 +59,6 @@ namespace UnityEngine
             File.WriteAllText(s_File, JsonConvert.SerializeObject(s_Store, Formatting.Indented));
         }
 
-        public static void Save()
-        {
-            lock (s_Lock)
-            {
-                Store unused = Current;
-                Write();
-            }
-        }
-
         public static bool HasKey(string key)
         {
             lock (s_Lock)
@@ -89,18 +80,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            lock (s_Lock)
-            {
-                Store s = Current;
-                s.ints.Clear();
-                s.floats.Clear();
-                s.strings.Clear();
-                Write();
-            }
-        }
-
         // A key holds one value of one type; setting it under another type replaces it.
         private static void Remove(Store s, string key)
         {
@@ -116,17 +95,6 @@ namespace UnityEngine
                 Store s = Current;
                 Remove(s, key);
                 s.ints[key] = value;
-                Write();
-            }
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            lock (s_Lock)
-            {
-                Store s = Current;
-                Remove(s, key);
-                s.floats[key] = value;
                 Write();
             }
         }
@@ -153,34 +121,6 @@ namespace UnityEngine
             {
                 int v;
                 return Current.ints.TryGetValue(key, out v) ? v : defaultValue;
-            }
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            lock (s_Lock)
-            {
-                float v;
-                return Current.floats.TryGetValue(key, out v) ? v : defaultValue;
-            }
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            lock (s_Lock)
-            {
-                string v;
-                return Current.strings.TryGetValue(key, out v) ? v : defaultValue;
             }
         }
     }

@@ -59,12 +59,6 @@ namespace UnityEngine
             m_colors[name] = value;
         }
 
-        public Color GetColor(string name)
-        {
-            Color value;
-            return m_colors.TryGetValue(name, out value) ? value : new Color(0f, 0f, 0f, 0f);
-        }
-
         public void SetTexture(string name, Texture value)
         {
             m_textures[name] = value;
@@ -79,12 +73,6 @@ namespace UnityEngine
         public void SetTextureScale(string name, Vector2 value)
         {
             m_textureScales[name] = value;
-        }
-
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 value;
-            return m_textureScales.TryGetValue(name, out value) ? value : new Vector2(1f, 1f);
         }
 
         public void SetBuffer(string name, ComputeBuffer value)
@@ -138,11 +126,6 @@ namespace UnityEngine
                     m_normals = new Vector3[0];
                 }
             }
-        }
-
-        public Vector3[] normals
-        {
-            get { return (Vector3[])m_normals.Clone(); }
         }
 
         public int[] triangles
@@ -457,11 +440,6 @@ namespace UnityEngine
     public enum ComputeBufferType
     {
         Default = 0,
-        Raw = 1,
-        Append = 2,
-        Counter = 4,
-        Constant = 8,
-        Structured = 16,
         IndirectArguments = 256
     }
 
@@ -469,7 +447,6 @@ namespace UnityEngine
     public class ComputeBuffer : IDisposable
     {
         Array m_data;
-        bool m_valid = true;
 
         public ComputeBuffer(int count, int stride) : this(count, stride, ComputeBufferType.Default)
         {
@@ -509,14 +486,8 @@ namespace UnityEngine
             }
         }
 
-        public bool IsValid()
-        {
-            return m_valid;
-        }
-
         public void Release()
         {
-            m_valid = false;
             m_data = null;
         }
 
@@ -553,11 +524,7 @@ namespace UnityEngine
     // Immediate-mode drawing: nothing is kept.
     public static class GL
     {
-        public const int TRIANGLES = 4;
-        public const int TRIANGLE_STRIP = 5;
         public const int QUADS = 7;
-        public const int LINES = 1;
-        public const int LINE_STRIP = 2;
 
         public static void PushMatrix()
         {
@@ -607,11 +574,8 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine.Experimental.Rendering
 {
+    // No members: the scripts only import the namespace (using UnityEngine.Experimental.Rendering).
     public enum GraphicsFormat
     {
-        None = 0,
-        R8G8B8_UNorm = 6,
-        R8G8B8A8_UNorm = 8,
-        R8G8B8A8_SRGB = 4
     }
 }

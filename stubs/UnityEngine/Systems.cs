@@ -1,26 +1,17 @@
 // Stand-in for the Unity engine: Time, Debug, Application, Screen, Cursor, Resources, AssetBundle, SceneManager. Only the members the scripts call.
 using System;
-using System.Diagnostics;
 using System.IO;
 
 namespace UnityEngine
 {
     public static class Time
     {
-        private static readonly Stopwatch s_Clock = Stopwatch.StartNew();
-
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_Clock.Elapsed.TotalSeconds; }
-        }
 
         // One frame of dt seconds (called by Engine.Frame before the behaviours run).
         internal static void Advance(float dt)
@@ -52,29 +43,9 @@ namespace UnityEngine
             Write("", message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write("", message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("", string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Write("Warning: ", message);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            Write("Warning: ", message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Write("Warning: ", string.Format(format, args));
         }
 
         public static void LogError(object message)
@@ -82,34 +53,9 @@ namespace UnityEngine
             Write("Error: ", message);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            Write("Error: ", message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("Error: ", string.Format(format, args));
-        }
-
         public static void LogException(Exception exception)
         {
             Write("Exception: ", exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            Write("Exception: ", exception);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-            DrawLine(start, end, Color.white, 0f, true);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-            DrawLine(start, end, color, 0f, true);
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
@@ -121,15 +67,6 @@ namespace UnityEngine
         {
             Write("DrawLine: ", start + " -> " + end + " " + color);
         }
-    }
-
-    public enum RuntimePlatform
-    {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     public static class Application
@@ -185,41 +122,8 @@ namespace UnityEngine
             }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.LinuxPlayer; }
-        }
-
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
-        public static string productName
-        {
-            get { return "RadarViewer"; }
-        }
-
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-
-        // Set by Quit(); the player ends its loop when it sees it.
-        public static bool QuitRequested { get; private set; }
-
-        public static void Quit()
-        {
-            QuitRequested = true;
-        }
-
-        public static void Quit(int exitCode)
-        {
-            QuitRequested = true;
-        }
 
         public static void OpenURL(string url)
         {
@@ -277,11 +181,8 @@ namespace UnityEngine
     // A bundle holds no real assets here: each asset asked for is a blank object named after it.
     public class AssetBundle : Object
     {
-        internal string m_Path;
-
         internal AssetBundle(string path)
         {
-            m_Path = path;
             name = Path.GetFileName(path);
         }
 
@@ -298,38 +199,13 @@ namespace UnityEngine
             asset.name = name;
             return asset;
         }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-        }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return true; } }
-    }
-
-    // One scene, built by the player; loading another only prints.
+    // No members: the scripts only import the namespace (using UnityEngine.SceneManagement).
     public static class SceneManager
     {
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = "Main", buildIndex = 0 };
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            Debug.Log("SceneManager.LoadScene: " + sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Debug.Log("SceneManager.LoadScene: " + sceneBuildIndex);
-        }
     }
 }

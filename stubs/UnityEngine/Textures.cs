@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Texture, Texture2D, ImageConversion and Sprite. Only the members the scripts call; pixels and loaded bytes are kept, nothing is drawn.
+// Stand-in for the Unity engine: Texture, Texture2D, ImageConversion and Sprite. Only the members the scripts call; pixels and raw data are kept, nothing is drawn.
 using System;
 
 namespace UnityEngine
@@ -28,13 +28,12 @@ namespace UnityEngine
         }
     }
 
-    // Pixels are a real array (row 0 at the bottom, as in Unity). Raw data and encoded images are kept as
-    // given; raw data of the plain formats is decoded into pixels when a pixel is read.
+    // Pixels are a real array (row 0 at the bottom, as in Unity). Raw data is kept as given; raw data of
+    // the plain formats is decoded into pixels when a pixel is read.
     public class Texture2D : Texture
     {
         Color[] m_pixels;
         byte[] m_raw;
-        byte[] m_encoded;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
@@ -57,12 +56,6 @@ namespace UnityEngine
         }
 
         public TextureFormat format { get; private set; }
-
-        // The encoded PNG/JPEG bytes last given to LoadImage (null if none).
-        public byte[] encodedData
-        {
-            get { return m_encoded; }
-        }
 
         static int BytesPerPixel(TextureFormat f)
         {
@@ -162,7 +155,6 @@ namespace UnityEngine
                 m_height = 8;
                 m_pixels = null;
                 m_raw = null;
-                m_encoded = null;
                 return false;
             }
             m_width = w;
@@ -170,7 +162,6 @@ namespace UnityEngine
             format = f;
             m_pixels = null;
             m_raw = null;
-            m_encoded = (byte[])data.Clone();
             return true;
         }
 
@@ -237,7 +228,7 @@ namespace UnityEngine
 
     public static class ImageConversion
     {
-        // Takes the size from the PNG/JPEG header and keeps the bytes; the pixels are not decoded.
+        // Takes the size from the PNG/JPEG header; the pixels are not decoded.
         public static bool LoadImage(this Texture2D tex, byte[] data)
         {
             return tex.LoadImageData(data);

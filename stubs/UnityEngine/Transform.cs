@@ -280,48 +280,6 @@ namespace UnityEngine
                 position += TransformDirection(translation);
             }
         }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = m_localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 0f)
-            {
-                rotation = Quaternion.LookRotation(d, worldUp);
-            }
-        }
     }
 
     public sealed class RectTransform : Transform
@@ -407,24 +365,6 @@ namespace UnityEngine
         {
             get { return m_sizeDelta; }
             set { m_sizeDelta = value; }
-        }
-
-        public Vector2 anchorMin
-        {
-            get { return m_anchorMin; }
-            set { m_anchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_anchorMax; }
-            set { m_anchorMax = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_pivot; }
-            set { m_pivot = value; }
         }
 
         Vector2 Size()

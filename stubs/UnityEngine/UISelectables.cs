@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: UnityEngine.UI controls (Button, Toggle, ToggleGroup, Slider, Scrollbar, Dropdown,
+// Stand-in for the Unity engine: UnityEngine.UI controls (Button, Toggle, Slider, Scrollbar, Dropdown,
 // InputField). Only the members the scripts call. Setting a value fires onValueChanged when the value changes,
-// as in Unity; the WithoutNotify forms don't. Button.onClick is invoked by the player.
+// as in Unity. Button.onClick is invoked by the player.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -36,40 +36,12 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        private ToggleGroup m_Group;
         private bool m_IsOn;
 
         public bool isOn
         {
             get { return m_IsOn; }
             set { Set(value, true); }
-        }
-
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            Set(value, false);
-        }
-
-        // As Unity's: leaves the old group, joins the new one while active, and if on, turns the others off.
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                if (m_Group != null)
-                {
-                    m_Group.UnregisterToggle(this);
-                }
-                m_Group = value;
-                if (m_Group != null && isActiveAndEnabled)
-                {
-                    m_Group.RegisterToggle(this);
-                    if (m_IsOn)
-                    {
-                        m_Group.NotifyToggleOn(this);
-                    }
-                }
-            }
         }
 
         private void Set(bool value, bool sendCallback)
@@ -79,119 +51,10 @@ namespace UnityEngine.UI
                 return;
             }
             m_IsOn = value;
-            if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled)
-            {
-                // In a group that may not be all off, the last toggle on stays on.
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this, sendCallback);
-                }
-            }
-            // Fires only on a change: the group may have kept this toggle on.
-            if (sendCallback && m_IsOn == value)
+            if (sendCallback)
             {
                 onValueChanged.Invoke(m_IsOn);
             }
-        }
-
-        protected virtual void OnEnable()
-        {
-            if (m_Group != null)
-            {
-                m_Group.RegisterToggle(this);
-            }
-        }
-
-        protected virtual void OnDisable()
-        {
-            if (m_Group != null)
-            {
-                m_Group.UnregisterToggle(this);
-            }
-        }
-    }
-
-    public class ToggleGroup : UIBehaviour
-    {
-        public bool allowSwitchOff;
-
-        [NonSerialized] private List<Toggle> m_Toggles = new List<Toggle>();
-
-        public void RegisterToggle(Toggle toggle)
-        {
-            if (!m_Toggles.Contains(toggle))
-            {
-                m_Toggles.Add(toggle);
-            }
-        }
-
-        public void UnregisterToggle(Toggle toggle)
-        {
-            m_Toggles.Remove(toggle);
-        }
-
-        // Turns every other toggle of the group off.
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
-        {
-            foreach (Toggle other in m_Toggles.ToArray())
-            {
-                if (other == toggle)
-                {
-                    continue;
-                }
-                if (sendCallback)
-                {
-                    other.isOn = false;
-                }
-                else
-                {
-                    other.SetIsOnWithoutNotify(false);
-                }
-            }
-        }
-
-        public bool AnyTogglesOn()
-        {
-            foreach (Toggle toggle in m_Toggles)
-            {
-                if (toggle.isOn)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            List<Toggle> active = new List<Toggle>();
-            foreach (Toggle toggle in m_Toggles)
-            {
-                if (toggle.isOn)
-                {
-                    active.Add(toggle);
-                }
-            }
-            return active;
-        }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (Toggle toggle in m_Toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    toggle.isOn = false;
-                }
-                else
-                {
-                    toggle.SetIsOnWithoutNotify(false);
-                }
-            }
-            allowSwitchOff = oldAllowSwitchOff;
         }
     }
 
@@ -205,7 +68,6 @@ namespace UnityEngine.UI
 
         private float m_MinValue = 0f;
         private float m_MaxValue = 1f;
-        private bool m_WholeNumbers;
         private float m_Value;
 
         // Changing the range clamps the value again, firing onValueChanged if it moves, as Unity does.
@@ -235,37 +97,15 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                if (m_WholeNumbers != value)
-                {
-                    m_WholeNumbers = value;
-                    Set(m_Value, true);
-                }
-            }
-        }
-
         public float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value, true); }
-        }
-
-        public void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         private void Set(float input, bool sendCallback)
         {
             float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers)
-            {
-                newValue = Mathf.Round(newValue);
-            }
             if (m_Value == newValue)
             {
                 return;
@@ -292,11 +132,6 @@ namespace UnityEngine.UI
         {
             get { return m_Value; }
             set { Set(value, true); }
-        }
-
-        public void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         private void Set(float input, bool sendCallback)
@@ -347,11 +182,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
-        }
-
         public void RefreshShownValue()
         {
             if (captionText != null && m_Value >= 0 && m_Value < options.Count)
@@ -397,11 +227,6 @@ namespace UnityEngine.UI
         {
             get { return m_Text; }
             set { SetText(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
         }
 
         private void SetText(string input, bool sendCallback)
