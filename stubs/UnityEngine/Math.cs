@@ -1156,105 +1156,12 @@ namespace UnityEngine
         }
     }
 
-    public enum GradientMode
-    {
-        Blend = 0,
-        Fixed = 1,
-    }
-
-    public struct GradientColorKey
-    {
-        public Color color;
-        public float time;
-
-        public GradientColorKey(Color col, float time)
-        {
-            color = col;
-            this.time = time;
-        }
-    }
-
-    public struct GradientAlphaKey
-    {
-        public float alpha;
-        public float time;
-
-        public GradientAlphaKey(float alpha, float time)
-        {
-            this.alpha = alpha;
-            this.time = time;
-        }
-    }
-
-    // Unity's default gradient is white at both ends.
+    // Unity's default gradient, white at both ends: the scripts set no keys on theirs.
     public class Gradient
     {
-        private GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
-        private GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-
-        public GradientMode mode = GradientMode.Blend;
-
         public Color Evaluate(float time)
         {
-            time = Mathf.Clamp01(time);
-            Color c = Color.white;
-            if (m_ColorKeys.Length > 0)
-            {
-                int i = 0;
-                while (i < m_ColorKeys.Length && m_ColorKeys[i].time < time)
-                {
-                    i++;
-                }
-                if (i == 0)
-                {
-                    c = m_ColorKeys[0].color;
-                }
-                else if (i == m_ColorKeys.Length)
-                {
-                    c = m_ColorKeys[i - 1].color;
-                }
-                else if (mode == GradientMode.Fixed)
-                {
-                    c = m_ColorKeys[i].color;
-                }
-                else
-                {
-                    GradientColorKey k0 = m_ColorKeys[i - 1];
-                    GradientColorKey k1 = m_ColorKeys[i];
-                    float span = k1.time - k0.time;
-                    c = Color.Lerp(k0.color, k1.color, span > 0f ? (time - k0.time) / span : 1f);
-                }
-            }
-            float alpha = 1f;
-            if (m_AlphaKeys.Length > 0)
-            {
-                int i = 0;
-                while (i < m_AlphaKeys.Length && m_AlphaKeys[i].time < time)
-                {
-                    i++;
-                }
-                if (i == 0)
-                {
-                    alpha = m_AlphaKeys[0].alpha;
-                }
-                else if (i == m_AlphaKeys.Length)
-                {
-                    alpha = m_AlphaKeys[i - 1].alpha;
-                }
-                else if (mode == GradientMode.Fixed)
-                {
-                    alpha = m_AlphaKeys[i].alpha;
-                }
-                else
-                {
-                    GradientAlphaKey k0 = m_AlphaKeys[i - 1];
-                    GradientAlphaKey k1 = m_AlphaKeys[i];
-                    float span = k1.time - k0.time;
-                    alpha = Mathf.Lerp(k0.alpha, k1.alpha, span > 0f ? (time - k0.time) / span : 1f);
-                }
-            }
-            c.a = alpha;
-            return c;
+            return Color.white;
         }
     }
 }
