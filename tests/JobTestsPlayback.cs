@@ -157,6 +157,15 @@ public class JobTestsPlayback
         }
     }
 
+    // Feature_TrackIngBoxID, whose refreshes ("OpenTrackingBox") drive the recording and fill-back panels.
+    static void AddTrackingBoxes(SingletonManager manager)
+    {
+        var boxes = Play.Part<Feature_TrackIngBoxID>(manager.gameObject);
+        boxes.TrackingBoxParentObj = new GameObject("Boxes");
+        boxes.TrackingBoxPrefab = new GameObject("TrackingBox");
+        boxes.TrackingBoxPrefab.SetActive(false);
+    }
+
     [Fact]
     public void Job12_FillBack_SendsTheTypedRange_ShowsTheServersAnswer_AndABinEntryAsksForItsFile()
     {
@@ -165,10 +174,7 @@ public class JobTestsPlayback
         files[1] = Bin("b.bin", 1, 101, 250);
         ManageData.instance._singleFileInfoArr = new SingleFileInfoArr { fileInfoSize = 2, fileInfo = files };
         SingletonManager manager = Managers();
-        var boxes = Play.Part<Feature_TrackIngBoxID>(manager.gameObject);
-        boxes.TrackingBoxParentObj = new GameObject("Boxes");
-        boxes.TrackingBoxPrefab = new GameObject("TrackingBox");
-        boxes.TrackingBoxPrefab.SetActive(false);
+        AddTrackingBoxes(manager);
         RechargeData_2D recharge = Play.Place<RechargeData_2D>("RechargeData");
         SingleBinBackData list = Play.Place<SingleBinBackData>("SingleBinBackData");
         list.bindataPrefabObj = Play.Place<BinDataInfoProperty>("BinDataInfo").gameObject;
@@ -222,10 +228,7 @@ public class JobTestsPlayback
         ManageData.instance.SetingLabel.Clear();
         ManageData.instance._LanguagesID = 1;
         SingletonManager manager = Managers();
-        var boxes = Play.Part<Feature_TrackIngBoxID>(manager.gameObject);
-        boxes.TrackingBoxParentObj = new GameObject("Boxes");
-        boxes.TrackingBoxPrefab = new GameObject("TrackingBox");
-        boxes.TrackingBoxPrefab.SetActive(false);
+        AddTrackingBoxes(manager);
         OnlineData_2D online = Play.Place<OnlineData_2D>("OnlineData");
         BackDataRadarActionerror faults = Play.Place<BackDataRadarActionerror>("RadarActionerror");
         for (int i = 0; i < 20; i++)
