@@ -314,7 +314,7 @@ public static class Commands
             case Image i when i.sprite != null && i.sprite.texture != null: return " sprite=" + Size(i.sprite.texture);
             case RawImage r when r.texture != null: return " texture=" + Size(r.texture);
             case Camera cam: return cam.orthographic ? " camera ortho size=" + cam.orthographicSize.ToString(Inv) : " camera fov=" + cam.fieldOfView.ToString(Inv);
-            case MeshFilter f when f.sharedMesh != null: return " mesh=" + f.sharedMesh.vertexCount + " vertices";
+            case MeshFilter f when f.sharedMesh != null: return " mesh=" + f.sharedMesh.vertexCount + " vertices " + f.sharedMesh.triangles.Length / 3 + " triangles";
             case LineRenderer l:
                 var points = Enumerable.Range(0, l.positionCount).Select(i => V(l.GetPosition(i))).ToList();
                 return " line=" + points.Count + " points" + (points.Count > 0 ? " " + string.Join(" ", points.Take(3)) + (points.Count > 3 ? " ... " + points.Last() : "") : "");
@@ -331,6 +331,13 @@ public static class Commands
         {
             ComputeBuffer b = m.GetBuffer(buffer);
             if (b != null) sb.Append(' ').Append(buffer).Append('=').Append(b.count);
+        }
+        ComputeBuffer positions = m.GetBuffer("positionBuffer");
+        if (positions != null && m.drawnFrame > 0 && Time.frameCount - m.drawnFrame <= 3)
+        {
+            var data = new Vector4[positions.count];
+            positions.GetData(data);
+            sb.Append(" drawn=").Append(data.Count(v => v != Vector4.zero)).Append(" points");
         }
         foreach (string texture in new[] { "_BaseColor", "_MainTex" })
         {

@@ -29,6 +29,7 @@ public class Feature_GuardBar : MonoBehaviour
     void Start()
     {
         enumerator = Feature_DrawGuardBarLine();
+        InitGuardObjectPool();
         MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(SwitchGuardBarLine);
     }
 
@@ -87,6 +88,7 @@ public class Feature_GuardBar : MonoBehaviour
             lineRenderer_A.DrawGuardBarLine(Singleton<ManageData>.instance._guardRailList.guardrails[0]);
             lineRenderer_B.gameObject.SetActive(true);
             lineRenderer_B.DrawGuardBarLine(Singleton<ManageData>.instance._guardRailList.guardrails[1]);               
+            DrawGuardBoxs();
             }
         }
     }

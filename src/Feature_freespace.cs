@@ -36,6 +36,9 @@ public class Feature_freespace : MonoBehaviour
     void Start()
     {
         enumerator = DrawFreespaceLine();
+        WorkerthreadCC = new Thread(GetPointsData);
+        WorkerthreadCC.Start();
+        StartCoroutine(DrawMesh());
         SingletonManager.Instance.AttachMethod(OpenFreespaceArea_outline);
         SingletonManager.Instance.AttachMethod(CloseFreespaceArea_outline);
     }

@@ -21,6 +21,7 @@ public class PlayerVideo : MonoBehaviour
         Debug.Log("frameRate:" + VP.frameRate);
         Debug.Log("frameCount:" + VP.frameCount);
         Debug.Log("width:" + VP.width + "height:" + VP.height);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(OnPlayVideo);
     }
     private void OnPlayVideo()
     {

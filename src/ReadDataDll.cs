@@ -41,6 +41,7 @@ public class ReadDataDll : MonoBehaviour
         Oninitstatus();
 
         enumerator = GetData();
+        StartCoroutine(enumerator);
     }
 
     System.Collections.IEnumerator GetData()

@@ -1,6 +1,6 @@
 /*
  * Six toggles each write a ushort into their own ManageData field: the toggle's index, 0 to 5,
- * when on, and 100 when off. The enable toggle gets a listener that does nothing. Listeners fire
+ * when on, and 100 when off. The enable toggle starts the ghost cloud when on and stops it when off. Listeners fire
  * only on change, so the fields keep their existing values until a toggle is first used.
  */
 using UnityEngine;
@@ -25,9 +25,8 @@ public class SetMultiplePointClouldProperty : UIDrag
     {
 
         toggleEnable.onValueChanged.RemoveAllListeners();
-        // The body is empty, so flipping the enable toggle changes no shared state.
         toggleEnable.onValueChanged.AddListener(delegate (bool value) {
-           
+            SingletonManager.Instance.InvokeMethod(value ? "StartGhostPoint" : "StopGhostPoint");
         });
 
         toggle_index_0.onValueChanged.RemoveAllListeners();

@@ -262,6 +262,7 @@ public class SetingUIstatus : MonoBehaviour
             {
                 Singleton<ManageData>.instance.Is_DisPlay_FreeSpace_Area = false;
                 SingletonManager.Instance.InvokeMethod("CloseFreespaceArea");
+                SingletonManager.Instance.InvokeMethod("CloseFreespaceArea_outline");
                 SingletonManager.Instance.InvokeMethod<object>("subscriberActionEvent",
                     SubscriberTopicType.unsub_S2C_ResponseFramesFreeSpace);
                 Debug.Log("关闭freespace 通行区域显示");
@@ -270,6 +271,7 @@ public class SetingUIstatus : MonoBehaviour
             {
                 Singleton<ManageData>.instance.Is_DisPlay_FreeSpace_Area = true;
                 SingletonManager.Instance.InvokeMethod("OpenFreespaceArea");
+                SingletonManager.Instance.InvokeMethod("OpenFreespaceArea_outline");
                 SingletonManager.Instance.InvokeMethod<object>("subscriberActionEvent",
                 SubscriberTopicType.sub_S2C_ResponseFramesFreeSpace);
                 Debug.Log("开启freespace 通行区域显示");

@@ -53,6 +53,7 @@ public class StatemachineLogic : MonoBehaviour
         Application.targetFrameRate = 45;
         Application.runInBackground = true;
         InvokeRepeating("SystemStatemachineorModeUI", 1, 2f);
+        InvokeRepeating("OnHeartCount", 1, 3f);
     }
     private void InitActions()
     {

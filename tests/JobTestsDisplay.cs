@@ -163,6 +163,14 @@ public class JobTestsDisplay
             Assert.Equal(new Vector3(-13, 1, -3), poly._lineRenderer.GetPosition(1));
             Assert.Equal(new Vector3(-12, 1, 0), poly.PolyObJ.transform.position);
             Assert.Equal("5", poly.text_OBJID.text);
+
+            // The freespace-area setting draws the outline; the mesh triangulates the freespace polygon.
+            LineRenderer outline = Object.FindObjectOfType<Feature_freespace>().lineRenderer;
+            Assert.True(Play.Until(() => outline.positionCount == 3, 5));
+            Assert.Equal(new Vector3(-20, 0.01f, -5), outline.GetPosition(1));
+            MeshFilter mesh = null;
+            Assert.True(Play.Until(() => (mesh = GameObject.Find("MeshGameObject")?.GetComponent<MeshFilter>())?.sharedMesh.triangles.Length == 3, 5));
+            Assert.Equal(new Vector3(-20, 0, 5), mesh.sharedMesh.vertices[2]);
         }
         finally
         {
@@ -193,6 +201,8 @@ public class JobTestsDisplay
             };
             var rails = new GuardRailList { guardrails = new GuardRailInfoOpt[2] };
             rails.guardrails[0] = new GuardRailInfoOpt { vaild = 1, coef_0 = 5, start_x_m = 0, end_x_m = 60, guardrailpnt = new Point2D[130] };
+            rails.guardrails[0].guardrailpnt[0] = new Point2D { X = 10, Y = 5 };
+            rails.guardrails[0].guardrailpnt[1] = new Point2D { X = 20, Y = 5 };
             rails.guardrails[1] = new GuardRailInfoOpt { vaild = 0, guardrailpnt = new Point2D[130] };
             data._guardRailList = rails;
             data.Is_freespaceObstaclePoly_objID = true;
@@ -201,6 +211,8 @@ public class JobTestsDisplay
             Input.PressKeys(KeyCode.LeftControl, KeyCode.R);
             Engine.Frame(1 / 30f);
             Input.PressKeys(KeyCode.LeftControl, KeyCode.G);
+            Engine.Frame(1 / 30f);
+            Input.PressKeys(KeyCode.LeftControl, KeyCode.H);
             Engine.Frame(1 / 30f);
 
             Transform lanes = Object.FindObjectOfType<FeatureLanes>().lanelineParentOBJ;
@@ -218,11 +230,16 @@ public class JobTestsDisplay
             Assert.Equal("9", road.text_OBJID.text);
             Assert.Equal(new Vector3(-60, 1, -5), guard.lineRenderer_A.AllBone[30].position);
             Assert.False(guard.lineRenderer_B.GuardBarParentObJ.activeSelf);
+            // Ctrl+H: the guard points at the rail's points.
+            Assert.True(Play.Until(() => guard.guardParentOBJ_0.GetChild(1).gameObject.activeSelf));
+            Assert.Equal(new Vector3(-20, 0.5f, -5), guard.guardParentOBJ_0.GetChild(1).position);
+            Assert.False(guard.guardParentOBJ_0.GetChild(2).gameObject.activeSelf);
         }
         finally
         {
             data._all_RoadData = new All_RoadData();
             data._guardRailList = new GuardRailList();
+            data.Is_guardBar_Show_Box = false;
             data.Is_freespaceObstaclePoly_objID = false;
             data.Is_Display_Laneline = false;
             Engine.Quit();

@@ -60,6 +60,10 @@ public class JobTestsPlayback
         accu.instanceMaterial = new Material(Shader.Find("Standard"));
         map.instanceMaterial = new Material(Shader.Find("Standard"));
         accu.coloring_D = accu.coloring_XYZ = map.coloring_D = map.coloring_XYZ = new Gradient();
+        var ghost = Play.Part<InstanceGhostPointCloud>(root);
+        ghost.instanceMaterial = new Material(Shader.Find("Standard"));
+        ghost.typeColorVector4s.AddRange(new Vector4[6]);
+        var ghostPanel = Play.Place<SetMultiplePointClouldProperty>("GhostPanel");
         var points = new AccuPointCloud[40960];
         points[0] = new AccuPointCloud { X = 1, Y = 2, Z = 3, type = 2 };
         points[1] = new AccuPointCloud { X = 5000 };
@@ -84,6 +88,17 @@ public class JobTestsPlayback
             Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 2) != Vector4.zero));
             Assert.Equal(new Vector4(-4, 6, -5, ManageData.instance.PointCloudSize), Slot(map.instanceMaterial, "positionBuffer", 1));
             Assert.Equal(new Vector4(-7, 9, -8, ManageData.instance.PointCloudSize), Slot(map.instanceMaterial, "positionBuffer", 2));
+
+            // The ghost panel: with type 2 on, its enable toggle draws the type-2 points; off, the drawing stops.
+            ghostPanel.toggle_index_2.isOn = true;
+            ghostPanel.toggleEnable.isOn = true;
+            Assert.True(Play.Until(() => Slot(ghost.instanceMaterial, "positionBuffer", 0) != Vector4.zero && ghost.instanceMaterial.drawnFrame > 0));
+            Assert.Equal(new Vector4(-1, 3, -2, ManageData.instance.PointCloudSize), Slot(ghost.instanceMaterial, "positionBuffer", 0));
+            Assert.Equal(Vector4.zero, Slot(ghost.instanceMaterial, "positionBuffer", 1));
+            ghostPanel.toggleEnable.isOn = false;
+            int drawn = ghost.instanceMaterial.drawnFrame;
+            Frames(10);
+            Assert.Equal(drawn, ghost.instanceMaterial.drawnFrame);
         }
         finally
         {
@@ -91,6 +106,7 @@ public class JobTestsPlayback
             ManageData.instance.Is_Display_SingleFramePoint = false;
             ManageData.instance._accuPointDataFrame = new AccuPointDataFrame();
             ManageData.instance._responseFramesData = new ResponseFramesData();
+            ManageData.instance._Is_ShowghostPointCloud_2 = 100;
             Engine.Quit();
         }
     }

@@ -1,4 +1,5 @@
-// Test of the native data bridge on its stand-in (stubs/Native): DataExchangeDll reads back the info it wrote.
+// Test of the native data bridges on their stand-ins (stubs/Native): DataExchangeDll reads back the info it wrote,
+// ReadDataDll shows its count line.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,13 +8,15 @@ using Xunit;
 public class NativeStandInTests
 {
     [Fact]
-    public void DataExchangeDll_ReadsBackTheInfoItWrote()
+    public void DataExchangeDll_ReadsBackTheInfoItWrote_AndReadDataDllShowsItsCount()
     {
         DataExchangeData.WriteInfo(new int[20]);
         var go = new GameObject("DataExchangeDll");
         go.SetActive(false);
         DataExchangeDll exchange = go.AddComponent<DataExchangeDll>();
         exchange.textlog = new GameObject("log").AddComponent<Text>();
+        ReadDataDll reader = go.AddComponent<ReadDataDll>();
+        reader.text_log = new GameObject("readlog").AddComponent<Text>();
         go.SetActive(true);
         try
         {
@@ -22,6 +25,7 @@ public class NativeStandInTests
                 Engine.Frame(1 / 30f);
             }
             Assert.Equal("0:0:0:0", exchange.textlog.text);
+            Assert.Equal("GetCount-type:1ID:0", reader.text_log.text);
             for (int i = 0; i < 20; i++)
             {
                 Engine.Frame(1 / 30f);

@@ -1,12 +1,14 @@
 // Test of opening a recording: CommonFeature.Rechargemode invokes "OpenFile", OpenFileByWin32 runs the Win32 open
 // dialog (its stand-in stubs/Native/Comdlg32.c answers with RADARVIEWER_OPEN_FILE) and hands the file to
-// BackData_2D.OnLoadFileData, which asks the server for playback and for the recording's folder.
+// BackData_2D.OnLoadFileData, which asks the server for playback and for the recording's folder, and to
+// PlayerVideo.OnPlayVideo, which plays a chosen video.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using BaiduAVP.Common;
 using DataSpace;
 using UnityEngine;
+using UnityEngine.Video;
 using Xunit;
 
 public class OpenRecordingTests
@@ -30,6 +32,8 @@ public class OpenRecordingTests
         }
     }
 
+    VideoPlayer video;
+
     void OpenRecording(string answer, out OpenFileByWin32 open)
     {
         SysStatus kept = ManageData.instance._locationSysStatus;
@@ -45,6 +49,11 @@ public class OpenRecordingTests
             open = managers.AddComponent<OpenFileByWin32>();
             manager.AttachMethod<string, byte[]>(ZMQSendMoreData);
             CommonFeature common = Play.Place<CommonFeature>("MainUI");
+            var player = new GameObject("Video");
+            player.SetActive(false);
+            video = player.AddComponent<VideoPlayer>();
+            player.AddComponent<PlayerVideo>().openFileByWin = open;
+            player.SetActive(true);
             Play.Place<BackData_2D>("BackData");
             Engine.Frame(1 / 30f);
 
@@ -81,6 +90,23 @@ public class OpenRecordingTests
         finally
         {
             Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void Rechargemode_WithAVideoChosen_PlaysIt()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "radarviewer-" + Guid.NewGuid().ToString("N") + ".avi");
+        File.WriteAllBytes(file, new byte[16]);
+        try
+        {
+            OpenRecording(file, out OpenFileByWin32 open);
+
+            Assert.Equal("file://" + file, video.url);
+        }
+        finally
+        {
+            File.Delete(file);
         }
     }
 

@@ -12,6 +12,7 @@ public class PlayerStartTests
         Application.SetStreamingAssetsPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets"));
         ManageData.instance._ip = null;
         ManageData.instance.networkMode = -1;
+        ManageData.instance.HeartCount = 0;
         Play.BuildScene();
         try
         {
@@ -32,6 +33,16 @@ public class PlayerStartTests
             }
             Assert.Equal("Settings", ManageData.instance._Localization_English["Settings"]);
             Assert.True(ManageData.instance._allradarActionerror.ContainsKey("2"));
+
+            // No heartbeat from a server: the connect-server popup shows; heartbeats hide it at the next count.
+            var popup = ((MainUI_2D)ui).RectTransformServerPopup;
+            Assert.True(popup.activeSelf);
+            ManageData.instance.HeartCount += 3;
+            for (int i = 0; i < 100; i++)
+            {
+                Engine.Frame(1 / 30f);
+            }
+            Assert.False(popup.activeSelf);
         }
         finally
         {

@@ -54,6 +54,9 @@ namespace UnityEngine
 
         public bool enableInstancing { get; set; }
 
+        // The frame of the last instanced draw with this material (0: never drawn).
+        public int drawnFrame { get; internal set; }
+
         public void SetColor(string name, Color value)
         {
             m_colors[name] = value;
@@ -497,7 +500,7 @@ namespace UnityEngine
         }
     }
 
-    // Nothing is drawn: the last call and the number of calls are recorded.
+    // Nothing is drawn: the last call, the number of calls and each material's last drawn frame are recorded.
     public static class Graphics
     {
         public static int drawCallCount { get; private set; }
@@ -518,6 +521,7 @@ namespace UnityEngine
             lastMaterial = material;
             lastBounds = bounds;
             lastArgsBuffer = bufferWithArgs;
+            material.drawnFrame = Time.frameCount;
         }
     }
 

@@ -5,7 +5,7 @@ namespace BaiduAVP.Common
 {
     /// <summary>
     /// Opens a recording through the Win32 file dialog (DialogShow), keeps its path and hands it to
-    /// BackData_2D.OnLoadFileData, which requests the folder holding the chosen file.
+    /// BackData_2D.OnLoadFileData, which requests the folder holding the chosen file, and to PlayerVideo.OnPlayVideo.
     /// </summary>
     public class OpenFileByWin32 : MonoBehaviour
     {
@@ -30,6 +30,7 @@ namespace BaiduAVP.Common
             {
                 FilePath = dialog.lpstrFile;
                 MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<string>("OnLoadFileData", FilePath);
+                MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("OnPlayVideo");
             }
         }
     }
