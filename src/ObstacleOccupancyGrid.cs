@@ -161,7 +161,7 @@ public class ObstacleOccupancyGrid : MonoBehaviour
                         else
                         {
 
-                            Hidepoints(index);
+                            Hidepoints(index + 1);
                         }
                     }
                    

@@ -102,7 +102,7 @@ public class SetingRadarCameraProjectionProperty : UIDrag
         inputField_Camera.onValueChanged.RemoveAllListeners();
         inputField_Camera.onValueChanged.AddListener((string value) => {
             float.TryParse(value, out float val);
-            cam.fieldOfView = val;
+            cam.fieldOfView = filedOfView = val;
         });
 
         buttonSave.onClick.RemoveAllListeners();

@@ -69,7 +69,7 @@ public class SetingSingleBinProperty : UIDrag
         {
             if (Singleton<ManageData>.instance._singleFileInfoArr.fileInfo != null)
             {
-                binindex_ID = (binindex_ID - 1) % Singleton<ManageData>.instance._singleFileInfoArr.fileInfoSize;
+                binindex_ID = (binindex_ID - 1 + Singleton<ManageData>.instance._singleFileInfoArr.fileInfoSize) % Singleton<ManageData>.instance._singleFileInfoArr.fileInfoSize;
                 SendBinEvent(Mathf.Abs(binindex_ID));
                 Debug.Log("上一个：" + Mathf.Abs(binindex_ID).ToString());
             }

@@ -137,20 +137,20 @@ public class SetingUIstatus : MonoBehaviour
         //点云模式 参数调整8 11
         toggle_Bandwidthmode1.onValueChanged.RemoveAllListeners();
         toggle_Bandwidthmode1.onValueChanged.AddListener((bool value) => {
-            Singleton<ManageData>.instance.Is_bandwidth_mode_1 = value;
+            Singleton<ManageData>.instance.pointcloud_bandwidth_mode_1 = value ? (byte)1 : (byte)0;
         });
 
         toggle_Bandwidthmode2.onValueChanged.RemoveAllListeners();
         toggle_Bandwidthmode2.onValueChanged.AddListener((bool value) => {
-            Singleton<ManageData>.instance.Is_bandwidth_mode_2 = value;
+            Singleton<ManageData>.instance.pointcloud_bandwidth_mode_2 = value ? (byte)2 : (byte)0;
         });
 
-        inputField_Is_Peak.text = Singleton<ManageData>.instance.is_peak.ToString();
+        inputField_Is_Peak.text = Singleton<ManageData>.instance.pointcloud_Is_peak.ToString();
         inputField_Is_Peak.onValueChanged.RemoveAllListeners();
         inputField_Is_Peak.onValueChanged.AddListener((string value) => {
-            int.TryParse(value, out int temp);
-            Singleton<ManageData>.instance.is_peak = temp;
-            Debug.Log(Singleton<ManageData>.instance.is_peak);
+            byte.TryParse(value, out byte temp);
+            Singleton<ManageData>.instance.pointcloud_Is_peak = temp;
+            Debug.Log(Singleton<ManageData>.instance.pointcloud_Is_peak);
         });
 
 

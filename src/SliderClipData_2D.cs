@@ -174,8 +174,8 @@ public class SliderClipData_2D : MonoBehaviour
     }
     private void LockEndInde()
     {
-    	sliderRight.value = ManageData.instance._frameCount.frameCount - ManageData.instance._responseFramesData.dataFrame.id;
-        endIndex = (int)(sliderRight.maxValue - sliderRight.value);
+    	sliderRight.value = sliderRight.maxValue - ManageData.instance._responseFramesData.dataFrame.id + sliderRight.minValue;
+        endIndex = (int)sliderRight.value;
         inputFieldEnd.text = ManageData.instance._responseFramesData.dataFrame.id.ToString();
     }
 
@@ -202,7 +202,7 @@ public class SliderClipData_2D : MonoBehaviour
     {
         float result;
         float.TryParse(inputFieldEnd.text,out result);
-        sliderRight.value = sliderRight.maxValue - result;
+        sliderRight.value = sliderRight.maxValue - result + sliderRight.minValue;
         endIndex = ( int )sliderRight.value;
         ManageData.instance._StartFrameID = ( int )( sliderRight.maxValue - endIndex + sliderRight.minValue );
         ManageData.instance._BackStatus =3;

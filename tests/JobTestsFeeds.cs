@@ -153,6 +153,15 @@ public class JobTestsFeeds
     }
 
     [Fact]
+    public void PointFilter_MotionStatusSwitchedOff_HidesExactlyThePointsOfThatMotionStatus()
+    {
+        var moving = new PointCloudV4 { motion_status = 1, type = 2 };
+        var still = new PointCloudV4 { motion_status = 2, type = 1 };
+        Assert.False(Seting.pointcloud.SetingPointCloudV4.ShowldDisplay(moving, 0, 2, 3));
+        Assert.True(Seting.pointcloud.SetingPointCloudV4.ShowldDisplay(still, 0, 2, 3));
+    }
+
+    [Fact]
     public void JsonViewTwo_RefreshesTheRowsOfTheChosenDataType_FromTheFrame()
     {
         var root = new GameObject("jsonview", typeof(RectTransform));

@@ -173,6 +173,58 @@ public class JobTestsPlayback
         }
     }
 
+    [Fact]
+    public void Job11_ClipEnd_LockedAtAFrameOrTyped_IsThatFrame()
+    {
+        ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = new DataFrame { id = 4 } };
+        ManageData.instance._frameCount = new FrameCount { frameStartIndex = 1, frameCount = 300 };
+        Managers();
+        SliderClipData_2D clip = Play.Place<SliderClipData_2D>("ClipData");
+        try
+        {
+            Frames(1);
+            clip.buttonClipData.onClick.Invoke();
+            clip.endindexButton.onClick.Invoke();
+            clip.SaveClipData();
+            Assert.Equal((1, 4), (Sent<PlayBackSectionData>("C2S_PlayBackSectionData")[0].StartTime, Sent<PlayBackSectionData>("C2S_PlayBackSectionData")[0].EndTime));
+            clip.SetRightNextFrame();
+            clip.inputFieldEnd.text = "3";
+            clip.SubmitinputFieldEnd();
+            Assert.Equal(new[] { 4, 3 }, Sent<PlayBackStatus>("C2S_RequestPlayBackStatus").ConvertAll(s => s.StartFrameID).ToArray());
+        }
+        finally
+        {
+            ManageData.instance._responseFramesData = new ResponseFramesData();
+            ManageData.instance._frameCount = new FrameCount();
+            Engine.Quit();
+        }
+    }
+
+    [Fact]
+    public void Job11_PreviousBin_FromTheFirst_IsTheLast()
+    {
+        var files = new SingleFileInfo[200];
+        files[0] = Bin("a.bin", 0, 1, 100);
+        files[1] = Bin("b.bin", 1, 101, 250);
+        files[2] = Bin("c.bin", 2, 251, 300);
+        ManageData.instance._singleFileInfoArr = new SingleFileInfoArr { fileInfoSize = 3, fileInfo = files };
+        Managers();
+        SetingSingleBinProperty bins = Play.Place<SetingSingleBinProperty>("SingleBin");
+        try
+        {
+            Frames(1);
+            bins.button_lastBin.onClick.Invoke();
+            Assert.Equal(2, Sent<SingleFileInfo>("C2S_RequestSinglePathFiles")[0].fileId);
+            Assert.Equal("c.bin", bins.text_CurrentCotent.text);
+        }
+        finally
+        {
+            ManageData.instance._singleFileInfoArr = new SingleFileInfoArr();
+            ManageData.instance._frameCount = new FrameCount();
+            Engine.Quit();
+        }
+    }
+
     // Feature_TrackIngBoxID, whose refreshes ("OpenTrackingBox") drive the recording and fill-back panels.
     static void AddTrackingBoxes(SingletonManager manager)
     {

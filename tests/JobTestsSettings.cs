@@ -1,5 +1,5 @@
 // Tests of the jobs: display settings and language (14), radar system data (15), picking and measuring (16),
-// camera views (17).
+// camera views (17), and the settings the point cloud (4) and the radar-on-camera projection (10) read.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -96,6 +96,58 @@ public class JobTestsSettings : IDisposable
     }
 
     [Fact]
+    public void SettingsPage_BandwidthAndPeakControls_FilterTheDrawnPoints()
+    {
+        ManageData data = ManageData.instance;
+        try
+        {
+            Play.BuildScene();
+            Run(2.5f);
+            var settings = GameObject.Find("Settings").GetComponent<SetingUIstatus>();
+            settings.toggle_Bandwidthmode1.isOn = true;
+            settings.toggle_Bandwidthmode1.isOn = false;
+            settings.inputField_Is_Peak.text = "0";
+            data.Is_DisPlay_Cloud = data.Is_Display_SingleFramePoint = data.Is_PointCloudPopupSeting = true;
+            var points = new PointCloudV4[15000];
+            points[0] = new PointCloudV4 { X = 1, motion_status = 1, bandwidth_mode = 1 };
+            points[1] = new PointCloudV4 { X = 2, motion_status = 1, bandwidth_mode = 2 };
+            points[2] = new PointCloudV4 { X = 3, motion_status = 1, bandwidth_mode = 2, Is_peak = 1 };
+            data._responseFramesData = new ResponseFramesData { dataFrame = new DataFrame { pointcloudlength = 3, pointClouds = points } };
+            data._pointCloudConfigurationCount = -1;
+            Assert.True(Play.Until(() => data._pointCloudConfigurationCount == 1));
+        }
+        finally
+        {
+            Engine.Quit();
+        }
+    }
+
+    [Fact]
+    public void CameraProjection_ATypedFieldOfView_SurvivesANudge_AndIsSaved()
+    {
+        string keptAssets = Application.streamingAssetsPath;
+        Application.SetStreamingAssetsPath(prefsFolder);
+        Directory.CreateDirectory(prefsFolder);
+        string config = Path.Combine(prefsFolder, "RadarCameraProjection");
+        File.WriteAllText(config, "\"CameraProjection_posX\":0,\"CameraProjection_posY\":0,\"CameraProjection_fieldOfView\":30");
+        var panel = Play.Place<SetingRadarCameraProjectionProperty>("Projection");
+        try
+        {
+            Assert.True(Play.Until(() => panel.cam.fieldOfView == 30));
+            panel.inputField_Camera.text = "42";
+            panel.buttonRIGHT.onClick.Invoke();
+            Assert.Equal(42f, panel.cam.fieldOfView);
+            panel.buttonSave.onClick.Invoke();
+            Assert.Contains("\"CameraProjection_fieldOfView\": 42.0", File.ReadAllText(config));
+        }
+        finally
+        {
+            Application.SetStreamingAssetsPath(keptAssets);
+            Engine.Quit();
+        }
+    }
+
+    [Fact]
     public void RadarSystemData_FromTheServer_ShowsInTheUnfoldedLayers_AndCopiesAsJson()
     {
         const string feed = @"[{""topic"": ""S2C_Radar_System_Data_T"", ""value"": {""header"": {""frame_cnt"": 4242},
@@ -149,8 +201,8 @@ public class JobTestsSettings : IDisposable
     {
         ManageData data = ManageData.instance;
         var points = new PointCloudV4[15000];
-        points[0] = new PointCloudV4 { X = 10, Y = 2, Z = 0, SNR_dB = 17, type = 1, bandwidth_mode = 1 };
-        points[1] = new PointCloudV4 { X = 20, Y = -3, Z = 0, type = 1, bandwidth_mode = 1 };
+        points[0] = new PointCloudV4 { X = 10, Y = 2, Z = 0, SNR_dB = 17, motion_status = 1, bandwidth_mode = 1 };
+        points[1] = new PointCloudV4 { X = 20, Y = -3, Z = 0, motion_status = 1, bandwidth_mode = 1 };
         data._responseFramesData = new ResponseFramesData { dataFrame = new DataFrame { radarID = 7, pointcloudlength = 2, pointClouds = points,
             tboxlength = new int[15], AlltrackingBoxes = new TrackBoxs[15] } };
         data._sysStatus = new SysStatus { mode = 3 };

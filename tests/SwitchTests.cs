@@ -43,6 +43,38 @@ public class SwitchTests
         }
     }
 
+    [Fact]
+    public void ObstacleGrid_HoldsEveryCellOfItsInput()
+    {
+        var root = new GameObject("obstacles");
+        root.SetActive(false);
+        SingletonManager manager = root.AddComponent<SingletonManager>();
+        var grid = root.AddComponent<ObstacleOccupancyGrid>();
+        grid.instanceMaterial = new Material(Shader.Find("Standard"));
+        ManageData data = ManageData.instance;
+        data._occupancyObstacleV3 = new List<List<Vector2Int>> { new List<Vector2Int> { new Vector2Int(2, 3), new Vector2Int(4, 5) } };
+        data.Is_Display_SingleFramePoint = true;
+        root.SetActive(true);
+        try
+        {
+            Engine.Frame(1 / 30f);
+            manager.InvokeMethod("StartObstaclesOccupancyGrid");
+            Assert.True(Play.Until(() => grid.instanceMaterial.drawnFrame > 0));
+            Thread.Sleep(100);
+            Play.Until(() => false, 0.2f);
+            var positions = new Vector4[100];
+            grid.instanceMaterial.GetBuffer("positionBuffer").GetData(positions);
+            Assert.Equal(2 * 6, System.Array.FindAll(positions, p => p != Vector4.zero).Length);
+        }
+        finally
+        {
+            grid.CloseThread_Accu();
+            data._occupancyObstacleV3 = new List<List<Vector2Int>>();
+            data.Is_Display_SingleFramePoint = false;
+            Object.DestroyImmediate(root);
+        }
+    }
+
     readonly List<object> topics = new List<object>();
     void subscriberActionEvent(object topic) { topics.Add(topic); }
 

@@ -81,9 +81,9 @@ namespace Seting.pointcloud
 
         public static bool ShowldDisplay(PointCloudV4 pointCloudV4,byte motion_status_1, byte motion_status_2, byte motion_status_3)
         {
-            // The same any-of match on type, with three slots; repeating a value makes a slot add
+            // The same any-of match on motion_status, with three slots; repeating a value makes a slot add
             // nothing.
-            return pointCloudV4.type == motion_status_1 || pointCloudV4.type == motion_status_2 || pointCloudV4.type == motion_status_3;
+            return pointCloudV4.motion_status == motion_status_1 || pointCloudV4.motion_status == motion_status_2 || pointCloudV4.motion_status == motion_status_3;
         }
 
         public static bool ShowldDisplay(PointCloudV4 pointCloudV4, byte toggle_bandwidth_mode_1, byte toggle_bandwidth_mode_2)
