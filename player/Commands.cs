@@ -312,6 +312,7 @@ public static class Commands
             case Scrollbar s: return " value=" + s.value.ToString(Inv);
             case Dropdown d: return " value=" + d.value;
             case Image i when i.sprite != null && i.sprite.texture != null: return " sprite=" + Size(i.sprite.texture);
+            case RawImage r when r.texture is Texture2D t: return " texture=" + Size(t) + " " + Painted(t) + " pixels painted";
             case RawImage r when r.texture != null: return " texture=" + Size(r.texture);
             case Camera cam: return cam.orthographic ? " camera ortho size=" + cam.orthographicSize.ToString(Inv) : " camera fov=" + cam.fieldOfView.ToString(Inv);
             case MeshFilter f when f.sharedMesh != null: return " mesh=" + f.sharedMesh.vertexCount + " vertices " + f.sharedMesh.triangles.Length / 3 + " triangles";
@@ -345,6 +346,19 @@ public static class Commands
             if (t != null) sb.Append(' ').Append(texture).Append('=').Append(Size(t));
         }
         return sb.ToString();
+    }
+
+    static int Painted(Texture2D t)
+    {
+        int n = 0;
+        for (int y = 0; y < t.height; y++)
+        {
+            for (int x = 0; x < t.width; x++)
+            {
+                if (t.GetPixel(x, y).a > 0) n++;
+            }
+        }
+        return n;
     }
 
     static string Size(Texture t)

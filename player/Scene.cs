@@ -76,6 +76,7 @@ public static class Scene
 
         ("Canvas", null, "Canvas", true),
         ("MainUI", "Canvas", "MainUI_2D CommonFeature SimMain2D", true),
+        ("Popup2", "MainUI", "LabelHintOptionProperty", false),
         ("BackData", "Canvas", "BackData_2D SliderClipData_2D", true),
         ("OnlineData", "Canvas", "OnlineData_2D", true),
         ("RechargeData", "Canvas", "RechargeData_2D", true),
@@ -100,6 +101,12 @@ public static class Scene
         ("JsonViewMove", "JsonView", "ScrollRect Json_View_Move", true),
         ("JsonViewTwo", "Canvas", "Feature_JsonView_Two", true),
         ("ScrollNew", "Canvas", "ScrollNew", true),
+        ("ToolTip", "Canvas", "ToolTip", true),
+        ("ToolTipRect", "ToolTip", "", false),
+        ("ToolTipText", "ToolTipRect", "Text", true),
+        ("ListTitle", "Canvas", "Title_itemProperty", true),
+        ("Tools", "Canvas", "ManUITools_Popup", true),
+        ("SelectionBrush", "Canvas", "SelectionBrush", true),
         ("PortCheckPopup", "Canvas", "Popup_CheckPortProperty", true),
         ("Settings", "Canvas", "SetingUIstatus LocalizationSetupUI", true),
         ("SetMultipleTrackBoxProperty", "Settings", "SetMultipleTrackBoxProperty", true),
@@ -139,8 +146,16 @@ public static class Scene
         ["FeatureRadarProjection._cameraRadarProjection"] = "=RadarProjectionCamera",
         ["FeatureRadarProjection.prefabPoint"] = "prefab=RadarPoint Image",
         ["SetingRadarCameraProjectionProperty.cam"] = "=RadarProjectionCamera",
+        ["SetingRadarCameraProjectionProperty.radarCameraProjectionObjs"] = "=RadarProjectionContent",
+        ["FeatureRadarProjection.contentObj"] = "=RadarProjectionContent",
+        ["ToolTip.toolTipRectTransform"] = "=ToolTipRect",
+        ["ToolTip.toolTiptext"] = "=ToolTipText",
+        ["ManUITools_Popup.Toos_Main_popupRect"] = "off",
+        ["ManUITools_Popup.allpopup"] = "3*",
+        ["SelectionBrush.drawingArea"] = "off",
+        ["SelectionBrush.imageMouseCursor"] = "off",
         ["Feature_LabelSeting.canvas"] = "=LabelCanvas off",
-        ["Feature_LabelRead.All_TitleObjs"] = "1*",
+        ["Feature_LabelRead.All_TitleObjs"] = "2* LabelTitleProperty",
         ["Feature_LabelRead.All_LabelToggleBase"] = "12* LabelProperty",
         ["LabelProperty.AllSelectLabel"] = "10*",
         ["SetMultipleSensorIDProperty.PointCloudPopupOBJ"] = "=SetingPointClouldProperty",
@@ -220,20 +235,51 @@ public static class Scene
                 Add(layers[13].AllChildUIs[j], typeof(JsonViewLayerKeyNameProperty));
             }
         },
-        // The label toggles are cached under "key-n": each group needs its own key.
+        // The label toggles are cached under "key-n": each group needs its own key. Title 0 is over the car type's
+        // group 4 (CarTypeitemDisable hides the two together), title 1 over the other groups; each hides the other's.
         ["Feature_LabelSeting"] = c =>
         {
-            var groups = ((Feature_LabelSeting)c).All_LabelToggleBase;
+            var labels = (Feature_LabelSeting)c;
+            var groups = labels.All_LabelToggleBase;
             for (int i = 0; i < groups.Count; i++)
             {
                 groups[i].GetComponent<LabelProperty>().hierarchyKey = (i + 1).ToString();
             }
+            var carType = new List<GameObject> { groups[4] };
+            var others = groups.Where(g => g != groups[4]).ToList();
+            var titles = labels.All_TitleObjs.Select(t => t.GetComponent<LabelTitleProperty>()).ToList();
+            (titles[0].ALLchildObjs, titles[0].OtherALLchildObjs) = (carType, others);
+            (titles[1].ALLchildObjs, titles[1].OtherALLchildObjs) = (others, carType);
         },
         // The zoom range must hold the view presets' distances (up to 291, and 400 for the side view):
         // Update clamps to it every frame. The upper ends are those of the scripts' MapValue ranges.
         ["CameraOrbit"] = c => ((CameraOrbit)c).distanceMax = 400f,
         ["CameraOribt_LeftView"] = c => ((CameraOribt_LeftView)c).distanceMax = 500f,
-        ["Json_View_Move"] = c => Add(c.GetComponent<ScrollRect>().content.gameObject, typeof(GridLayoutGroup)),
+        ["Json_View_Move"] = c =>
+        {
+            Add(c.GetComponent<ScrollRect>().content.gameObject, typeof(GridLayoutGroup));
+            ((Json_View_Move)c).fixedCount = 10;
+        },
+        // Each list makes ten rows of its own row type.
+        ["Feature_JsonView_Two"] = c =>
+        {
+            var view = (Feature_JsonView_Two)c;
+            foreach (var (list, row) in new[] { (view.rectTransform_Point, "json_item_pointCloud_Property"),
+                (view.rectTransform_TrackingBox, "json_item_trackingBox_Property"), (view.rectTransform_Point_Select, "json_item_pointCloud_Select_Property") })
+            {
+                var scroll = list.GetComponent<LoopVerticalScrollRect>();
+                UnityEngine.Object.DestroyImmediate(scroll.rowTemplate);
+                scroll.rowTemplate = Obj(list.gameObject, "rowTemplate", Parse("prefab=" + row + " " + row));
+                scroll.totalCount = 10;
+            }
+        },
+        // The drawing area covers the screen.
+        ["SelectionBrush"] = c =>
+        {
+            RectTransform area = ((SelectionBrush)c).drawingArea.rectTransform;
+            area.sizeDelta = new Vector2(Screen.width, Screen.height);
+            area.position = new Vector3(Screen.width / 2f, Screen.height / 2f);
+        },
         ["MYWebSocketServer"] = c => ((MYWebSocketServer)c).ip = "127.0.0.1",
     };
 

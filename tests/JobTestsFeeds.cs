@@ -162,44 +162,46 @@ public class JobTestsFeeds
     }
 
     [Fact]
-    public void JsonViewTwo_RefreshesTheRowsOfTheChosenDataType_FromTheFrame()
+    public void JsonViews_TheScenesListsShowTheFramesValues_OfTheChosenDataType()
     {
-        var root = new GameObject("jsonview", typeof(RectTransform));
-        root.SetActive(false);
-        root.AddComponent<SingletonManager>();
-        var view = Fill(root.AddComponent<Feature_JsonView_Two>());
-        foreach (RectTransform list in new[] { view.rectTransform_Point, view.rectTransform_TrackingBox, view.rectTransform_Point_Select })
-        {
-            Fill(list.gameObject.AddComponent<LoopVerticalScrollRect>());
-        }
-        view.dropdown_DataType.options = new[] { "Point", "TrackingBox", "RadarActionerror", "PacketCount" }.Select(t => new Dropdown.OptionData(t)).ToList();
-        // The rows the loop scroll rect would hold, named by their index.
-        var points = new[] { "0", "1" }.Select(n => Row<json_item_pointCloud_Property>(view.rectTransform_Point.GetComponent<LoopVerticalScrollRect>().content, n)).ToArray();
-        var box = Row<json_item_trackingBox_Property>(view.rectTransform_TrackingBox.GetComponent<LoopVerticalScrollRect>().content, "0");
         ResponseFramesData kept = ManageData.instance._responseFramesData;
         ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = Frame(new[] { new PointCloudV4 { X = 3.5f, SNR_dB = 21 } }, new TrackingBox { ObjectId = 9, CenterX = 12.5f, associated_point_edge_pos_x_m = new[] { 1f, 2, 3 }, associated_point_edge_pos_y_m = new float[3] }) };
-        root.SetActive(true);
+        Play.BuildScene();
         try
         {
             Engine.Frame(1 / 30f);
+            var view = UnityEngine.Object.FindObjectOfType<Feature_JsonView_Two>();
+            // The rows each list makes, named by their index.
+            Transform points = view.rectTransform_Point.GetComponent<LoopVerticalScrollRect>().content;
+            Transform boxes = view.rectTransform_TrackingBox.GetComponent<LoopVerticalScrollRect>().content;
+            Assert.Equal(new[] { "0", "1" }, new[] { points.GetChild(0).name, points.GetChild(1).name });
+            var box = boxes.GetChild(0).GetComponent<json_item_trackingBox_Property>();
             view.dropdown_DataType.value = 1;
             Assert.True(Play.Until(() => box.Text_value_ObjectId.text == "9"));
             Assert.Equal(12.5f.ToString(), box.Text_value_CenterX.text);
             Assert.Equal("3", box.Text_value_edge_pos_2_x.text);
             Assert.False(view.rectTransform_Point.gameObject.activeSelf);
-            Assert.Equal("", points[0].text_x.text);
+            var point = points.GetChild(0).GetComponent<json_item_pointCloud_Property>();
+            Assert.Equal("", point.text_x.text);
 
             view.dropdown_DataType.value = 0;
-            Assert.True(Play.Until(() => points[0].text_x.text == 3.5f.ToString()));
-            Assert.Equal(21f.ToString(), points[0].text_SNR_dB.text);
-            Assert.Equal("{} 1", points[1].text_Title.text);
-            Assert.Equal("", points[1].text_x.text);
+            Assert.True(Play.Until(() => point.text_x.text == 3.5f.ToString()));
+            Assert.Equal(21f.ToString(), point.text_SNR_dB.text);
+            Assert.Equal("{} 1", points.GetChild(1).GetComponent<json_item_pointCloud_Property>().text_Title.text);
+            Assert.Equal("", points.GetChild(1).GetComponent<json_item_pointCloud_Property>().text_x.text);
             Assert.False(view.rectTransform_TrackingBox.gameObject.activeSelf);
+
+            // The first JSON view: its fixed count of rows, refreshed from the frame.
+            var json = UnityEngine.Object.FindObjectOfType<Feature_Json_View>();
+            json.SwitchShowIsonObject_init_count(20);
+            Engine.Frame(1 / 30f);
+            Assert.Equal(10, json.json_View_Move.dataList.Count);
+            Assert.Equal(3.5f.ToString(), json.json_View_Move.dataList[0].GetComponent<json_item_pointCloud_Property>().text_x.text);
         }
         finally
         {
             ManageData.instance._responseFramesData = kept;
-            UnityEngine.Object.DestroyImmediate(root);
+            Engine.Quit();
         }
     }
 

@@ -32,6 +32,9 @@ public class PlayerStartTests
                 Engine.Frame(1 / 30f);
             }
             Assert.Equal("Settings", ManageData.instance._Localization_English["Settings"]);
+            // The car model's bundle (a placeholder) loads: its car is made and the built-in one hidden.
+            Assert.False(UnityEngine.Object.FindObjectOfType<LoadAB>()._gameObjectCar.activeSelf);
+            Assert.NotNull(GameObject.Find("carbodyobj(Clone)"));
             Assert.True(ManageData.instance._allradarActionerror.ContainsKey("2"));
 
             // No heartbeat from a server: the connect-server popup shows; heartbeats hide it at the next count.

@@ -238,7 +238,7 @@ namespace UnityEngine
             }
         }
 
-        static object Call(object target, MethodInfo m, object[] args)
+        internal static object Call(object target, MethodInfo m, object[] args)
         {
             try
             {

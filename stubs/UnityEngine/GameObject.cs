@@ -220,6 +220,19 @@ namespace UnityEngine
             m_destroyed = true;
         }
 
+        // Calls the method of that name with one argument on each behaviour of this object that declares it.
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (Component c in m_components.ToArray())
+            {
+                MethodInfo m = c is MonoBehaviour && !c.m_destroyed ? Engine.FindMethod(c.GetType(), methodName, 1) : null;
+                if (m != null)
+                {
+                    Engine.Call(c, m, new[] { value });
+                }
+            }
+        }
+
         // ---- GetComponent family ----
 
         public T GetComponent<T>()
