@@ -500,27 +500,12 @@ namespace UnityEngine
         }
     }
 
-    // Nothing is drawn: the last call, the number of calls and each material's last drawn frame are recorded.
+    // Nothing is drawn: each material keeps the frame it was last drawn with.
     public static class Graphics
     {
-        public static int drawCallCount { get; private set; }
-
-        public static Mesh lastMesh { get; private set; }
-
-        public static Material lastMaterial { get; private set; }
-
-        public static Bounds lastBounds { get; private set; }
-
-        public static ComputeBuffer lastArgsBuffer { get; private set; }
-
         public static void DrawMeshInstancedIndirect(Mesh mesh, int submeshIndex, Material material, Bounds bounds, ComputeBuffer bufferWithArgs,
             int argsOffset = 0, ShadowCastingMode castShadows = ShadowCastingMode.On, bool receiveShadows = true, int layer = 0, Camera camera = null)
         {
-            drawCallCount++;
-            lastMesh = mesh;
-            lastMaterial = material;
-            lastBounds = bounds;
-            lastArgsBuffer = bufferWithArgs;
             material.drawnFrame = Time.frameCount;
         }
     }
