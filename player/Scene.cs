@@ -236,7 +236,7 @@ public static class Scene
             }
         },
         // The label toggles are cached under "key-n": each group needs its own key. Title 0 is over the car type's
-        // group 4 (CarTypeitemDisable hides the two together), title 1 over the other groups; each hides the other's.
+        // group 4 (CarTypeitemDisable hides the two together), title 1 over the other groups; each folds and unfolds its own.
         ["Feature_LabelSeting"] = c =>
         {
             var labels = (Feature_LabelSeting)c;
@@ -248,8 +248,8 @@ public static class Scene
             var carType = new List<GameObject> { groups[4] };
             var others = groups.Where(g => g != groups[4]).ToList();
             var titles = labels.All_TitleObjs.Select(t => t.GetComponent<LabelTitleProperty>()).ToList();
-            (titles[0].ALLchildObjs, titles[0].OtherALLchildObjs) = (carType, others);
-            (titles[1].ALLchildObjs, titles[1].OtherALLchildObjs) = (others, carType);
+            (titles[0].ALLchildObjs, titles[0].OtherALLchildObjs) = (carType, carType);
+            (titles[1].ALLchildObjs, titles[1].OtherALLchildObjs) = (others, others);
         },
         // The zoom range must hold the view presets' distances (up to 291, and 400 for the side view):
         // Update clamps to it every frame. The upper ends are those of the scripts' MapValue ranges.

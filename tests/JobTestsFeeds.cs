@@ -1,5 +1,5 @@
 // Job tests: pages by server mode (2), point cloud filters and colour modes (4), JSON views of frame data (18),
-// simulation feed (20), port check popup (22).
+// simulation feed (20), port check popup (22), tool panel, list titles and brush (24).
 using System;
 using System.IO;
 using System.Linq;
@@ -201,6 +201,49 @@ public class JobTestsFeeds
         finally
         {
             ManageData.instance._responseFramesData = kept;
+            Engine.Quit();
+        }
+    }
+
+    [Fact]
+    public void ToolPanel_ListTitleAndBrush_OpenAndCloseFromTheirButtons_AndAHeldMousePaints()
+    {
+        Play.BuildScene();
+        try
+        {
+            Engine.Frame(1 / 30f);
+            var tools = UnityEngine.Object.FindObjectOfType<ManUITools_Popup>();
+            tools.button_Tools.onClick.Invoke();
+            Assert.True(tools.Toos_Main_popupRect.gameObject.activeSelf);
+            tools.button_Tools.onClick.Invoke();
+            Assert.False(tools.Toos_Main_popupRect.gameObject.activeSelf);
+            tools.Switch_Tools_Popup(2);
+            Assert.Equal(new[] { false, false, true }, tools.allpopup.Select(p => p.gameObject.activeSelf).ToArray());
+            tools.Switch_Tools_Popup(3);
+            Assert.DoesNotContain(tools.allpopup, p => p.gameObject.activeSelf);
+
+            var list = UnityEngine.Object.FindObjectOfType<Title_itemProperty>();
+            list.button_list.onClick.Invoke();
+            Assert.True(list.rectTransformchild.gameObject.activeSelf);
+            list.button_list.onClick.Invoke();
+            Assert.False(list.rectTransformchild.gameObject.activeSelf);
+
+            // The drawing area covers the screen, so its pixels are the screen's.
+            var brush = UnityEngine.Object.FindObjectOfType<SelectionBrush>();
+            brush.buttonBrush.onClick.Invoke();
+            Assert.True(brush.drawingArea.gameObject.activeSelf);
+            Input.SetMouse(new Vector3(100, 100, 0));
+            Input.SetMouseButton(0, true);
+            Engine.Frame(1 / 30f);
+            Input.SetMouse(new Vector3(300, 100, 0));
+            var drawing = (Texture2D)brush.drawingArea.texture;
+            Assert.Equal(1f, drawing.GetPixel(100, 100).a);
+            Assert.True(Play.Until(() => drawing.GetPixel(300, 100).a == 1f));
+            Assert.Equal(0f, drawing.GetPixel(300, 300).a);
+        }
+        finally
+        {
+            Input.SetMouseButton(0, false);
             Engine.Quit();
         }
     }

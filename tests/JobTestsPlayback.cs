@@ -356,5 +356,22 @@ public class JobTestsPlayback
             ManageData.instance._locationRecordingClose = false;
             Engine.Quit();
         }
+
+        // The label dialog as the player's scene lays it out: folding title 0 hides its own group (4) alone.
+        Play.BuildScene();
+        try
+        {
+            Engine.Frame(1 / 30f);
+            labels = UnityEngine.Object.FindObjectOfType<Feature_LabelSeting>();
+            labels.OpenLabelCanvas();
+            labels.All_TitleObjs[0].GetComponent<LabelTitleProperty>().button_Title.onClick.Invoke();
+            Assert.False(labels.All_LabelToggleBase[4].activeSelf);
+            Assert.True(labels.All_LabelToggleBase[0].activeSelf);
+        }
+        finally
+        {
+            ManageData.instance._locationLabelPageOpen = false;
+            Engine.Quit();
+        }
     }
 }
