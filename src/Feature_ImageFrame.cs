@@ -58,7 +58,7 @@ public class Feature_ImageFrame : MonoBehaviour
                 {
                     texture.LoadRawTextureData(bytes);
                     texture.Apply();
-                    sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, -texture.height), point);
+                    sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), point);
                     rawImage.sprite = sprite;
                 }
             }

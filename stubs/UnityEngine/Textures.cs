@@ -246,6 +246,9 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
+            // As in Unity, a rect of no or negative size makes no sprite.
+            if (rect.width <= 0 || rect.height <= 0)
+                return null;
             Sprite sprite = new Sprite();
             sprite.texture = texture;
             sprite.rect = rect;
