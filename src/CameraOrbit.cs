@@ -134,7 +134,7 @@ public class CameraOrbit : MonoBehaviour
                     distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * Singleton<ManageData>.instance.MouseScrollWhellSpeed, distanceMin, distanceMax);
                 }
 
-                // Point size grows with distance: at 30.5 it is 30.5/369.5*0.94+0.06 ≈ 0.138.
+                // Point size grows with distance: at 30.5 it is 0/369.5*0.94+0.06 = 0.06.
                 Singleton<ManageData>.instance.PointCloudSize = MapValue(distance, 30.5f, 400f, 0.06f, 1f);
 
                 var negDistance = new Vector3(0, 0, -distance);
@@ -151,7 +151,7 @@ public class CameraOrbit : MonoBehaviour
                 velocityX = Mathf.Lerp(velocityX, 0, Time.deltaTime * Singleton<ManageData>.instance.SomeTime);
                 velocityY = Mathf.Lerp(velocityY, 0, Time.deltaTime * Singleton<ManageData>.instance.SomeTime);
 
-                // At distance 30.5 this sends 30.5/397*0.6+0.15 ≈ 0.196.
+                // At distance 30.5 this sends 27.5/397*0.6+0.15 ≈ 0.192.
                 MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<float>("Switch_testMesh", MapValue(distance, 3f, 400f, 0.15f, 0.75f));
 
             }
@@ -170,7 +170,7 @@ public class CameraOrbit : MonoBehaviour
 
                 // These per-frame values replace the ones the Top presets send. After
                 // Switch_View_Top_400 sets distance 291, the next frame sends about 0.59 instead
-                // of 0.75, and sets the point size to about 0.75.
+                // of 0.75, and sets the point size to about 0.74.
                 MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<float>("Switch_testMesh", MapValue(distance, 3f, 400f, 0.15f, 0.75f));
             }
 
@@ -179,12 +179,12 @@ public class CameraOrbit : MonoBehaviour
 
 
     /// <summary>
-    /// For value 25 mapped from 3..400 to 0.06..1, this gives 25/397*0.94+0.06 ≈ 0.119. Math.Abs
+    /// For value 25 mapped from 3..400 to 0.06..1, this gives 22/397*0.94+0.06 ≈ 0.112. Math.Abs
     /// keeps the result non-negative.
     /// </summary>
     private float MapValue(float value, float inputMin, float inputMax, float outputMin, float outputMax)
     {
-        return Math.Abs((value / (inputMax - inputMin)) * (outputMax - outputMin) + outputMin);
+        return Math.Abs(((value - inputMin) / (inputMax - inputMin)) * (outputMax - outputMin) + outputMin);
     }
 
 
@@ -261,6 +261,7 @@ public class CameraOrbit : MonoBehaviour
         Singleton<ManageData>.instance.View3D_2D = 3;
         Singleton<ManageData>.instance.LockView = false;
         Singleton<ManageData>.instance.SelectStatus = 0;
+        _camera.orthographic = false;
         _camera.usePhysicalProperties = true;
         _camera.fieldOfView = 45;
     }
@@ -287,6 +288,7 @@ public class CameraOrbit : MonoBehaviour
         Singleton<ManageData>.instance.View3D_2D = 3;
         Singleton<ManageData>.instance.LockView = false;
         Singleton<ManageData>.instance.SelectStatus = 0;
+        _camera.orthographic = false;
         _camera.usePhysicalProperties = true;
         _camera.fieldOfView = 45;
     }
@@ -315,6 +317,7 @@ public class CameraOrbit : MonoBehaviour
         Singleton<ManageData>.instance.View3D_2D = 3;
         Singleton<ManageData>.instance.LockView = false;
         Singleton<ManageData>.instance.SelectStatus = 0;
+        _camera.orthographic = false;
         _camera.usePhysicalProperties = true;
 
     }

@@ -51,14 +51,14 @@ public class CameraOribt_LeftView : MonoBehaviour
         // presets.
         this._camera.transform.GetComponent<Camera>().orthographicSize = distance;
 
-        // For distance 30 this gives 30/469.5*0.9+0.1 ≈ 0.158. LateUpdate runs after every Update,
+        // For distance 30 this gives |-0.5/469.5*0.9+0.1| ≈ 0.099. LateUpdate runs after every Update,
         // so while CameraOrbit is also active, this value replaces the one it wrote.
         Singleton<ManageData>.instance.PointCloudSize = MapValue(distance, 30.5f, 500f, 0.10f, 1f);
     }
 
     private float MapValue(float value, float inputMin, float inputMax, float outputMin, float outputMax)
     {
-        return Math.Abs((value / (inputMax - inputMin)) * (outputMax - outputMin) + outputMin);
+        return Math.Abs(((value - inputMin) / (inputMax - inputMin)) * (outputMax - outputMin) + outputMin);
     }
 
 

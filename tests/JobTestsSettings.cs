@@ -289,6 +289,7 @@ public class JobTestsSettings : IDisposable
             orbit.Switch_View_Persp();
             Frames(1);
             Assert.Equal(3, data.View3D_2D);
+            Assert.False(top.orthographic);
             Assert.Equal(30.5f, Vector3.Distance(top.transform.position, target.position), 3);
             Quaternion before = top.transform.rotation;
             Input.SetMouse(new Vector3(900, 500, 0));
