@@ -34,7 +34,7 @@ public class CameraRotation : MonoBehaviour
 
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		if (target)
 		{
