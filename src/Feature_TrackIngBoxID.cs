@@ -74,12 +74,12 @@ public class Feature_TrackIngBoxID : MonoBehaviour
         while (true)
         {
             DataFrame dataFrame;
+            yield return new WaitForSeconds(ManageData.instance._RequestintervalTime);
+
             lock (ManageData.instance._lookObject)
             {
                 dataFrame = ManageData.instance._responseFramesData.dataFrame;
             }
-
-            yield return new WaitForSeconds(ManageData.instance._RequestintervalTime);
 
             //测试点...
             OnCallBackTrackingBox?.Invoke();

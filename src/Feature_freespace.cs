@@ -104,7 +104,7 @@ public class Feature_freespace : MonoBehaviour
                     if (len > 0)
                     {
                         points = new Vector3[len];
-                        for (int i = 1; i < len; i++)
+                        for (int i = 0; i < len; i++)
                         {
                             points[i] = new Vector3(-1 * spaceData.freeSpace[i].X,
                                 0, -1 * spaceData.freeSpace[i].Y);

@@ -66,8 +66,10 @@ public class FreeSpace_obstacles : MonoBehaviour
         tempAllObstacles.Add(fobstacle.GetComponent<Freespaceobstacle_Property>());
         //多边形障碍物
         var osp = Instantiate(obstaclePoly, obstaclePolyParentObj);
-        osp.GetComponent<FreeSpaceObstaclePoly_Property>().meshOBj.GetComponent<Renderer>().materials[0] = osd_mat;
-        osp.GetComponent<FreeSpaceObstaclePoly_Property>().meshOBj.GetComponent<Renderer>().materials[1] = osd_mat_outline;
+        Material[] polyMats = osp.GetComponent<FreeSpaceObstaclePoly_Property>().meshOBj.GetComponent<Renderer>().sharedMaterials;
+        polyMats[0] = osd_mat;
+        polyMats[1] = osd_mat_outline;
+        osp.GetComponent<FreeSpaceObstaclePoly_Property>().meshOBj.GetComponent<Renderer>().sharedMaterials = polyMats;
         osp.SetActive(false);
         tempAllPoly.Add(osp.GetComponent<FreeSpaceObstaclePoly_Property>());
     }
@@ -99,7 +101,7 @@ public class FreeSpace_obstacles : MonoBehaviour
             yield return new WaitForSeconds(Singleton<ManageData>.instance._RequestintervalTime);
 
             boxObstacle = Singleton<ManageData>.instance._spaceObstacles;
-            Obstacleslenght = boxObstacle.ObstacleNum;
+            Obstacleslenght = Mathf.Min(boxObstacle.ObstacleNum, 192); // Objs holds at most 192
 
             if (templenght < Obstacleslenght)
             {

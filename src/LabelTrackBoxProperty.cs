@@ -56,8 +56,8 @@ public class LabelTrackBoxProperty : MonoBehaviour
         {
             Vector3 tempworldpos = unrotatedToRotated(cornerPositions[i], center, angle);
 
-            allBoxPoints[i+4].position = tempworldpos + new Vector3(0,0.75f,0);
-            allBoxPoints[i].position = tempworldpos + new Vector3(0, -0.75f, 0);
+            allBoxPoints[i+4].position = tempworldpos + new Vector3(0, halfDimensions.y, 0);
+            allBoxPoints[i].position = tempworldpos + new Vector3(0, -halfDimensions.y, 0);
 
         }
 

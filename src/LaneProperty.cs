@@ -88,8 +88,8 @@ public class LaneProperty : MonoBehaviour
             {
                 laneLineParentObJ_L.SetActive(false);
                 laneLineParentObJ_R.SetActive(false);
-                roadAreaOBJ.SetActive(false);
             }
+            roadAreaOBJ.SetActive(false);
         }
     }
 

@@ -343,7 +343,7 @@ public class TrackingBoxProperty : MonoBehaviour
                     AllCarType[3].gameObject.GetComponent<MeshRenderer>().material = ManagerTrackingBoxMat.Instance.CarMaterial_3;
                     AllCarType[4].gameObject.GetComponent<MeshRenderer>().material = ManagerTrackingBoxMat.Instance.CarMaterial_3;
                 }
-                else if (dataType == 0 || dataType == 2)
+                else if (dataType == 0 || dataType == 2 || dataType == 4)
                 {
                     AllCarType[0].gameObject.GetComponent<MeshRenderer>().material = ManagerTrackingBoxMat.Instance.CarMatrader_3;
                     AllCarType[1].gameObject.GetComponent<MeshRenderer>().material = ManagerTrackingBoxMat.Instance.CarMatrader_1;
@@ -381,8 +381,8 @@ public class TrackingBoxProperty : MonoBehaviour
             case 4://点云目标框
                 is_car = Singleton<ManageData>.instance.Is_DisPlay_Car0;
                 is_trackBox = (Singleton<ManageData>.instance.Is_DisPlay_TrackingBox_type0 && moving_status != 2 )|| (Singleton<ManageData>.instance.Is_DisPlay_FreeSpaceSOD && moving_status == 2 && !TrackBox.activeInHierarchy);
-                is_id = is_trackBox && Singleton<ManageData>.instance.Is_ShowTrackTrajectory;
-                is_linerender = is_id;
+                is_id = is_trackBox;
+                is_linerender = is_id && Singleton<ManageData>.instance.Is_ShowTrackTrajectory;
                 if (is_linerender)
                 {
                     SimulateMotionPath(trackingBox);

@@ -111,6 +111,10 @@ public class JobTestsDisplay
             Assert.Equal(7, shown.lineRenderer.positionCount);
             Assert.Equal(new Vector3(-18, 0.5f, 2), shown.lineRenderer.GetPosition(6));
             Assert.Equal(1, data.radarTrackCount);
+            // The trajectory switched off hides the path, not the ID.
+            data.Is_ShowTrackTrajectory = false;
+            Assert.True(Play.Until(() => !shown.lineRenderer.gameObject.activeSelf, 3));
+            Assert.True(shown.ID_text.gameObject.activeSelf);
 
             frame.tboxlength[0] = 0;
             data._responseFramesData = new ResponseFramesData { dataFrame = frame };
@@ -125,6 +129,20 @@ public class JobTestsDisplay
             data.Is_TrackingBox_Show_TypeTag = kept[3];
             Engine.Quit();
         }
+    }
+
+    [Fact]
+    public void LabelBox_CornersSpanTheBoxsHeight()
+    {
+        var go = new GameObject("LabelTrackBox");
+        var label = go.AddComponent<LabelTrackBoxProperty>();
+        label.labelTrackBoxParentObj = go.transform;
+        label.allBoxPoints.AddRange(Enumerable.Range(0, 8).Select(i => new GameObject("corner" + i).transform));
+        label.ShowLabelTrackBox(new TrackingBox { CenterX = 10, CenterZ = 1.5f, Length = 4, Width = 2, Height = 3 });
+        Assert.Equal(new Vector3(-12, 0, -1), label.allBoxPoints[0].position);
+        Assert.Equal(new Vector3(-8, 3, 1), label.allBoxPoints[6].position);
+        label.allBoxPoints.ForEach(t => Object.DestroyImmediate(t.gameObject));
+        Object.DestroyImmediate(go);
     }
 
     [Fact]
@@ -171,6 +189,12 @@ public class JobTestsDisplay
             MeshFilter mesh = null;
             Assert.True(Play.Until(() => (mesh = GameObject.Find("MeshGameObject")?.GetComponent<MeshFilter>())?.sharedMesh.triangles.Length == 3, 5));
             Assert.Equal(new Vector3(-20, 0, 5), mesh.sharedMesh.vertices[2]);
+
+            // A frame counting more obstacles than it holds (192) draws those it holds, its last one too.
+            FreeSpaceObstacleData[] held = Fixed(192, obstacle);
+            held[191] = obstacle;
+            data._spaceObstacles = new FreeSpaceObstacles { ObstacleNum = 200, Objs = held };
+            Assert.True(Play.Until(() => polys.GetComponentsInChildren<FreeSpaceObstaclePoly_Property>().Length == 2, 5));
         }
         finally
         {
@@ -234,6 +258,15 @@ public class JobTestsDisplay
             Assert.True(Play.Until(() => guard.guardParentOBJ_0.GetChild(1).gameObject.activeSelf));
             Assert.Equal(new Vector3(-20, 0.5f, -5), guard.guardParentOBJ_0.GetChild(1).position);
             Assert.False(guard.guardParentOBJ_0.GetChild(2).gameObject.activeSelf);
+
+            // A lane whose left border turns invalid hides its lines and road area, and keeps the road area hidden.
+            segment.lanes[0].lbdr.valid = 0;
+            Assert.True(Play.Until(() => !lane.laneLineParentObJ_L.activeSelf));
+            for (int i = 0; i < 3; i++)
+            {
+                Engine.Frame(1 / 30f);
+            }
+            Assert.False(lane.roadAreaOBJ.activeSelf);
         }
         finally
         {
