@@ -79,14 +79,14 @@ public class Feature_CloudCollider : MonoBehaviour
 
                     if (isxyz && isotherAttribute && ispeak && ismotionstatus && isbandwidthMode && issensorID && isdpl)
                     {
-                        point.x = -1 * Singleton<ManageData>.instance._responseFramesData.dataFrame.pointClouds[i].X;
-                        point.y = Singleton<ManageData>.instance._responseFramesData.dataFrame.pointClouds[i].Z;
-                        point.z = -1 * Singleton<ManageData>.instance._responseFramesData.dataFrame.pointClouds[i].Y;
+                        point.x = -1 * dataFrame.pointClouds[i].X;
+                        point.y = dataFrame.pointClouds[i].Z;
+                        point.z = -1 * dataFrame.pointClouds[i].Y;
                         ALLCollider[i].SetActive(true);
                         ALLCollider[i].transform.position = point;
                         ALLCollider[i].transform.localScale = new Vector3(Singleton<ManageData>.instance.PointCloudSize,
                             Singleton<ManageData>.instance.PointCloudSize, Singleton<ManageData>.instance.PointCloudSize);
-                        ALLCollider[i].GetComponent<ColliderBox_Property>().pointCloudV4info = Singleton<ManageData>.instance._responseFramesData.dataFrame.pointClouds[i];
+                        ALLCollider[i].GetComponent<ColliderBox_Property>().pointCloudV4info = dataFrame.pointClouds[i];
                         ALLCollider[i].GetComponent<ColliderBox_Property>().dataindex = i;
                     }
                     else
@@ -95,6 +95,10 @@ public class Feature_CloudCollider : MonoBehaviour
                         ALLCollider[i].SetActive(false);
                         ALLCollider[i].transform.position = point;
                     }
+                }
+                for (int i = dataFrame.pointcloudlength; i < ALLCollider.Count; i++)
+                {
+                    ALLCollider[i].SetActive(false);
                 }
                 Debug.Log("选择点云");
                 isSelect = false;

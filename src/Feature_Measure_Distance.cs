@@ -46,6 +46,11 @@ public class Feature_Measure_Distance : MonoBehaviour
         Feature_UpdateCallBack.OnUpdateCallBack += UpdateMeasureDistance;
     }
 
+    private void OnDestroy()
+    {
+        Feature_UpdateCallBack.OnUpdateCallBack -= UpdateMeasureDistance;
+    }
+
     public void ShowMeasureLine()
     {
         // Each call flips the tool: turning it on colours the button blue, turning it off colours
@@ -73,6 +78,8 @@ public class Feature_Measure_Distance : MonoBehaviour
         measureA.enabled = false;
         measureB.enabled = false;
         text_distance.text = "";
+        is_measure_dis = false;
+        mouseCount = -1;
     }
 
     /// <summary>
@@ -152,7 +159,9 @@ public class Feature_Measure_Distance : MonoBehaviour
             buttonCloseMeasure.gameObject.SetActive(false);
             text_distance.text = "";
             measureA.enabled = false;
-            measureB.enabled = false;}
+            measureB.enabled = false;
+            is_measure_dis = false;
+            mouseCount = -1;}
         }
     }
 

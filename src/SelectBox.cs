@@ -66,7 +66,7 @@ public class SelectBox : MonoBehaviour
                 if (w > 1)
                 {
                     
-                    InvokeRepeating("MatchSelectPoint", 0.1f, 0);
+                    Invoke("MatchSelectPoint", 0.1f);
                     Debug.Log("UP Start Select Point ");
                     SendSelectionRegionData();
                 }

@@ -228,6 +228,12 @@ public class JobTestsSettings : IDisposable
             Click(top, new Vector3(-10, 0, -6));
             Assert.Equal("4m", measure.text_distance.text);
             Assert.True(measure.measureB.enabled);
+            // Closed after a first click, the next click starts a new measurement.
+            Click(top, new Vector3(-10, 0, -2));
+            measure.buttonCloseMeasure.onClick.Invoke();
+            Click(top, new Vector3(-10, 0, -6));
+            Assert.False(measure.measureB.enabled);
+            Assert.True(measure.measureDistanceLine.enabled);
 
             GameObject.Find("CloudCollider").GetComponent<Feature_CloudCollider>().OnSelectRectanglePointCloud();
             Input.SetMouse(top.WorldToScreenPoint(new Vector3(-8, 0, 0)));
@@ -248,6 +254,16 @@ public class JobTestsSettings : IDisposable
             panel.button_Send.onClick.Invoke();
             var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
             Assert.Equal(DataParser.StructToBytes(data._udpPkInfo_RegionData, 0), region.Receive(ref from));
+
+            // Points picked from a smaller frame than before leave no collider of the larger frame's points.
+            var colliders = GameObject.Find("CloudCollider").GetComponent<Feature_CloudCollider>();
+            Assert.True(colliders.transformColliderOBJ.Find("1").gameObject.activeSelf);
+            ResponseFramesData smaller = data._responseFramesData;
+            smaller.dataFrame.pointcloudlength = 1;
+            data._responseFramesData = smaller;
+            colliders.OnSelectPointCloud();
+            Assert.True(Play.Until(() => !colliders.isSelect, 3));
+            Assert.False(colliders.transformColliderOBJ.Find("1").gameObject.activeSelf);
         }
         finally
         {
