@@ -83,7 +83,7 @@ public class Feature_LabelSeting : Feature_LabelRead
         {
             if (All_TitleObjs[0].activeInHierarchy == false && Singleton<ManageData>.instance.isSelectCarTypeitem == true&& Singleton<ManageData>.instance.isSelectWeatherTypeitem==true && Singleton<ManageData>.instance.isRemarkNULL == true && Singleton<ManageData>.instance.isSelectRoadTypeitem == true&& Singleton<ManageData>.instance._locationRecordingClose==true)
             {
-                InvokeRepeating("DelayClose",0.5f,0);
+                Invoke("DelayClose",0.5f);
             }
         }
 
@@ -224,7 +224,7 @@ public class Feature_LabelSeting : Feature_LabelRead
 
     public void UpdateAllLabelToggle()
     {
-        InvokeRepeating("LoadAllLabelInfo", 0.2f, 0);
+        Invoke("LoadAllLabelInfo", 0.2f);
     }
     void LoadAllLabelInfo()
     {
