@@ -43,6 +43,10 @@ public class SelectionBrush : MonoBehaviour
     }
     void InitializeTexture()
     {
+        if (texture != null)
+        {
+            Destroy(texture);
+        }
         texture = new Texture2D((int)drawingArea.rectTransform.rect.width, (int)drawingArea.rectTransform.rect.height, TextureFormat.RGBA32, false);
 
         // 将纹理初始化为透明
@@ -145,8 +149,8 @@ public class SelectionBrush : MonoBehaviour
     {
         int max = 2; 
 
-        // 根据距离计算更新的步数
-        int steps = Mathf.Min((int)Vector2.Distance(start, end) * 2, max);
+        // 根据距离计算更新的步数 (a dot every brush radius, so the dots overlap)
+        int steps = (int)Mathf.Max(Vector2.Distance(start, end) / brushSize, max);
         Debug.Log("steps:"+steps);
         // 在起点和终点之间的每个小步上绘制点
         for (int i = 0; i <= steps; i++)

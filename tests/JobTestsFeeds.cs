@@ -239,7 +239,11 @@ public class JobTestsFeeds
             var drawing = (Texture2D)brush.drawingArea.texture;
             Assert.Equal(1f, drawing.GetPixel(100, 100).a);
             Assert.True(Play.Until(() => drawing.GetPixel(300, 100).a == 1f));
+            Assert.Equal(1f, drawing.GetPixel(150, 100).a);
             Assert.Equal(0f, drawing.GetPixel(300, 300).a);
+            // Released, the stroke is cleared onto a new texture and the old one is destroyed.
+            Input.SetMouseButton(0, false);
+            Assert.True(Play.Until(() => drawing == null));
         }
         finally
         {
