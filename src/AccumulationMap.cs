@@ -1,10 +1,11 @@
 /*
  * Accumulates successive point-cloud frames into position and color arrays and draws them with one
  * indirect instanced call. A worker thread polls the shared ManageData frame every 20 ms. For each
- * frame whose id follows the previous one, it writes every point at a running counter that keeps
- * growing across frames, coloring it through a lookup keyed by _pointColorType. A coroutine on the
- * main thread uploads both arrays every 20 ms and draws. When a frame is larger than the cache,
- * the worker raises instanceCount, and Update reallocates the buffers on the main thread.
+ * frame whose id follows the previous one, it writes every point at a running counter that runs on
+ * across frames and wraps at the cache size, coloring it through a lookup keyed by _pointColorType.
+ * A coroutine on the main thread uploads both arrays and draws every frame. When a frame is larger
+ * than the cache, the worker raises instanceCount, and Update reallocates the buffers on the main
+ * thread.
  */
 using System;
 using System.Collections;
@@ -131,9 +132,9 @@ public class AccumulationMap : MonoBehaviour
         yield return new WaitForSeconds(1);
         while (true)
         {
-            // Uploads the full arrays at the same 20 ms pace as the worker, and only while
-            // single-frame display is on.
-            yield return new WaitForSeconds(0.02f);
+            // Uploads the full arrays and draws every frame, since a draw lasts one frame, and only
+            // while single-frame display is on.
+            yield return null;
             if (Singleton<ManageData>.instance.Is_Display_SingleFramePoint)//如果更新一次缓存
             {
                 //缓存
@@ -179,16 +180,10 @@ public class AccumulationMap : MonoBehaviour
                         instanceCount = pointlen + 1000;
                         isUpdate = true;
                     }
-                    // When this frame is not longer than the largest seen, slots from pointlen up
-                    // to that maximum are blanked. For example, with a maximum of 8,000 and a
-                    // frame of 5,000, slots 5,000 to 7,999 are cleared.
+                    // A shorter frame blanks nothing: the slots past it hold earlier frames' points.
                     if (temppointlen < pointlen)//先多后少
                     {
                         temppointlen = pointlen;
-                    }
-                    else
-                    {
-                        Hidepoints(pointlen);
                     }
 
                     // Frames that skip or repeat an id, or that arrive while a resize is pending,
@@ -200,10 +195,11 @@ public class AccumulationMap : MonoBehaviour
                         {
                             for (var i = 0; i < pointlen; i++)//刷新所有点
                             {
-                                // countPoints is never reset, so each point takes the next slot
-                                // after all earlier frames' points. It is incremented before the
+                                // countPoints runs on across frames, so each point takes the next
+                                // slot after all earlier frames' points; past the last slot it goes
+                                // back to 0 and overwrites the oldest. It is incremented before the
                                 // write.
-                                countPoints += 1;
+                                countPoints = (countPoints + 1) % instanceCount;
                                 // A point outside the ManageData X/Y/Z limits still uses a slot,
                                 // but it gets an all-zero vector, which also makes its size zero.
                                 isxyz = SetingPointCloudV4.ShowldDisplay(dataFrame.pointClouds[i], Singleton<ManageData>.instance.pointcloud_X_min,
@@ -233,10 +229,6 @@ public class AccumulationMap : MonoBehaviour
                                     colors[countPoints] = colorsType[-1](dataFrame.pointClouds[i]);
                                 }
                             }
-                        }
-                        else
-                        {
-                            Hidepoints(0);
                         }
                     }
                 }
@@ -303,7 +295,7 @@ public class AccumulationMap : MonoBehaviour
     /// <summary>
     /// Releases the GPU buffers and nulls them so they are not used after release.
     /// </summary>
-    void OnDisable()
+    void OnDestroy()
     {
         // Release gracefully.
         if (positionBuffer != null)

@@ -69,7 +69,7 @@ public class CreatGridMap : MonoBehaviour
         yield return new WaitForSeconds(1f);
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
             if (Singleton<ManageData>.instance.Is_Display_SingleFramePoint)
             {
                 positionBuffer.SetData(positions);
@@ -188,7 +188,7 @@ public class CreatGridMap : MonoBehaviour
         argsBuffer.SetData(args);
         cachedInstanceCount = instanceCount;
     }
-    void OnDisable()
+    void OnDestroy()
     {
         if (positionBuffer != null)
             positionBuffer.Release();

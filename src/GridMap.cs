@@ -69,7 +69,7 @@ public class GridMap : MonoBehaviour
         yield return new WaitForSeconds(1f);
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
             if (Singleton<ManageData>.instance.Is_Display_SingleFramePoint)
             {
                 positionBuffer.SetData(positions);
@@ -110,6 +110,10 @@ public class GridMap : MonoBehaviour
                     {
                         pointCloudV4s = Singleton<ManageData>.instance._responseFramesData.dataFrame.pointClouds;
                         pointlen = Singleton<ManageData>.instance._responseFramesData.dataFrame.pointcloudlength;
+                    }
+                    if (pointlen > instanceCount)
+                    {
+                        instanceCount = pointlen + 1000;
                     }
                     if (temppointlen < pointlen)
                     {
@@ -189,7 +193,7 @@ public class GridMap : MonoBehaviour
         cachedInstanceCount = instanceCount;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         if (positionBuffer != null)
             positionBuffer.Release();

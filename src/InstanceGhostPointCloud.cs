@@ -81,7 +81,7 @@ public class InstanceGhostPointCloud : MonoBehaviour
         yield return new WaitForSeconds(1f);
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
             if (Singleton<ManageData>.instance.Is_Display_AccumuationPoint)
             {
                 positionBuffer.SetData(positions);
@@ -184,7 +184,7 @@ public class InstanceGhostPointCloud : MonoBehaviour
         isUpdate = false;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         if (positionBuffer != null)
             positionBuffer.Release();

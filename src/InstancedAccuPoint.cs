@@ -91,7 +91,7 @@ public class InstancedAccuPoint : MonoBehaviour
         //协程的死循环，不能有持续时间
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
             if (ManageData.instance.Is_Display_AccumuationPoint)
             {
                 positionBuffer.SetData(positions);
@@ -221,7 +221,7 @@ public class InstancedAccuPoint : MonoBehaviour
         cachedInstanceCount = instanceCount;
         isUpdate = false;
     }
-    void OnDisable()
+    void OnDestroy()
     {
         if (positionBuffer != null)
             positionBuffer.Release();

@@ -111,6 +111,41 @@ public class JobTestsPlayback
         }
     }
 
+    [Fact]
+    public void Job9_AccumulationMap_KeepsEarlierPointsAfterAShorterFrame_AndOverwritesTheOldestWhenFull()
+    {
+        var root = new GameObject("World");
+        root.SetActive(false);
+        var map = Play.Part<AccumulationMap>(root);
+        map.instanceMaterial = new Material(Shader.Find("Standard"));
+        map.coloring_D = map.coloring_XYZ = new Gradient();
+        map.instanceCount = 4;
+        ManageData.instance.Is_Display_SingleFramePoint = true;
+        Func<int, int, Vector4> slot = (id, i) => new Vector4(-id, 0, -i, ManageData.instance.PointCloudSize);
+        Action<int, int> frame = (id, length) => ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = new DataFrame
+            { id = id, pointcloudlength = length, pointClouds = Enumerable.Range(1, length).Select(i => new PointCloudV4 { X = id, Y = i }).ToArray() } };
+        frame(1, 2);
+        root.SetActive(true);
+        try
+        {
+            Engine.Frame(1 / 30f);
+            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 2) == slot(1, 2)));
+            frame(2, 1);
+            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 3) == slot(2, 1)));
+            Play.Until(() => false, 0.2f);
+            Assert.Equal(slot(1, 1), Slot(map.instanceMaterial, "positionBuffer", 1));
+            frame(3, 2);
+            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 1) == slot(3, 2)));
+            Assert.Equal(slot(3, 1), Slot(map.instanceMaterial, "positionBuffer", 0));
+        }
+        finally
+        {
+            ManageData.instance.Is_Display_SingleFramePoint = false;
+            ManageData.instance._responseFramesData = new ResponseFramesData();
+            Engine.Quit();
+        }
+    }
+
     static SingleFileInfo Bin(string name, int id, int first, int last)
     {
         var fileName = new char[50];

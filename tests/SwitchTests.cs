@@ -75,6 +75,52 @@ public class SwitchTests
         }
     }
 
+    // The instanced clouds: Unity draws an indirect draw for one frame, so each is issued on every frame, also at
+    // 60 frames a second, and again after its object was switched off and on and its switch turned on again.
+    [Fact]
+    public void InstancedClouds_AreDrawnOnEveryFrame_AlsoAfterTheirObjectIsSwitchedOffAndOn()
+    {
+        var root = new GameObject("clouds");
+        root.SetActive(false);
+        SingletonManager manager = root.AddComponent<SingletonManager>();
+        var materials = new List<Material>();
+        foreach (var type in new[] { typeof(GridMap), typeof(CreatGridMap), typeof(InstancedAccuPoint), typeof(InstanceGhostPointCloud), typeof(AccumulationMap) })
+        {
+            var part = new GameObject(type.Name).AddComponent(type);
+            part.transform.SetParent(root.transform);
+            var material = new Material(Shader.Find("Standard"));
+            type.GetField("instanceMaterial").SetValue(part, material);
+            materials.Add(material);
+        }
+        string[] starts = { "StartOccupancyGridPoint", "StartOccupancyGridTrackBox", "StartAccuPoint", "StartGhostPoint" };
+        ManageData.instance.Is_Display_SingleFramePoint = true;
+        ManageData.instance.Is_Display_AccumuationPoint = true;
+        root.SetActive(true);
+        try
+        {
+            Engine.Frame(1 / 30f);
+            System.Array.ForEach(starts, manager.InvokeMethod);
+            Assert.True(Play.Until(() => materials.TrueForAll(m => m.drawnFrame == Time.frameCount)));
+            for (int i = 0; i < 4; i++)
+            {
+                Engine.Frame(1 / 60f);
+                Assert.All(materials, m => Assert.Equal(Time.frameCount, m.drawnFrame));
+            }
+            root.SetActive(false);
+            root.SetActive(true);
+            System.Array.ForEach(starts, manager.InvokeMethod);
+            Engine.Frame(1 / 60f);
+            Engine.Frame(1 / 60f);
+            Assert.All(materials.GetRange(0, 4), m => Assert.Equal(Time.frameCount, m.drawnFrame));
+        }
+        finally
+        {
+            ManageData.instance.Is_Display_SingleFramePoint = false;
+            ManageData.instance.Is_Display_AccumuationPoint = false;
+            Engine.Quit();
+        }
+    }
+
     readonly List<object> topics = new List<object>();
     void subscriberActionEvent(object topic) { topics.Add(topic); }
 
