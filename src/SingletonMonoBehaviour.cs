@@ -14,8 +14,8 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBe
     protected void Awake()
     {
         //场景挂载多个类型对象，会将其他对象销毁保留最先挂载的实例
-        //如果是从DontDestroyOnLoad中过来的，destroy会失败
-        if (Instance != null) GameObject.DestroyImmediate(Instance.gameObject);
+        //先前的实例来自DontDestroyOnLoad时也保留它，销毁后挂载的对象
+        if (Instance != null) { GameObject.DestroyImmediate(gameObject); return; }
 
         //将第一个挂载类型的实例，赋值给Instance
         Instance = this as T;

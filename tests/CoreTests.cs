@@ -50,6 +50,25 @@ public class CoreTests
         Object.DestroyImmediate(manager.gameObject);
     }
 
+    // A second manager waking (a scene loaded beside a kept one) goes, and the first stays with what it holds.
+    [Fact]
+    public void Singletons_ASecondOneWaking_IsDestroyed_AndTheFirstStays()
+    {
+        var first = new GameObject("managers");
+        SingletonManager manager = first.AddComponent<SingletonManager>();
+        LocalizationManager languages = first.AddComponent<LocalizationManager>();
+        manager.AttachMethod(Ping);
+        var second = new[] { new GameObject("managers 2"), new GameObject("languages 2") };
+        second[0].AddComponent<SingletonManager>();
+        second[1].AddComponent<LocalizationManager>();
+
+        Assert.True(second[0] == null && second[1] == null);
+        Assert.Same(languages, LocalizationManager.Instance);
+        SingletonManager.Instance.InvokeMethod("Ping");
+        Assert.Equal(-1, got);
+        Object.DestroyImmediate(first);
+    }
+
     [Fact]
     public void MainUI_SwitchPage_ShowsOnlyThatPage()
     {
