@@ -37,6 +37,11 @@ public class SetingRadarSystemDataProperty : UIDrag
         Feature_UpdateCallBack.OnUpdateCallBack -= UpdateRadarSystemData;
     }
 
+    private void OnDestroy()
+    {
+        Feature_UpdateCallBack.OnUpdateCallBack -= UpdateRadarSystemData;
+    }
+
     void GetDataTypeData(radar_system_data _System_Data, system_data_t system_Data)
     {
         switch (_System_Data)
