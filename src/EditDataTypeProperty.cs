@@ -1,8 +1,9 @@
 /*
  * Shows each item of an Edit_Data_Collection as a coloured range bar, keeping a pool of bar
  * objects under this transform. UpdateItemCollection first makes sure enough bars exist, then lets
- * the first len bars lay themselves out through EditItemProperty and shows them. A header button
- * hides or shows the whole pool and swaps its own sprite and colour.
+ * the first len bars lay themselves out through EditItemProperty and shows them unless the bars are
+ * hidden. A header button hides the whole pool or shows the first len bars, and swaps its own sprite
+ * and colour.
  */
 using DataSpace;
 using System.Collections.Generic;
@@ -66,7 +67,7 @@ public class EditDataTypeProperty : MonoBehaviour
             {
 
                 ALLeditItemProperties[i].GetComponent<EditItemProperty>().ShowDataRangeScale(_Data_Collections.dataitems[i]);
-                ALLeditItemProperties[i].SetActive(true);
+                ALLeditItemProperties[i].SetActive(ischange);
             }
         }
     }
@@ -77,7 +78,7 @@ public class EditDataTypeProperty : MonoBehaviour
         // childCount is the current number of bars under this transform.
         int will_del = transform.childCount;
         // When the counts already match, nothing is created or hidden; UpdateItemCollection still
-        // re-lays and shows every bar.
+        // re-lays every bar and shows it unless the bars are hidden.
         if (will_del==need_create)//相等情况
         {
             return;
@@ -136,7 +137,7 @@ public class EditDataTypeProperty : MonoBehaviour
     {
         if (ALLeditItemProperties.Count > 0)
         {
-            for (int i = 0; i < ALLeditItemProperties.Count; i++)
+            for (int i = 0; i < edit_Data_Collections.len; i++)
             {
                 ALLeditItemProperties[i].SetActive(true);
             }

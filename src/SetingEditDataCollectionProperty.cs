@@ -86,7 +86,7 @@ public class SetingEditDataCollectionProperty : UIDrag {
 
     public void UpdateDataUI() {
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<object>("subscriberActionEvent", SubscriberTopicType.sub_S2C_AllEdit_Data_Collection);
-        InvokeRepeating("UpdateDataCollectionUI", 0.5f, 0);
+        InvokeRepeating("UpdateDataCollectionUI", 0.5f, 0.5f);
     }
 
     public void CloseDataUIAndUnsubTopic() {

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
+using DataSpace;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -137,5 +139,40 @@ public class SwitchTests
         panel.CloseDataUIAndUnsubTopic();
         Assert.Equal(new object[] { SubscriberTopicType.sub_S2C_AllEdit_Data_Collection, SubscriberTopicType.unsub_S2C_AllEdit_Data_Collection }, topics);
         Object.DestroyImmediate(root);
+    }
+
+    // Shown, the panel follows the collections as they come: fewer collections, and fewer bars, stay so when the
+    // bars are hidden and shown again.
+    [Fact]
+    public void EditDataCollection_WhileShown_FollowsTheCollections_AndShowsOnlyTheCurrentBars()
+    {
+        Play.BuildScene();
+        try
+        {
+            Engine.Frame(1 / 30f);
+            var panel = Object.FindObjectOfType<SetingEditDataCollectionProperty>();
+            panel.UpdateDataUI();
+            Play.Until(() => false, 0.7f);
+            Transform bars = panel.dataCollections[0].transform;
+            Assert.Equal(5, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
+
+            AllEdit_Data_Collection all = ManageData.instance._allEdit_Data_Collection;
+            all.count = 1;
+            all.data_Collections[0].len = 2;
+            ManageData.instance._allEdit_Data_Collection = all;
+            Play.Until(() => false, 0.7f);
+            Assert.False(panel.dataCollections[1].activeSelf);
+            Assert.Equal(2, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
+
+            Button showHide = bars.GetComponent<EditDataTypeProperty>().button_sh;
+            showHide.onClick.Invoke();
+            showHide.onClick.Invoke();
+            Assert.Equal(2, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
+        }
+        finally
+        {
+            ManageData.instance._allEdit_Data_Collection = new AllEdit_Data_Collection();
+            Engine.Quit();
+        }
     }
 }
