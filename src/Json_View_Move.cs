@@ -51,7 +51,14 @@ public class Json_View_Move : MonoBehaviour
     /// </summary>
     void SetContentSize()
     {
-        content.sizeDelta = new Vector2(600, layout.padding.top + layout.padding.bottom + totalCount * (layout.cellSize.y + layout.spacing.y) - layout.spacing.y);
+        if (scrollType == ScrollType.Horizontal)
+        {
+            content.sizeDelta = new Vector2(layout.padding.left + layout.padding.right + totalCount * (layout.cellSize.x + layout.spacing.x) - layout.spacing.x, content.sizeDelta.y);
+        }
+        else if (scrollType == ScrollType.Vertical)
+        {
+            content.sizeDelta = new Vector2(600, layout.padding.top + layout.padding.bottom + totalCount * (layout.cellSize.y + layout.spacing.y) - layout.spacing.y);
+        }
     }
 
     void SetLayout()
@@ -158,11 +165,11 @@ public class Json_View_Move : MonoBehaviour
     {
         if (scrollType == ScrollType.Horizontal)
         {
-            trans.anchoredPosition = new Vector2(index == 0 ? layout.padding.left + firstItemAnchoredPos.x  : layout.padding.left + firstItemAnchoredPos.x + index * (layout.cellSize.x + layout.spacing.x), firstItemAnchoredPos.y);
+            trans.anchoredPosition = new Vector2(index == 0 ? firstItemAnchoredPos.x  : firstItemAnchoredPos.x + index * (layout.cellSize.x + layout.spacing.x), firstItemAnchoredPos.y);
         }
         else if (scrollType == ScrollType.Vertical)
         {
-            trans.anchoredPosition = new Vector2(firstItemAnchoredPos.x, index == 0 ? -layout.padding.top + firstItemAnchoredPos.y : -layout.padding.top + firstItemAnchoredPos.y - index * (layout.cellSize.y + layout.spacing.y)) ;
+            trans.anchoredPosition = new Vector2(firstItemAnchoredPos.x, index == 0 ? firstItemAnchoredPos.y : firstItemAnchoredPos.y - index * (layout.cellSize.y + layout.spacing.y)) ;
         }
     }
 
@@ -182,7 +189,7 @@ public class Json_View_Move : MonoBehaviour
 
     public void SetShow(RectTransform trans, int index)
     {
-        if (index <= totalCount)
+        if (index < totalCount)
         {
 
             trans.GetComponentInChildren<Text>().text = index.ToString();

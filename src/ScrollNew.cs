@@ -169,10 +169,10 @@ public class ScrollNew : MonoBehaviour, IPointerClickHandler, IPointerDownHandle
             items.Add(temp_obj);
         }
         //判断最后一个是否超出范围
-        if (items[items.Count - 1].transform.localPosition.y <= end_y)
+        if (items[items.Count - 1].transform.localPosition.y <= end_y - height)
         {
-            // Mirror case: the bottom row has reached end_y, so it is placed above the top row and
-            // moved to the front.
+            // Mirror case: the bottom row has fallen one height below end_y, so it is placed above
+            // the top row and moved to the front.
             items[items.Count - 1].transform.localPosition = new Vector3(items[0].transform.localPosition.x, items[0].transform.localPosition.y + height + interval, 0);
             //换了顺序
             GameObject temp_obj = items[items.Count - 1];
@@ -235,8 +235,8 @@ public class ScrollNew : MonoBehaviour, IPointerClickHandler, IPointerDownHandle
     /// <param name="index"></param>
     void SetinitItem(GameObject item, int index)
     {
-        // An index above totalCount leaves the row unchanged.
-        if(index <= totalCount)
+        // An index past one wrap of the data leaves the row unchanged.
+        if(index < data.Count * 2)
         { 
             //处理首尾位置
             if (index >= data.Count)

@@ -167,6 +167,8 @@ public class JobTestsFeeds
         ResponseFramesData kept = ManageData.instance._responseFramesData;
         ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = Frame(new[] { new PointCloudV4 { X = 3.5f, SNR_dB = 21 } }, new TrackingBox { ObjectId = 9, CenterX = 12.5f, associated_point_edge_pos_x_m = new[] { 1f, 2, 3 }, associated_point_edge_pos_y_m = new float[3] }) };
         Play.BuildScene();
+        ScrollNew ids = UnityEngine.Object.FindObjectOfType<ScrollNew>();
+        ids.SetTotalCount(100);
         try
         {
             Engine.Frame(1 / 30f);
@@ -193,10 +195,34 @@ public class JobTestsFeeds
 
             // The first JSON view: its fixed count of rows, refreshed from the frame.
             var json = UnityEngine.Object.FindObjectOfType<Feature_Json_View>();
+            RectTransform content = json.json_View_Move.GetComponent<ScrollRect>().content;
+            content.GetComponent<GridLayoutGroup>().padding.left = 10;
             json.SwitchShowIsonObject_init_count(20);
             Engine.Frame(1 / 30f);
             Assert.Equal(10, json.json_View_Move.dataList.Count);
             Assert.Equal(3.5f.ToString(), json.json_View_Move.dataList[0].GetComponent<json_item_pointCloud_Property>().text_x.text);
+            // The scene's list runs across: as wide as its 20 rows, and the row scrolled past goes after the last.
+            Assert.Equal(10 + 20 * 250f, content.sizeDelta.x);
+            content.anchoredPosition = new Vector2(-300, 0);
+            Engine.Frame(1 / 30f);
+            Assert.Equal(("10", 10 + 125 + 10 * 250f), (json.json_View_Move.dataList[9].name, json.json_View_Move.dataList[9].anchoredPosition.x));
+            // Fewer records than rows: no row stands for a record past the last.
+            json.SwitchShowIsonObject(json.json_View_Move.itemPrefab);
+            json.SwitchShowIsonObject_init_count(5);
+            Assert.NotEqual("5", json.json_View_Move.dataList[5].name);
+
+            // The ID list: a press that doesn't move leaves the rows in place; a drag down by a pitch starts them
+            // at the last record, and the rows after it wrap around to the first.
+            float[] rows = ids.items.Select(r => r.transform.localPosition.y).ToArray();
+            Input.SetMouse(new Vector3(500, 500, 0));
+            ids.OnPointerDown(null);
+            Engine.Frame(1 / 30f);
+            Engine.Frame(1 / 30f);
+            Assert.Equal(rows, ids.items.Select(r => r.transform.localPosition.y));
+            Input.SetMouse(new Vector3(500, 495, 0));
+            Engine.Frame(1 / 30f);
+            ids.OnPointerUp(null);
+            Assert.Equal(new[] { "99", "0", "1", "2", "3", "4", "5", "6", "7", "8" }, ids.items.Select(r => r.name));
         }
         finally
         {

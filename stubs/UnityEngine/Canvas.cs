@@ -18,6 +18,7 @@ namespace UnityEngine
     public class RectOffset
     {
         public int left;
+        public int right;
         public int top;
         public int bottom;
 
