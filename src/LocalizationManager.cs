@@ -49,10 +49,12 @@ public class LocalizationManager : SingletonMonoBehaviour<LocalizationManager>
                     {
                         string[] resultAry = tempMessage[1].Split(new[] {'/'});
                         // For k=A/B, A goes to the Chinese table and B to the English one. A
-                        // repeated key, or a value without '/', throws here; the catch then logs
-                        // it and the remaining lines are not read.
-                        Singleton<ManageData>.instance._Localization_Chinese.Add(tempMessage[0], resultAry[0]);
-                        Singleton<ManageData>.instance._Localization_English.Add(tempMessage[0], resultAry[1]);
+                        // repeated key, or a value without '/', is skipped.
+                        if (resultAry.Length >= 2 && !Singleton<ManageData>.instance._Localization_Chinese.ContainsKey(tempMessage[0]))
+                        {
+                            Singleton<ManageData>.instance._Localization_Chinese.Add(tempMessage[0], resultAry[0]);
+                            Singleton<ManageData>.instance._Localization_English.Add(tempMessage[0], resultAry[1]);
+                        }
                     }
                 }
             }

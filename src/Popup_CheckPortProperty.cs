@@ -35,8 +35,8 @@ public class Popup_CheckPortProperty : MonoBehaviour
         int portC;
         int.TryParse(Singleton<ManageData>.instance._port_Command, out portC);
 
-        // A free port leaves its text unchanged, so a warning from an earlier check stays on
-        // screen.
+        // A free port leaves its text cleared, so no warning from an earlier check stays on screen.
+        text_PortA.text = text_PortB.text = text_PortC.text = "";
         if (IsPortInUse(portA))
         {
             text_PortA.text = string.Format("“{0}” port is already in use", portA);

@@ -90,9 +90,9 @@ public class SetingUIstatus : MonoBehaviour
         tempkey.Add(12, "Is_DisPlay_FreeSpaceArea");
         tempkey.Add(13, "Is_ChangeLanguages");
         //第一次读取保存时间
-        InvokeRepeating("ReadSetConfig", 1.0f, 0.0f);
+        Invoke("ReadSetConfig", 1.0f);
         //多次读取保存
-        InvokeRepeating("ALL_Scrollbars_Status", 2.0f, 0.0f);
+        Invoke("ALL_Scrollbars_Status", 2.0f);
 
         //参数调整
         text_mouse_X.text = slider_mouse_X.value.ToString();
@@ -129,8 +129,8 @@ public class SetingUIstatus : MonoBehaviour
 
         inputField_Grid.onValueChanged.RemoveAllListeners();
         inputField_Grid.onValueChanged.AddListener((string value) => {
-            float.TryParse(value, out float temp);
-            SingletonMonoBehaviour<ManagerTrackingBoxMat>.Instance.Grid_mat.SetTextureScale("_MainTex", new Vector4(1000 / temp, 1000 / temp));
+            if (float.TryParse(value, out float temp) && temp != 0)
+                SingletonMonoBehaviour<ManagerTrackingBoxMat>.Instance.Grid_mat.SetTextureScale("_MainTex", new Vector4(1000 / temp, 1000 / temp));
         });
         SingletonMonoBehaviour<ManagerTrackingBoxMat>.Instance.Grid_mat.SetTextureScale("_MainTex", new Vector4(200f, 200f));
 

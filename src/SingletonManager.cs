@@ -117,7 +117,8 @@ public class SingletonManager : MonoBehaviourSingleton<SingletonManager>
     /// <param name="action">回调函数</param>
     public void AttachMethod<T>(callBack_one<T> action)
     {
-        Dictionary<string, callBack_one<T>> _oneCallBack_Dic = Instance._callBackDic[string.Format("{0}", typeof(T))] as Dictionary<string, callBack_one<T>>;
+        Instance._callBackDic.TryGetValue(string.Format("{0}", typeof(T)), out object _oneCallBack);
+        Dictionary<string, callBack_one<T>> _oneCallBack_Dic = _oneCallBack as Dictionary<string, callBack_one<T>>;
         if (_oneCallBack_Dic != null)
         {
             if (!_oneCallBack_Dic.ContainsKey(action.Method.Name))
@@ -132,7 +133,8 @@ public class SingletonManager : MonoBehaviourSingleton<SingletonManager>
     }
     public void InvokeMethod<T>(string key, T parmeter)
     {
-        Dictionary<string, callBack_one<T>> _oneCallBack_Dic = Instance._callBackDic[string.Format("{0}", typeof(T))] as Dictionary<string, callBack_one<T>>;
+        Instance._callBackDic.TryGetValue(string.Format("{0}", typeof(T)), out object _oneCallBack);
+        Dictionary<string, callBack_one<T>> _oneCallBack_Dic = _oneCallBack as Dictionary<string, callBack_one<T>>;
         if (_oneCallBack_Dic != null)
         {
             if (_oneCallBack_Dic.ContainsKey(key))
