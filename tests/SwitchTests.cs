@@ -152,7 +152,7 @@ public class SwitchTests
             Engine.Frame(1 / 30f);
             var panel = Object.FindObjectOfType<SetingEditDataCollectionProperty>();
             panel.UpdateDataUI();
-            Play.Until(() => false, 0.7f);
+            for (int i = 0; i < 7; i++) Engine.Frame(0.1f);
             Transform bars = panel.dataCollections[0].transform;
             Assert.Equal(5, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
 
@@ -160,7 +160,7 @@ public class SwitchTests
             all.count = 1;
             all.data_Collections[0].len = 2;
             ManageData.instance._allEdit_Data_Collection = all;
-            Play.Until(() => false, 0.7f);
+            for (int i = 0; i < 7; i++) Engine.Frame(0.1f);
             Assert.False(panel.dataCollections[1].activeSelf);
             Assert.Equal(2, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
 
