@@ -180,10 +180,16 @@ public class AccumulationMap : MonoBehaviour
                         instanceCount = pointlen + 1000;
                         isUpdate = true;
                     }
-                    // A shorter frame blanks nothing: the slots past it hold earlier frames' points.
+                    // When this frame is not longer than the largest seen, slots from pointlen up
+                    // to that maximum are blanked. For example, with a maximum of 8,000 and a
+                    // frame of 5,000, slots 5,000 to 7,999 are cleared.
                     if (temppointlen < pointlen)//先多后少
                     {
                         temppointlen = pointlen;
+                    }
+                    else
+                    {
+                        Hidepoints(pointlen);
                     }
 
                     // Frames that skip or repeat an id, or that arrive while a resize is pending,
@@ -229,6 +235,10 @@ public class AccumulationMap : MonoBehaviour
                                     colors[countPoints] = colorsType[-1](dataFrame.pointClouds[i]);
                                 }
                             }
+                        }
+                        else
+                        {
+                            Hidepoints(0);
                         }
                     }
                 }

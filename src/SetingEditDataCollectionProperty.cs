@@ -91,6 +91,7 @@ public class SetingEditDataCollectionProperty : UIDrag {
 
     public void CloseDataUIAndUnsubTopic() {
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<object>("subscriberActionEvent", SubscriberTopicType.unsub_S2C_AllEdit_Data_Collection);
+        CancelInvoke("UpdateDataCollectionUI");
     }
 
     #region 更新采集类型UI显示

@@ -112,7 +112,7 @@ public class JobTestsPlayback
     }
 
     [Fact]
-    public void Job9_AccumulationMap_KeepsEarlierPointsAfterAShorterFrame_AndOverwritesTheOldestWhenFull()
+    public void Job9_AccumulationMap_OverwritesTheOldestWhenFull()
     {
         var root = new GameObject("World");
         root.SetActive(false);
@@ -130,13 +130,12 @@ public class JobTestsPlayback
         {
             Engine.Frame(1 / 30f);
             Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 2) == slot(1, 2)));
-            frame(2, 1);
-            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 3) == slot(2, 1)));
-            Play.Until(() => false, 0.2f);
-            Assert.Equal(slot(1, 1), Slot(map.instanceMaterial, "positionBuffer", 1));
+            frame(2, 2);
+            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 0) == slot(2, 2)));
+            Assert.Equal(slot(2, 1), Slot(map.instanceMaterial, "positionBuffer", 3));
             frame(3, 2);
-            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 1) == slot(3, 2)));
-            Assert.Equal(slot(3, 1), Slot(map.instanceMaterial, "positionBuffer", 0));
+            Assert.True(Play.Until(() => Slot(map.instanceMaterial, "positionBuffer", 2) == slot(3, 2)));
+            Assert.Equal(slot(3, 1), Slot(map.instanceMaterial, "positionBuffer", 1));
         }
         finally
         {

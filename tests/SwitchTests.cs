@@ -168,6 +168,12 @@ public class SwitchTests
             showHide.onClick.Invoke();
             showHide.onClick.Invoke();
             Assert.Equal(2, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
+
+            panel.CloseDataUIAndUnsubTopic();
+            all.data_Collections[0].len = 3;
+            ManageData.instance._allEdit_Data_Collection = all;
+            for (int i = 0; i < 7; i++) Engine.Frame(0.1f);
+            Assert.Equal(2, bars.Cast<Transform>().Count(b => b.gameObject.activeSelf));
         }
         finally
         {

@@ -33,6 +33,11 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time, -1f);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvokes(this, methodName);
+        }
+
         // A repeat rate of 0 runs once (as the plan says).
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
