@@ -57,7 +57,7 @@ public class GridManagerPloy : MonoBehaviour
                 }
                
 
-                boxlenght = freeSpaceObstacles.ObstacleNum;
+                boxlenght = Mathf.Min(freeSpaceObstacles.ObstacleNum, 192); // Objs holds at most 192
 
                 if (boxlenght>0)
                 {

@@ -193,14 +193,18 @@ public class JobTestsDisplay
             // A frame counting more obstacles than it holds (192) draws those it holds, its last one too.
             FreeSpaceObstacleData[] held = Fixed(192, obstacle);
             held[191] = obstacle;
+            data.Is_Display_SingleFramePoint = true;
+            MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("OpenObstacleGridDataCalculate");
             data._spaceObstacles = new FreeSpaceObstacles { ObstacleNum = 200, Objs = held };
-            Assert.True(Play.Until(() => polys.GetComponentsInChildren<FreeSpaceObstaclePoly_Property>().Length == 2, 5));
+            Assert.True(Play.Until(() => polys.GetComponentsInChildren<FreeSpaceObstaclePoly_Property>().Length == 2 && data._occupancyObstacleV3.Count == 192, 5));
         }
         finally
         {
             data._freeSpaceData = new FreeSpaceData();
             data._spaceObstacles = new FreeSpaceObstacles();
             data.Is_freespaceObstaclePoly_objID = false;
+            data.Is_Display_SingleFramePoint = false;
+            MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("CloseObstacleGridDataCalculate");
             Engine.Quit();
         }
     }
