@@ -80,7 +80,7 @@ public class CommonFeature : MonoBehaviour
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("Switch_Page", 3);
         // OpenFile (OpenFileByWin32: the file dialog, then BackData_2D.OnLoadFileData) is reached
         // through a delayed invoke, issued after the popup and page have been switched.
-        InvokeRepeating("openfile", 0.5f, 0);
+        Invoke("openfile", 0.5f);
     }
 
     void openfile()
@@ -120,7 +120,7 @@ public class CommonFeature : MonoBehaviour
 
     public void OnBack()
     {
-        InvokeRepeating("openfile", 0.2f, 0);
+        Invoke("openfile", 0.2f);
     }
 
     /// <summary>

@@ -42,8 +42,8 @@ public class DataExchangeDll : MonoBehaviour
         string charData = "D:/0320Test/20230315105925_RoadTest_01_02";
         len = charData.Length;
         DataExchangeData.WriteChar(charData, len);
-        InvokeRepeating("OnWriteinfo", 2f, 0);
-        InvokeRepeating("OnReadInfo", 4f, 0);
+        Invoke("OnWriteinfo", 2f);
+        Invoke("OnReadInfo", 4f);
 
         StartCoroutine(GetData());
     }

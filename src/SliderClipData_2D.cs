@@ -62,11 +62,11 @@ public class SliderClipData_2D : MonoBehaviour
             {
                 if(isClickRight)
                 {
-                    InvokeRepeating("SetRightValue", 0.10f, 0);
+                    Invoke("SetRightValue", 0.10f);
                 }
                 if(isClickLeft)
                 {
-                    InvokeRepeating("SetLeftValue", 0.10f, 0);
+                    Invoke("SetLeftValue", 0.10f);
                 }
                 isValueSwitch = false;
             }
@@ -309,7 +309,7 @@ public class SliderClipData_2D : MonoBehaviour
     /// </summary>
     public void InitSliderClip()
     {
-	    InvokeRepeating("InitSliderClipData", 1, 0);
+	    Invoke("InitSliderClipData", 1);
     }
     public void InitSliderClipData()
     {
@@ -408,7 +408,7 @@ public class SliderClipData_2D : MonoBehaviour
          {
             SingletonManager.Instance.InvokeMethod("Switch_Popup",5);
             Debug.Log("Save error");
-            InvokeRepeating("ClosePopup", 3.0f, 0);
+            Invoke("ClosePopup", 3.0f);
          }
          
      }

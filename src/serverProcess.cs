@@ -20,7 +20,7 @@ public class serverProcess : MonoBehaviour
     {
 
 
-        InvokeRepeating("MinimizeProcess", 5, 0f);
+        Invoke("MinimizeProcess", 5);
 
     }
 
