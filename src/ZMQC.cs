@@ -44,12 +44,7 @@ public class ZMQC{
     public void InitializeStart(Action EventA)
     {
         WorkerthreadC = new Thread(()=>{
-            // The worker holds the same static lock as the Instance getter for the whole action.
-            // Any other thread reading Instance blocks until EventA returns.
-            lock (obj)
-            {
-                EventA();
-            }
+            EventA();
         });
         WorkerthreadC.Start();
         Debug.Log("开启ZMQ订阅数据线程");

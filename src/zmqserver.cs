@@ -13,6 +13,7 @@ public class zmqserver : MonoBehaviour
     private byte[] reqdata;
     private string topickey;
     private System.Action requestActionEvent;
+    private DealerSocket publisher;
 
     private void Awake()
     {
@@ -28,6 +29,8 @@ public class zmqserver : MonoBehaviour
     private void OnInitDealerSocket()
     {
         close();
+        requestActionEvent = null;
+        publisher?.Dispose();
         zMQS = new ZMQS();
         zMQS.InitializeStart(WorkEvent);
     }
@@ -36,7 +39,7 @@ public class zmqserver : MonoBehaviour
     {
         topickey = "";
         AsyncIO.ForceDotNet.Force(); // 強制使用AsyncIO庫中的.NET實現
-        var publisher = new DealerSocket();
+        publisher = new DealerSocket();
         publisher.Connect(string.Format("tcp://{0}:{1}", Singleton<ManageData>.instance._ip, Singleton<ManageData>.instance._sysStatus.cmdPort));
         requestActionEvent = () =>
         {

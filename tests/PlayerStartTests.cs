@@ -1,6 +1,11 @@
 // Test of the player's start: the scene as the player builds it starts up as the viewer does.
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using DataSpace;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +54,62 @@ public class PlayerStartTests
         }
         finally
         {
+            Engine.Quit();
+        }
+    }
+
+    [Fact]
+    public void SubscriberThread_WhileItsActionRuns_LeavesTheSharedInstanceReadable()
+    {
+        var zmqc = new ZMQC();
+        var running = new ManualResetEventSlim();
+        var release = new ManualResetEventSlim();
+        zmqc.Instance.InitializeStart(() => { running.Set(); release.Wait(); });
+        try
+        {
+            Assert.True(running.Wait(5000));
+            Assert.True(Task.Run(() => zmqc.Instance).Wait(2000));
+        }
+        finally
+        {
+            release.Set();
+        }
+    }
+
+    [Fact]
+    public void CommandSocket_OnANewCommandPort_ClosesTheOldConnection()
+    {
+        var oldServer = new TcpListener(IPAddress.Loopback, 0);
+        oldServer.Start();
+        SysStatus kept = ManageData.instance._sysStatus;
+        SysStatus status = kept;
+        status.cmdPort = (ushort)((IPEndPoint)oldServer.LocalEndpoint).Port;
+        ManageData.instance._sysStatus = status;
+        ManageData.instance._ip = "127.0.0.1";
+        var managers = new GameObject("Managers");
+        SingletonManager manager = managers.AddComponent<SingletonManager>();
+        managers.AddComponent<zmqserver>();
+        try
+        {
+            Engine.Frame(1 / 30f);
+            manager.InvokeMethod("OnInitDealerSocket");
+            Task<TcpClient> accepted = oldServer.AcceptTcpClientAsync();
+            Assert.True(accepted.Wait(5000));
+            status.cmdPort = Play.FreePort();
+            ManageData.instance._sysStatus = status;
+            manager.InvokeMethod("OnInitDealerSocket");
+
+            NetworkStream stream = accepted.Result.GetStream();
+            stream.ReadTimeout = 3000;
+            var buffer = new byte[64];
+            while (stream.Read(buffer, 0, buffer.Length) > 0)
+            {
+            }
+        }
+        finally
+        {
+            ManageData.instance._sysStatus = kept;
+            oldServer.Stop();
             Engine.Quit();
         }
     }
