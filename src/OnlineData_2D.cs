@@ -52,7 +52,7 @@ public class OnlineData_2D : MonoBehaviour
 
     private void Start()
     {
-        // Stays subscribed until OnApplicationQuit removes it, so status refreshes keep coming
+        // Stays subscribed until OnDestroy removes it, so status refreshes keep coming
         // while the panel is disabled.
         Feature_TrackIngBoxID.OnCallBackTrackingBox += ShowOnlineInfo;
 
@@ -221,7 +221,7 @@ public class OnlineData_2D : MonoBehaviour
         // Every entry ends with " , ", including the last. No faults leaves the text empty.
         errottext.text = stringBuilder.ToString();
 	}
-	void OnApplicationQuit()
+	void OnDestroy()
 	{
 		// Removes the static subscription added in Start.
 		Feature_TrackIngBoxID.OnCallBackTrackingBox -= ShowOnlineInfo;

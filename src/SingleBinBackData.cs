@@ -19,6 +19,11 @@ public class SingleBinBackData : MonoBehaviour
         MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod<Action>(invokeOnlyone);
     }
 
+    private void OnDestroy()
+    {
+        Feature_TrackIngBoxID.OnCallBackTrackingBox -= OnChangeBinData;
+    }
+
     private bool methodCalled = true;
     private void OnChangeBinData()
     {
