@@ -176,7 +176,7 @@ public class BackData_2D : MonoBehaviour
         inputField_SlectFrame.onEndEdit.RemoveAllListeners();
         inputField_SlectFrame.onEndEdit.AddListener((value)=>{
             uint v;
-            uint.TryParse(value, out v);
+            if (!uint.TryParse(value, out v) || v > int.MaxValue) return;
             Singleton<ManageData>.instance._BackStatus = 3;
             Singleton<ManageData>.instance._StartFrameID = (int)v;
             MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("RequestPlayBackStatus",0);
@@ -214,7 +214,7 @@ public class BackData_2D : MonoBehaviour
                 break;
             }
             MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<float>("RequestPlayRate",val);
-            base.InvokeRepeating("UnselectUI",0.2f,0);
+            base.Invoke("UnselectUI",0.2f);
         });
 
         button_Help.onClick.RemoveAllListeners();
@@ -334,7 +334,7 @@ public class BackData_2D : MonoBehaviour
     {
         isplay = false;
         button_play.GetComponent<Image>().sprite = buttonPlayImage;
-        base.InvokeRepeating("OnPointerUpSliderStatus",1.0f,0);
+        base.Invoke("OnPointerUpSliderStatus",1.0f);
     }
 
     ///<summary>
@@ -786,7 +786,7 @@ public class BackData_2D : MonoBehaviour
         Singleton<ManageData>.instance._BackStatus = 3;
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("RequestPlayBackStatus",0);
         button_play.GetComponent<Image>().sprite = buttonPlayImage;
-        base.InvokeRepeating("OnPointerUpSliderStatus",2f,0);
+        base.Invoke("OnPointerUpSliderStatus",2f);
     }
     ///<summary>
     ///切换方向_left
@@ -798,7 +798,7 @@ public class BackData_2D : MonoBehaviour
         Singleton<ManageData>.instance._StepValue = 0;
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("RequestPlayBackStatus");
         button_play.GetComponent<Image>().sprite = buttonPlayImage;
-        base.InvokeRepeating("OnPointerUpSliderStatus",0f,0);
+        base.Invoke("OnPointerUpSliderStatus",0f);
     }
     ///<summary>
     ///切换方向_right
@@ -810,7 +810,7 @@ public class BackData_2D : MonoBehaviour
         Singleton<ManageData>.instance._StepValue = 0;
         MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("RequestPlayBackStatus");
         button_play.GetComponent<Image>().sprite = buttonPlayImage;
-        base.InvokeRepeating("OnPointerUpSliderStatus",0f,0);
+        base.Invoke("OnPointerUpSliderStatus",0f);
     }
 
     private void OnPointerUpSliderStatus()

@@ -64,7 +64,8 @@ public class UdpClientB : MonoBehaviour
             try
             {
                 recvLen = clientSocket_Receive.ReceiveFrom(recvData, ref serverEnd_Receive); //接收客户端返回的数据
-                Array.Copy(recvData, 0, b_UdpPkInfoInputStr_RegionData, 0, 20);
+                b_UdpPkInfoInputStr_RegionData = new byte[Math.Min(recvLen, 20)];
+                Array.Copy(recvData, 0, b_UdpPkInfoInputStr_RegionData, 0, b_UdpPkInfoInputStr_RegionData.Length);
                 udpPkInfoInputStr_RegionData = DataSpace.DataParser.TransferDataRead<DataSpace.UdpPkInfoInputStr_RegionData>(this.udpPkInfoInputStr_RegionData, b_UdpPkInfoInputStr_RegionData);
                 Debug.Log("message from: " + serverEnd_Receive.ToString());
             }

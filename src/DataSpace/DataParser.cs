@@ -250,7 +250,7 @@ namespace DataSpace
 
                 // The target type comes from the runtime type of the argument, so the value passed
                 // in serves only to name the struct type.
-                T_Struct = (T)BytesToStruct(data, T_Struct.GetType());
+                if (BytesToStruct(data, T_Struct.GetType()) is T read) T_Struct = read;
 
             }
             catch (Exception ex)
