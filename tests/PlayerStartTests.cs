@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Threading.Tasks;
 using DataSpace;
 using UnityEngine;
 using Xunit;
@@ -68,7 +67,10 @@ public class PlayerStartTests
         try
         {
             Assert.True(running.Wait(5000));
-            Assert.True(Task.Run(() => zmqc.Instance).Wait(2000));
+            // Another thread reaches the shared instance while the subscriber's action runs.
+            var reader = new Thread(() => { ZMQC shared = zmqc.Instance; });
+            reader.Start();
+            Assert.True(reader.Join(2000));
         }
         finally
         {
@@ -93,13 +95,14 @@ public class PlayerStartTests
         {
             Engine.Frame(1 / 30f);
             manager.InvokeMethod("OnInitDealerSocket");
-            Task<TcpClient> accepted = oldServer.AcceptTcpClientAsync();
-            Assert.True(accepted.Wait(5000));
+            Assert.True(Play.Until(() => oldServer.Pending()));
+            TcpClient accepted = oldServer.AcceptTcpClient();
             status.cmdPort = Play.FreePort();
             ManageData.instance._sysStatus = status;
             manager.InvokeMethod("OnInitDealerSocket");
 
-            NetworkStream stream = accepted.Result.GetStream();
+            // The old connection is closed: its stream comes to an end instead of timing out.
+            NetworkStream stream = accepted.GetStream();
             stream.ReadTimeout = 3000;
             var buffer = new byte[64];
             while (stream.Read(buffer, 0, buffer.Length) > 0)
