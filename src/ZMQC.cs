@@ -44,7 +44,12 @@ public class ZMQC{
     public void InitializeStart(Action EventA)
     {
         WorkerthreadC = new Thread(()=>{
-            EventA();
+            // The worker holds this client's own lock for the whole action, not the Instance
+            // getter's static one, so other threads can still read Instance meanwhile.
+            lock (this)
+            {
+                EventA();
+            }
         });
         WorkerthreadC.Start();
         Debug.Log("开启ZMQ订阅数据线程");
