@@ -24,6 +24,16 @@ public class CoreTests
         Assert.Equal(7, refused.EndTime);
     }
 
+    [Fact]
+    public void SortByProjection_OrdersPointsOfOneXByY_InTheChosenDirection()
+    {
+        var points = new List<Vector2> { new Vector2(1, 3), new Vector2(1, 2), new Vector2(1, 1), new Vector2(0, 5) };
+        COMMONFUNCTION.MathV3.SortByProjection(points, true);
+        Assert.Equal(new[] { new Vector2(0, 5), new Vector2(1, 1), new Vector2(1, 2), new Vector2(1, 3) }, points);
+        COMMONFUNCTION.MathV3.SortByProjection(points, false);
+        Assert.Equal(new[] { new Vector2(1, 3), new Vector2(1, 2), new Vector2(1, 1), new Vector2(0, 5) }, points);
+    }
+
     int got;
     string gotText;
     void Pick(int value) { got = value; }

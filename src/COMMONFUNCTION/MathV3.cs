@@ -109,9 +109,9 @@ namespace COMMONFUNCTION
 
             for (int i = 0; i < points.Count - 1; i++)
             {
-                // This is one left-to-right pass over neighbouring pairs. Points whose x values
-                // are approximately equal are swapped when their y order runs against the chosen
-                // direction.
+                // A left-to-right pass over neighbouring pairs. Points whose x values are
+                // approximately equal are swapped when their y order runs against the chosen
+                // direction, and the pass steps back to check the moved point with the one before.
                 if (Mathf.Approximately(points[i].x, points[i + 1].x))
                 {
                     if (clockwise)
@@ -119,6 +119,7 @@ namespace COMMONFUNCTION
                         if (points[i].y > points[i + 1].y)
                         {
                             Swap(points, i, i + 1);
+                            i = Math.Max(i - 2, -1);
                         }
                     }
                     else
@@ -126,6 +127,7 @@ namespace COMMONFUNCTION
                         if (points[i].y < points[i + 1].y)
                         {
                             Swap(points, i, i + 1);
+                            i = Math.Max(i - 2, -1);
                         }
                     }
                 }
