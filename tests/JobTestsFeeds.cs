@@ -162,6 +162,13 @@ public class JobTestsFeeds
     }
 
     [Fact]
+    public void PointSettings_MapValue_MapsTheInputRangeOntoTheOutputRange()
+    {
+        Assert.Equal(20f, Seting.pointcloud.SetingPointCloudV4.MapValue(0, 0, 10, 20, 30));
+        Assert.Equal(-3f, Seting.pointcloud.SetingPointCloudV4.MapValue(2, 0, 10, -5, 5));
+    }
+
+    [Fact]
     public void JsonViews_TheScenesListsShowTheFramesValues_OfTheChosenDataType()
     {
         ResponseFramesData kept = ManageData.instance._responseFramesData;

@@ -105,10 +105,9 @@ namespace Seting.pointcloud
 
         public static float MapValue(float value, float inputMin, float inputMax, float outputMin, float outputMax)
         {
-            // Offsets from inputMax, then takes the absolute value. For input 0..10 and output
-            // 0..100, value 0 gives |−10/10·100| = 100 and value 10 gives 0, so with outputMin 0
-            // higher inputs map to lower outputs.
-            return Mathf.Abs((value - inputMax) / (inputMax - inputMin) * (outputMax - outputMin) + outputMin);
+            // Offsets from inputMin. For input 0..10 and output 0..100, value 0 gives 0 and value
+            // 10 gives 100.
+            return (value - inputMin) / (inputMax - inputMin) * (outputMax - outputMin) + outputMin;
         }
     }
 }
