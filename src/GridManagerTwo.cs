@@ -36,13 +36,12 @@ public class GridManagerTwo : MonoBehaviour
 
         DataFrame dataFrame = new DataFrame();
 
-        int boxlenght = 0;
-
         while (true)
         {
             cellSize = Singleton<ManageData>.instance._cellGridSize;
 
             int frameindex = 1;
+            int boxlenght = 0;
 
             Thread.Sleep(20);
             lock (Singleton<ManageData>.instance._lookObject)
@@ -186,5 +185,10 @@ public class GridManagerTwo : MonoBehaviour
         {
             threadWorkGrid.Abort();
         }
+    }
+
+    private void OnDestroy()
+    {
+        CloseGridDataCalculate();
     }
 }

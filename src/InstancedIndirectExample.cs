@@ -322,6 +322,10 @@ public class InstancedIndirectExample : MonoBehaviour
     {
         CloseThread_singlePoint();
     }
+    void OnDestroy()
+    {
+        CloseThread_singlePoint();
+    }
     public void CloseThread_singlePoint()
     {
         if (WorkerthreadC != null)

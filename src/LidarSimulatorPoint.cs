@@ -201,6 +201,10 @@ public class LidarSimulatorPoint : MonoBehaviour
     {
         CloseThread_singlePoint();
     }
+    private void OnDestroy()
+    {
+        CloseThread_singlePoint();
+    }
     public void CloseThread_singlePoint()
     {
         if (WorkerthreadC != null)

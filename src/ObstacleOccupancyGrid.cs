@@ -264,6 +264,10 @@ public class ObstacleOccupancyGrid : MonoBehaviour
     {
         CloseThread_Accu();
     }
+    private void OnDestroy()
+    {
+        CloseThread_Accu();
+    }
     public void CloseThread_Accu()
     {
         if (WorkerthreadC != null)

@@ -32,6 +32,8 @@ public class FeedTests
             Assert.True(Play.Until(() => ManageData.instance._MonitorPointCloudV4Count));
             ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = FrameWithPoints(new PointCloudV4 { X = 1, SNR_dB = 12 }) };
             Assert.True(Play.Until(() => !ManageData.instance._MonitorPointCloudV4Count));
+            UnityEngine.Object.DestroyImmediate(go);
+            Assert.True(view.WorkerthreadC.Join(2000), "worker ends with its component");
         }
         finally
         {

@@ -28,15 +28,31 @@ public class SwitchTests
         root.SetActive(true);
         Engine.Frame(1 / 30f);
         FieldInfo thread = typeof(GridManagerTwo).GetField("threadWorkGrid", BindingFlags.Instance | BindingFlags.NonPublic);
+        ManageData data = ManageData.instance;
         try
         {
             panel.trockBoxToggle.isOn = true;
             Assert.True(((Thread)thread.GetValue(grid)).IsAlive);
+            // A frame with a box in the second group, then one without box arrays: the worker goes on.
+            var frame = new DataFrame { tboxlength = new int[15], AlltrackingBoxes = new TrackBoxs[15] };
+            frame.AlltrackingBoxes[1].trackingBoxes = new[] { new TrackingBox { CenterX = 10, Length = 4, Width = 2, Height = 1 } };
+            frame.tboxlength[1] = 1;
+            data.Is_Display_SingleFramePoint = true;
+            data._responseFramesData = new ResponseFramesData { dataFrame = frame };
+            Assert.True(Play.Until(() => data._occupancyGridV3.Count == 1));
+            data._responseFramesData = new ResponseFramesData();
+            Thread.Sleep(200);
+            Assert.True(((Thread)thread.GetValue(grid)).IsAlive);
             panel.trockBoxToggle.isOn = false;
             Assert.True(((Thread)thread.GetValue(grid)).Join(2000));
+            panel.trockBoxToggle.isOn = true;
+            Object.DestroyImmediate(root);
+            Assert.True(((Thread)thread.GetValue(grid)).Join(2000), "worker ends with its component");
         }
         finally
         {
+            data.Is_Display_SingleFramePoint = false;
+            data._occupancyGridV3 = new List<List<Vector3Int>>();
             ((Thread)thread.GetValue(grid))?.Abort();
             Object.DestroyImmediate(root);
             Object.DestroyImmediate(panel.gridBackOBJ);
@@ -67,6 +83,15 @@ public class SwitchTests
             var positions = new Vector4[100];
             grid.instanceMaterial.GetBuffer("positionBuffer").GetData(positions);
             Assert.Equal(2 * 6, System.Array.FindAll(positions, p => p != Vector4.zero).Length);
+
+            // All obstacles gone: every cell is hidden.
+            data._occupancyObstacleV3 = new List<List<Vector2Int>>();
+            Thread.Sleep(100);
+            Play.Until(() => false, 0.2f);
+            grid.instanceMaterial.GetBuffer("positionBuffer").GetData(positions);
+            Assert.DoesNotContain(positions, p => p != Vector4.zero);
+            Object.DestroyImmediate(root);
+            Assert.True(grid.WorkerthreadC.Join(2000), "worker ends with its component");
         }
         finally
         {
