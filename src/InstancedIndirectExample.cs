@@ -161,10 +161,10 @@ public class InstancedIndirectExample : MonoBehaviour
                     dataFrame = ManageData.instance._responseFramesData.dataFrame;
                 }
                 pointlen = dataFrame.pointcloudlength;
-                if (pointlen > instanceCount) //实时更新最大粒子数量
+                if (!isUpdate && pointlen > instanceCount) //实时更新最大粒子数量
                 {
-                    instanceCount = pointlen + 200;
                     isUpdate = true;
+                    instanceCount = pointlen + 200;
                 }
                 if (!isUpdate)
                 {

@@ -79,10 +79,10 @@ public class LidarSimulatorPoint : MonoBehaviour
             {
                 currentpointclouds = ManageData.instance._cloudV3Data.PointClouds;
                 pointlen = currentpointclouds.Count;
-                if (pointlen > instanceCount)
+                if (!isUpdate && pointlen > instanceCount)
                 {
-                    instanceCount = pointlen;
                     isUpdate = true;
+                    instanceCount = pointlen;
                 }
                 if (isUpdate == false)
                 {
