@@ -438,7 +438,7 @@ public class InstancedIndirectExample : MonoBehaviour
             },
 
                {
-                13,new Func<PointCloudV4,Vector4>(dpl_raw_mps=>SpaceColor_dpl_unambi_mps(dpl_raw_mps))
+                13,new Func<PointCloudV4,Vector4>(dpl_raw_mps=>SpaceColor_dpl_raw_mps(dpl_raw_mps))
             },
         };
     }
@@ -516,6 +516,13 @@ public class InstancedIndirectExample : MonoBehaviour
     {
 
         c = coloring_XYZ.Evaluate(Math.Abs(pointCloud.dpl_unambi_mps) / 120);
+
+        return c;
+    }
+    Vector4 SpaceColor_dpl_raw_mps(PointCloudV4 pointCloud)
+    {
+
+        c = coloring_XYZ.Evaluate(Math.Abs(pointCloud.dpl_raw_mps) / 120);
 
         return c;
     }
