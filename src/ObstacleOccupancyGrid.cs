@@ -105,8 +105,11 @@ public class ObstacleOccupancyGrid : MonoBehaviour
             {
                 //设置数据传入 gpu
 
+                lock (ManageData.instance._lookObject)
+                {
                     positionBuffer.SetData(positions);
                     colorBuffer.SetData(colors);
+                }
 
                     //设置材质
                     instanceMaterial.SetBuffer("positionBuffer", positionBuffer);
