@@ -350,7 +350,7 @@ public class JobTestsFeeds
             Assert.Equal(new Vector4(8.5f, 1, 3, 0.2f), points[0]);
             Assert.Equal(new Vector4(0, 0.6588235f, 0, 1), colors[0]);
 
-            UnityEngine.Object.DestroyImmediate(root);
+            UnityEngine.Object.DestroyImmediate(lidar);
             Assert.True(lidar.WorkerthreadC.Join(2000), "worker ends with its component");
         }
         finally
