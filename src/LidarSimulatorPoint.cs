@@ -58,7 +58,7 @@ public class LidarSimulatorPoint : MonoBehaviour
         yield return new WaitForSeconds(1.0f);
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
             positionBuffer.SetData(positions);
             colorBuffer.SetData(colors);
             instanceMaterial.SetBuffer("positionBuffer", positionBuffer);

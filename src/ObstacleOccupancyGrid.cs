@@ -99,7 +99,7 @@ public class ObstacleOccupancyGrid : MonoBehaviour
         yield return new WaitForSeconds(1);
         while (true)
         {
-            yield return new WaitForSeconds(0.02f);
+            yield return null;
 
             if (ManageData.instance.Is_Display_SingleFramePoint)
             {
@@ -238,8 +238,9 @@ public class ObstacleOccupancyGrid : MonoBehaviour
 
         cachedInstanceCount = instanceCount;
     }
-    void OnDisable()
+    void OnDestroy()
     {
+        CloseThread_Accu();
         if (positionBuffer != null)
             positionBuffer.Release();
         positionBuffer = null;
@@ -264,10 +265,6 @@ public class ObstacleOccupancyGrid : MonoBehaviour
     /// 点云图线程关闭
     /// </summary>
     private void OnApplicationQuit()
-    {
-        CloseThread_Accu();
-    }
-    private void OnDestroy()
     {
         CloseThread_Accu();
     }

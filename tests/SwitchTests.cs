@@ -111,7 +111,7 @@ public class SwitchTests
         root.SetActive(false);
         SingletonManager manager = root.AddComponent<SingletonManager>();
         var materials = new List<Material>();
-        foreach (var type in new[] { typeof(GridMap), typeof(CreatGridMap), typeof(InstancedAccuPoint), typeof(InstanceGhostPointCloud), typeof(AccumulationMap) })
+        foreach (var type in new[] { typeof(GridMap), typeof(CreatGridMap), typeof(InstancedAccuPoint), typeof(InstanceGhostPointCloud), typeof(ObstacleOccupancyGrid), typeof(AccumulationMap), typeof(LidarSimulatorPoint) })
         {
             var part = new GameObject(type.Name).AddComponent(type);
             part.transform.SetParent(root.transform);
@@ -119,7 +119,7 @@ public class SwitchTests
             type.GetField("instanceMaterial").SetValue(part, material);
             materials.Add(material);
         }
-        string[] starts = { "StartOccupancyGridPoint", "StartOccupancyGridTrackBox", "StartAccuPoint", "StartGhostPoint" };
+        string[] starts = { "StartOccupancyGridPoint", "StartOccupancyGridTrackBox", "StartAccuPoint", "StartGhostPoint", "StartObstaclesOccupancyGrid" };
         ManageData.instance.Is_Display_SingleFramePoint = true;
         ManageData.instance.Is_Display_AccumuationPoint = true;
         root.SetActive(true);
@@ -138,7 +138,7 @@ public class SwitchTests
             System.Array.ForEach(starts, manager.InvokeMethod);
             Engine.Frame(1 / 60f);
             Engine.Frame(1 / 60f);
-            Assert.All(materials.GetRange(0, 4), m => Assert.Equal(Time.frameCount, m.drawnFrame));
+            Assert.All(materials.GetRange(0, 5), m => Assert.Equal(Time.frameCount, m.drawnFrame));
         }
         finally
         {
