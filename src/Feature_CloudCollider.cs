@@ -47,7 +47,8 @@ public class Feature_CloudCollider : MonoBehaviour
                 {
                     dataFrame = Singleton<ManageData>.instance._responseFramesData.dataFrame;
                 }
-                for (int i = 0; i < dataFrame.pointcloudlength; i++)
+                // A frame of more points than colliders (Count) places those it has colliders for.
+                for (int i = 0; i < Mathf.Min(dataFrame.pointcloudlength, ALLCollider.Count); i++)
                 {
                     isxyz = Seting.pointcloud.SetingPointCloudV4.ShowldDisplay(dataFrame.pointClouds[i],
                          Singleton<ManageData>.instance.pointcloud_X_min,

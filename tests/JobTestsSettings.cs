@@ -270,6 +270,12 @@ public class JobTestsSettings : IDisposable
             colliders.OnSelectPointCloud();
             Assert.True(Play.Until(() => !colliders.isSelect, 3));
             Assert.False(colliders.transformColliderOBJ.Find("1").gameObject.activeSelf);
+            // A frame of more points than colliders is picked from too.
+            smaller.dataFrame.pointcloudlength = colliders.Count + 1;
+            data._responseFramesData = smaller;
+            colliders.OnSelectPointCloud();
+            Assert.True(Play.Until(() => !colliders.isSelect, 3));
+            Assert.True(colliders.transformColliderOBJ.Find("1").gameObject.activeSelf);
         }
         finally
         {
