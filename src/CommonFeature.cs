@@ -43,7 +43,7 @@ public class CommonFeature : MonoBehaviour
     {
         UnityEngine.Screen.SetResolution(UnityEngine.Screen.currentResolution.width, UnityEngine.Screen.currentResolution.height, true);
 
-        // Removed again in OnApplicationQuit; otherwise the static event would keep referencing
+        // Removed again in OnDestroy; otherwise the static event would keep referencing
         // this object.
         Feature_UpdateCallBack.OnUpdateCallBack += UpdateSwitchScreen;
     }
@@ -140,7 +140,7 @@ public class CommonFeature : MonoBehaviour
         Debug.Log("本地切换状态：" + Singleton<ManageData>.instance._locationSysStatus.mode);
     }
 
-    private void OnApplicationQuit()
+    private void OnDestroy()
     {
         Feature_UpdateCallBack.OnUpdateCallBack -= UpdateSwitchScreen;
     }

@@ -89,7 +89,7 @@ public class FeatureComparePointInfoUI : MonoBehaviour
         }
     }
 
-    void OnApplicationQuit()
+    void OnDestroy()
     {
         Feature_TrackIngBoxID.OnCallBackTrackingBox -= UpdateComparePointPopupUI;
     }

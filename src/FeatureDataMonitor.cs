@@ -42,6 +42,11 @@ public class FeatureDataMonitor : MonoBehaviour
         MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(SwitchMonitor_TrackingBoxNaN);
     }
 
+    private void OnDestroy()
+    {
+        Feature_UpdateCallBack.OnUpdateCallBack -= MonitorData;
+    }
+
     private void MonitorData()
     {
         if (Time.frameCount % 4 == 0)

@@ -88,7 +88,7 @@ public class Feature_PointCloud_2D : MonoBehaviour
         rawImage_Select_PointCloud_Popup.rectTransform.position = V3 + new Vector3(0, 70, 0);//相机射线拾取
     }
 
-    private void OnApplicationQuit()
+    private void OnDestroy()
     {
         Feature_TrackIngBoxID.OnCallBackTrackingBox -= UpdateReferenceLine;
     }

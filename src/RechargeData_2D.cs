@@ -220,7 +220,7 @@ public class RechargeData_2D : MonoBehaviour
         
     }
 
-    void OnApplicationQuit()
+    void OnDestroy()
     {
         // Removes the static subscription made in Start.
         Feature_TrackIngBoxID.OnCallBackTrackingBox -= ShowRechargeinfo;

@@ -243,7 +243,7 @@ public class SelectBox : MonoBehaviour
         w = 0;
         h = 0;
     }
-    private void OnApplicationQuit()
+    private void OnDestroy()
     {
         Feature_UpdateCallBack.OnUpdateCallBack -= UpdateSelectBox;
     }

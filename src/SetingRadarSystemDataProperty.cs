@@ -32,11 +32,6 @@ public class SetingRadarSystemDataProperty : UIDrag
         
     }
 
-    private void OnApplicationQuit()
-    {
-        Feature_UpdateCallBack.OnUpdateCallBack -= UpdateRadarSystemData;
-    }
-
     private void OnDestroy()
     {
         Feature_UpdateCallBack.OnUpdateCallBack -= UpdateRadarSystemData;

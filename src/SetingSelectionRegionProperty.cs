@@ -74,7 +74,7 @@ public class SetingSelectionRegionProperty : UIDrag
 
 
     }
-    private void OnApplicationQuit()
+    private void OnDestroy()
     {
         UdpServer.CallBackAction -= InvokeAction;
     }

@@ -93,7 +93,7 @@ public class SetingSignalsMonitorProperty : UIDrag
     }
 
 
-    private void OnApplicationQuit()
+    private void OnDestroy()
     {
         Feature_TrackIngBoxID.OnCallBackTrackingBox -= ShowSignalMonitor;
     }

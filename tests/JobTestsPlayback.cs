@@ -380,13 +380,6 @@ public class JobTestsPlayback
             Assert.Equal("[\"5-1\",\"8-3\",\"11-2\"]", new string(label.labeldata, 0, label.labeldata_len));
             Assert.Equal(new[] { 1, 3 }, Sent<Recorder>("C2S_RequestRecorderStatus").ConvertAll(r => r.recorderID).ToArray());
             Assert.False(labels.canvas.gameObject.activeSelf);
-
-            // A destroyed panel is left out of the later rounds.
-            UnityEngine.Object.Destroy(online.gameObject);
-            Frames(1);
-            ManageData.instance._recorder = new Recorder { recorderID = Recorder.RecordingFailure };
-            Frames(10);
-            Assert.Equal("recording。。。", online.textStatus.text);
         }
         finally
         {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DataSpace;
 using UnityEngine;
 using UnityEngine.UI;
@@ -178,11 +177,6 @@ public class JobTestsSettings : IDisposable
             Assert.Contains("\"vehicle_length_mm\": 4800", GUIUtility.systemCopyBuffer);
             layers[0].button_Flod.onClick.Invoke();
             Assert.False(layers[0].AllChildUIs[2].activeSelf);
-
-            // Destroyed (a scene change), the panel leaves the frame event.
-            UnityEngine.Object.DestroyImmediate(panel.gameObject);
-            var frameEvent = (Delegate)typeof(Feature_UpdateCallBack).GetField("OnUpdateCallBack", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Assert.DoesNotContain(frameEvent.GetInvocationList(), handler => handler.Target == (object)panel);
         }
         finally
         {

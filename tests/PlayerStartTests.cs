@@ -57,6 +57,35 @@ public class PlayerStartTests
         }
     }
 
+    // Panels destroyed while the viewer runs leave the static frame, tracking-box and UDP events.
+    [Fact]
+    public void PanelsDestroyedWhileTheViewerRuns_LeaveTheStaticEvents()
+    {
+        Play.BuildScene();
+        try
+        {
+            Engine.Frame(1 / 30f);
+            foreach (Type t in new[] { typeof(CommonFeature), typeof(FeatureComparePointInfoUI), typeof(Feature_PointCloud_2D), typeof(RechargeData_2D),
+                typeof(SelectBox), typeof(SetingSelectionRegionProperty), typeof(SetingSignalsMonitorProperty), typeof(SetingRadarSystemDataProperty),
+                typeof(FeatureDataMonitor), typeof(OnlineData_2D), typeof(SingleBinBackData), typeof(Feature_Measure_Distance) })
+            {
+                while (UnityEngine.Object.FindObjectOfType(t) is UnityEngine.Object part)
+                {
+                    UnityEngine.Object.DestroyImmediate(part);
+                }
+            }
+            foreach (string e in new[] { "Feature_TrackIngBoxID.OnCallBackTrackingBox", "Feature_UpdateCallBack.OnUpdateCallBack", "UdpServer.CallBackAction" })
+            {
+                string[] parts = e.Split('.');
+                Assert.Null(typeof(SingletonManager).Assembly.GetType(parts[0]).GetField(parts[1], System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
+            }
+        }
+        finally
+        {
+            Engine.Quit();
+        }
+    }
+
     [Fact]
     public void SubscriberThread_WhileItsActionRuns_LeavesTheSharedInstanceReadable()
     {
