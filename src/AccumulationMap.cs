@@ -307,6 +307,7 @@ public class AccumulationMap : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
+        CloseThread_Accu();
         // Release gracefully.
         if (positionBuffer != null)
         {

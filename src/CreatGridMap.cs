@@ -190,6 +190,7 @@ public class CreatGridMap : MonoBehaviour
     }
     void OnDestroy()
     {
+        CloseThread_Accu();
         if (positionBuffer != null)
             positionBuffer.Release();
         positionBuffer = null;

@@ -34,6 +34,11 @@ public class GridManagerPloy : MonoBehaviour
             threadWorkPoly.Abort();
         }
     }
+
+    private void OnDestroy()
+    {
+        CloseObstacleGridDataCalculate();
+    }
     private void CalculateOccupancyCells()
     {
         

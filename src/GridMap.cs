@@ -195,6 +195,7 @@ public class GridMap : MonoBehaviour
 
     void OnDestroy()
     {
+        CloseThread_Accu();
         if (positionBuffer != null)
             positionBuffer.Release();
         positionBuffer = null;

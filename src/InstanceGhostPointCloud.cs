@@ -186,6 +186,7 @@ public class InstanceGhostPointCloud : MonoBehaviour
 
     void OnDestroy()
     {
+        CloseThread_GhostPoint();
         if (positionBuffer != null)
             positionBuffer.Release();
         positionBuffer = null;

@@ -223,6 +223,7 @@ public class InstancedAccuPoint : MonoBehaviour
     }
     void OnDestroy()
     {
+        CloseThread_Accu();
         if (positionBuffer != null)
             positionBuffer.Release();
         positionBuffer = null;

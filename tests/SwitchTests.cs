@@ -139,6 +139,11 @@ public class SwitchTests
             Engine.Frame(1 / 60f);
             Engine.Frame(1 / 60f);
             Assert.All(materials.GetRange(0, 5), m => Assert.Equal(Time.frameCount, m.drawnFrame));
+
+            // Destroyed while the viewer runs, each ends its worker.
+            var parts = root.GetComponentsInChildren<MonoBehaviour>().Where(part => part.GetType().GetField("WorkerthreadC") != null).ToArray();
+            Object.DestroyImmediate(root);
+            Assert.All(parts, part => Assert.True(((Thread)part.GetType().GetField("WorkerthreadC").GetValue(part)).Join(2000), part.GetType().Name));
         }
         finally
         {
