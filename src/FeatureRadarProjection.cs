@@ -31,7 +31,7 @@ public class FeatureRadarProjection : MonoBehaviour
         {
             yield return new WaitForSeconds(0.02f);
             dataFrame = Singleton<ManageData>.instance._responseFramesData.dataFrame;
-            count = dataFrame.pointcloudlength;
+            count = Mathf.Min(dataFrame.pointcloudlength, allPoints.Count); // a frame of more points shows the first 2048
             if (tempCount < count)
             {
                 tempCount = count;

@@ -148,6 +148,25 @@ public class JobTestsSettings : IDisposable
     }
 
     [Fact]
+    public void RadarProjection_AFrameOfMorePointsThanItsPool_ShowsThoseItHas_AndTheNextFrame()
+    {
+        ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = new DataFrame { pointcloudlength = 2049, pointClouds = new PointCloudV4[15000] } };
+        var projection = Play.Place<FeatureRadarProjection>("RadarProjection");
+        try
+        {
+            Transform points = projection.contentObj;
+            Assert.True(Play.Until(() => points.childCount == 2048 && points.GetChild(2047).gameObject.activeSelf));
+            ManageData.instance._responseFramesData = new ResponseFramesData { dataFrame = new DataFrame { pointcloudlength = 1, pointClouds = new PointCloudV4[15000] } };
+            Assert.True(Play.Until(() => !points.GetChild(1).gameObject.activeSelf, 2));
+        }
+        finally
+        {
+            ManageData.instance._responseFramesData = new ResponseFramesData();
+            Engine.Quit();
+        }
+    }
+
+    [Fact]
     public void RadarSystemData_FromTheServer_ShowsInTheUnfoldedLayers_AndCopiesAsJson()
     {
         const string feed = @"[{""topic"": ""S2C_Radar_System_Data_T"", ""value"": {""header"": {""frame_cnt"": 4242},
