@@ -62,10 +62,16 @@ public static class Play
         foreach (string e in new[] { "Feature_UpdateCallBack.OnUpdateCallBack", "Feature_TrackIngBoxID.OnCallBackTrackingBox",
             "Feature_TrackingBox.OnCallBackTrackingBox", "Feature_LableTrackingBox.OnCallBackTrackingBox", "UdpServer.CallBackAction", "UdpClient.CallBackAction" })
         {
-            string[] parts = e.Split('.');
-            typeof(SingletonManager).Assembly.GetType(parts[0]).GetField(parts[1], BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            StaticEvent(e).SetValue(null, null);
         }
         Scene.Build();
+    }
+
+    // A script's static event ("Type.Event") as its private field.
+    public static FieldInfo StaticEvent(string name)
+    {
+        string[] parts = name.Split('.');
+        return typeof(SingletonManager).Assembly.GetType(parts[0]).GetField(parts[1], BindingFlags.Static | BindingFlags.NonPublic);
     }
 
     public static ushort FreePort()

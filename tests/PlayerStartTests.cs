@@ -76,8 +76,7 @@ public class PlayerStartTests
             }
             foreach (string e in new[] { "Feature_TrackIngBoxID.OnCallBackTrackingBox", "Feature_UpdateCallBack.OnUpdateCallBack", "UdpServer.CallBackAction" })
             {
-                string[] parts = e.Split('.');
-                Assert.Null(typeof(SingletonManager).Assembly.GetType(parts[0]).GetField(parts[1], System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
+                Assert.Null(Play.StaticEvent(e).GetValue(null));
             }
         }
         finally
