@@ -226,9 +226,9 @@ public class AccumulationMap : MonoBehaviour
                                 }
 
                                 // An unknown color type falls back to the sensor-type coloring.
-                                if (colorsType.TryGetValue(Singleton<ManageData>.instance._pointColorType, out var numberscale))
+                                if (colorsType.TryGetValue(Singleton<ManageData>.instance._pointColorType, out var colorFunc))
                                 {
-                                    colors[countPoints] = numberscale(dataFrame.pointClouds[i]);
+                                    colors[countPoints] = colorFunc(dataFrame.pointClouds[i]);
                                 }
                                 else
                                 {

@@ -96,10 +96,10 @@ public class CreatGridMap : MonoBehaviour
 
     void GetOccupancyGridData()
     {
-        float scaley = 0.5f;
+        float cellSize = 0.5f;
         while (true)
         {
-            scaley = Singleton<ManageData>.instance._cellGridSize;
+            cellSize = Singleton<ManageData>.instance._cellGridSize;
             try
             {
                 Thread.Sleep(20);
@@ -113,11 +113,11 @@ public class CreatGridMap : MonoBehaviour
                         {
                             for (int j = 0; j < Singleton<ManageData>.instance._occupancyGridV3[i].Count; j++)
                             {
-                                int value = (int)((Singleton<ManageData>.instance._occupancyGridV3[i][j].z / scaley));
+                                int value = (int)((Singleton<ManageData>.instance._occupancyGridV3[i][j].z / cellSize));
                                 for (int k = 0; k < value; k++)
                                 {
                                     index = index + 1;                                   
-                                    positions[index] = new Vector4(Singleton<ManageData>.instance._occupancyGridV3[i][j].x * scaley + scaley / 2, k * scaley, Singleton<ManageData>.instance._occupancyGridV3[i][j].y * scaley + scaley / 2, scaley);
+                                    positions[index] = new Vector4(Singleton<ManageData>.instance._occupancyGridV3[i][j].x * cellSize + cellSize / 2, k * cellSize, Singleton<ManageData>.instance._occupancyGridV3[i][j].y * cellSize + cellSize / 2, cellSize);
                                     colors[index] = new Vector4(1, 1, 1, 1);
                                 }
                             }

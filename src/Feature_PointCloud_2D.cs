@@ -83,9 +83,9 @@ public class Feature_PointCloud_2D : MonoBehaviour
         pointCloudInfoObj.SetActive(false);
     }
 
-    private void Set_SelectPointCloud_PopupLocation(Vector3 V3)
+    private void Set_SelectPointCloud_PopupLocation(Vector3 screenPosition)
     {
-        rawImage_Select_PointCloud_Popup.rectTransform.position = V3 + new Vector3(0, 70, 0);//相机射线拾取
+        rawImage_Select_PointCloud_Popup.rectTransform.position = screenPosition + new Vector3(0, 70, 0);//相机射线拾取
     }
 
     private void OnDestroy()

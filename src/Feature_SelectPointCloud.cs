@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 public class Feature_SelectPointCloud : MonoBehaviour
 {
-    Vector3 v3 = Vector3.zero;
+    Vector3 screenPosition = Vector3.zero;
     Camera _camera;
     string info = "";
 
@@ -33,7 +33,7 @@ public class Feature_SelectPointCloud : MonoBehaviour
 
                         Debug.DrawLine(ray.origin, hit.point, Color.red, 2.0f);
                         gameObj = hit.collider.gameObject; // 获取射线碰撞到的对象
-                        v3 = _camera.WorldToScreenPoint(gameObj.transform.position);//3d物体在屏幕的坐标
+                        screenPosition = _camera.WorldToScreenPoint(gameObj.transform.position);//3d物体在屏幕的坐标
                         if (gameObj.tag.Equals("TrackBox"))
                         {
                             info = "";

@@ -160,8 +160,8 @@ public class GridManagerTwo : MonoBehaviour
 
             if ((current.y > point.y) != (next.y > point.y))
             {
-                float slope = (next.x - current.x) * (point.y - current.y) / (next.y - current.y) + current.x;
-                if (point.x < slope)
+                float crossingX = (next.x - current.x) * (point.y - current.y) / (next.y - current.y) + current.x;
+                if (point.x < crossingX)
                     count++;
             }
         }

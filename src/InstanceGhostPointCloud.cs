@@ -230,12 +230,12 @@ public class InstanceGhostPointCloud : MonoBehaviour
             Debug.Log("关闭Ghost点云数据线程");
         }
     }
-    private bool ShowGhostPointDisplay(AccuPointCloud pointCloudV4, ushort type_0
+    private bool ShowGhostPointDisplay(AccuPointCloud accuPointCloud, ushort type_0
     , ushort type_1, ushort type_2, ushort type_3,
     ushort type_4, ushort type_5)
     {
-        if (pointCloudV4.type == type_0 || pointCloudV4.type == type_1 || pointCloudV4.type == type_2
-                || pointCloudV4.type == type_3 || pointCloudV4.type == type_4 || pointCloudV4.type == type_5)
+        if (accuPointCloud.type == type_0 || accuPointCloud.type == type_1 || accuPointCloud.type == type_2
+                || accuPointCloud.type == type_3 || accuPointCloud.type == type_4 || accuPointCloud.type == type_5)
         {
             return true;
         }

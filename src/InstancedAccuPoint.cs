@@ -338,11 +338,11 @@ public class InstancedAccuPoint : MonoBehaviour
     /// <summary>
     /// 点云是否显示根据的空间范围
     /// </summary>
-    /// <param name="pointCloudV4"></param>
+    /// <param name="accuPointCloud"></param>
     /// <returns></returns>
-    public static bool ShowldDisplay(AccuPointCloud pointCloudV4, float minX, float maxX, float minY, float maxY, float minZ, float maxZ)
+    public static bool ShowldDisplay(AccuPointCloud accuPointCloud, float minX, float maxX, float minY, float maxY, float minZ, float maxZ)
     {
-        return (pointCloudV4.X >= minX && pointCloudV4.X <= maxX) && (pointCloudV4.Y >= minY && pointCloudV4.Y <= maxY) && (pointCloudV4.Z >= minZ && pointCloudV4.Z <= maxZ);
+        return (accuPointCloud.X >= minX && accuPointCloud.X <= maxX) && (accuPointCloud.Y >= minY && accuPointCloud.Y <= maxY) && (accuPointCloud.Z >= minZ && accuPointCloud.Z <= maxZ);
     }
 }
 class PointCloudInfo

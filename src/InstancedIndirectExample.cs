@@ -77,7 +77,7 @@ public class InstancedIndirectExample : MonoBehaviour
 
 
 
-    List<int> tempPointCount = new List<int>();
+    List<int> shownPointIndices = new List<int>();
 
 
 
@@ -153,7 +153,7 @@ public class InstancedIndirectExample : MonoBehaviour
         while (true)
         {
             Thread.Sleep(20);
-            tempPointCount.Clear();
+            shownPointIndices.Clear();
             if (ManageData.instance.Is_Display_SingleFramePoint)
             {
                 lock (ManageData.instance._lookObject)
@@ -205,7 +205,7 @@ public class InstancedIndirectExample : MonoBehaviour
                                     {
 
                                         positions[i] = new Vector4(-1 * dataFrame.pointClouds[i].X, 1 * dataFrame.pointClouds[i].Z, -1 * dataFrame.pointClouds[i].Y, ManageData.instance.PointCloudSize);
-                                        tempPointCount.Add(i);
+                                        shownPointIndices.Add(i);
                                     }
                                     else
                                     {
@@ -223,7 +223,7 @@ public class InstancedIndirectExample : MonoBehaviour
                             }
                             colors[i] = colorsType[ManageData.instance._pointColorType](dataFrame.pointClouds[i]);
                         }
-                        ManageData.instance._pointCloudConfigurationCount = tempPointCount.Count;
+                        ManageData.instance._pointCloudConfigurationCount = shownPointIndices.Count;
                     }
                     else  //无目标数据
                     {

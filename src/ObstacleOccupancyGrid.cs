@@ -33,7 +33,7 @@ public class ObstacleOccupancyGrid : MonoBehaviour
     Vector4[] positions; //坐标数据
     Vector4[] colors; //颜色数据
     public Thread WorkerthreadC; 
-    int playlen=0;
+    int obstacleCount=0;
     #endregion
     int tempBoxlen=0;
     #endregion
@@ -140,9 +140,9 @@ public class ObstacleOccupancyGrid : MonoBehaviour
                     lock (ManageData.instance._lookObject)
                     {
                         int index = -1;
-                        playlen = ManageData.instance._occupancyObstacleV3.Count;
+                        obstacleCount = ManageData.instance._occupancyObstacleV3.Count;
                         
-                        for (int i = 0; i < playlen; i++)
+                        for (int i = 0; i < obstacleCount; i++)
                         {
                             for (int j = 0; j < ManageData.instance._occupancyObstacleV3[i].Count; j++)
                             {
