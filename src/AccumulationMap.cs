@@ -292,7 +292,7 @@ public class AccumulationMap : MonoBehaviour
         instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
 
         // Index count of submesh 0. With no mesh, the draw uses zero indices.
-        numIndices = (uint)(instanceMesh != null ? (int)instanceMesh.GetIndexCount(0) : 0);
+        numIndices = instanceMesh != null ? instanceMesh.GetIndexCount(0) : 0;
         args[0] = numIndices;
         args[1] = (uint)instanceCount;
         argsBuffer.SetData(args);

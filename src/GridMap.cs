@@ -186,7 +186,7 @@ public class GridMap : MonoBehaviour
         instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
 
         // Indirect args
-        numIndices = (uint)((instanceMesh != null) ? (int)instanceMesh.GetIndexCount(0) : 0);
+        numIndices = (instanceMesh != null) ? instanceMesh.GetIndexCount(0) : 0;
         args[0] = numIndices;
         args[1] = (uint)instanceCount;
         argsBuffer.SetData(args);

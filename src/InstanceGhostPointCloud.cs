@@ -132,7 +132,7 @@ public class InstanceGhostPointCloud : MonoBehaviour
                                 positions[i] = new Vector4(-1 * dataFrame.accuPointClouds[i].X ,
                                 1 * dataFrame.accuPointClouds[i].Z, -1 * dataFrame.accuPointClouds[i].Y, Singleton<ManageData>.instance.PointCloudSize);
                                 // 点云颜色
-                                colors[i] = typeColorVector4s[(int)dataFrame.accuPointClouds[i].type];
+                                colors[i] = typeColorVector4s[dataFrame.accuPointClouds[i].type];
                             }
                             else
                             {
@@ -176,7 +176,7 @@ public class InstanceGhostPointCloud : MonoBehaviour
         instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
 
         // Indirect args
-        numIndices = (uint)((instanceMesh != null) ? (int)instanceMesh.GetIndexCount(0) : 0);
+        numIndices = (instanceMesh != null) ? instanceMesh.GetIndexCount(0) : 0;
         args[0] = numIndices;
         args[1] = (uint)instanceCount;
         argsBuffer.SetData(args);

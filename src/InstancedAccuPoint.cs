@@ -214,7 +214,7 @@ public class InstancedAccuPoint : MonoBehaviour
         instanceMaterial.SetBuffer("positionBuffer", positionBuffer);
         instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
 
-        numIndices = (instanceMesh != null) ? (uint)instanceMesh.GetIndexCount(0) : 0;
+        numIndices = (instanceMesh != null) ? instanceMesh.GetIndexCount(0) : 0;
         args[0] = numIndices;
         args[1] = (uint)instanceCount;
         argsBuffer.SetData(args);
@@ -282,7 +282,7 @@ public class InstancedAccuPoint : MonoBehaviour
         {
             c = coloring_D.Evaluate(accuPointCloud.Z / 20);
         }
-        return (Vector4)c;
+        return c;
     }
 
     void InitColorType() 
@@ -305,22 +305,22 @@ public class InstancedAccuPoint : MonoBehaviour
             c = new Vector4(0 / 255f, 198 / 255f, 22 / 255f, 255 / 255f);
         }
 
-        return (Vector4)c;
+        return c;
     }
     Vector4 SpaceColor_X(DataSpace.AccuPointCloud pointCloud)
     {
         c = coloring_XYZ.Evaluate(Math.Abs(pointCloud.X) / 400);
-        return (Vector4)c;
+        return c;
     }
     Vector4 SpaceColor_Y(DataSpace.AccuPointCloud pointCloud)
     {
         c = coloring_XYZ.Evaluate(Math.Abs(pointCloud.Y) / 100);
-        return (Vector4)c;
+        return c;
     }
     Vector4 SpaceColor_Z(DataSpace.AccuPointCloud pointCloud)
     {
         c = coloring_XYZ.Evaluate(Math.Abs(pointCloud.Z) / 50);
-        return (Vector4)c;
+        return c;
     }
     Vector4 SpaceColor_IsGhost(DataSpace.AccuPointCloud pointCloud)
     {
@@ -333,7 +333,7 @@ public class InstancedAccuPoint : MonoBehaviour
                 c = Color.red;
                 break;
         }
-        return (Vector4)c;
+        return c;
     }
     /// <summary>
     /// 点云是否显示根据的空间范围

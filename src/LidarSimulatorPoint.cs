@@ -98,7 +98,7 @@ public class LidarSimulatorPoint : MonoBehaviour
                             try
                             {
                                 PointV3 vehicletemp = ManageData.instance._vehicleInfo.VehicleWorldCoordinates;
-                                Vector3 temppoint = new Vector4(currentpointclouds[i].Coord.X - vehicletemp.X,
+                                Vector3 temppoint = new Vector3(currentpointclouds[i].Coord.X - vehicletemp.X,
                                             currentpointclouds[i].Coord.Y, currentpointclouds[i].Coord.Z - vehicletemp.Z);
                                 Vector3 rotatepoint = RotateAround(temppoint, new Vector3(0, 1, 0), ManageData.instance._vehicleInfo.Heading + 90);
                                 positions[i] = new Vector4(rotatepoint.x  - 1.5f, currentpointclouds[i].Coord.Y, rotatepoint.z, 0.2f);
@@ -169,7 +169,7 @@ public class LidarSimulatorPoint : MonoBehaviour
         instanceMaterial.SetBuffer("positionBuffer", positionBuffer);
         instanceMaterial.SetBuffer("colorBuffer", colorBuffer);
         // Indirect args
-        numIndices = (instanceMesh != null) ? (uint)instanceMesh.GetIndexCount(0) : 0;
+        numIndices = (instanceMesh != null) ? instanceMesh.GetIndexCount(0) : 0;
         args[0] = numIndices;
         args[1] = (uint)instanceCount;
         argsBuffer.SetData(args);
