@@ -16,8 +16,8 @@ public class GridManagerPloy : MonoBehaviour
     Thread threadWorkPoly;
     private void Start()
     {
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(OpenObstacleGridDataCalculate));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(CloseObstacleGridDataCalculate));
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(OpenObstacleGridDataCalculate);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CloseObstacleGridDataCalculate);
     }
 
     private void OpenObstacleGridDataCalculate()

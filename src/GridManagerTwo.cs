@@ -11,8 +11,8 @@ public class GridManagerTwo : MonoBehaviour
 
     private void Start()
     {
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(OpenGridDataCalculate));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(CloseGridDataCalculate));
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(OpenGridDataCalculate);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CloseGridDataCalculate);
 
     }
 

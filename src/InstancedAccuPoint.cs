@@ -57,7 +57,7 @@ public class InstancedAccuPoint : MonoBehaviour
     private void initAccuThread()
     {
         CloseThread_Accu();
-        WorkerthreadC = new Thread(new ThreadStart(GetPointsData));
+        WorkerthreadC = new Thread(GetPointsData);
         WorkerthreadC.Start();
         Debug.Log("开启连续点云线程");
     }

@@ -392,53 +392,53 @@ public class InstancedIndirectExample : MonoBehaviour
         colorsType = new Dictionary<int, Func<PointCloudV4, Vector4>>()
         {
             {
-                -1,new Func<PointCloudV4,Vector4>(sensorID => SensorTypeColor(sensorID))
+                -1,sensorID => SensorTypeColor(sensorID)
 
             },
             {
-                0,new Func<PointCloudV4,Vector4>( x=>SpaceColor_X(x))
+                0,x=>SpaceColor_X(x)
             },
             {
-                1,new Func<PointCloudV4,Vector4>( y=>SpaceColor_Y(y))
+                1,y=>SpaceColor_Y(y)
 
             },
             {
-                2,new Func<PointCloudV4,Vector4>( z=>SetcolorZ(z))
+                2,z=>SetcolorZ(z)
             },
             {
-                3,new Func<PointCloudV4,Vector4>( rng_m=>SpaceColor_rng_m(rng_m))
+                3,rng_m=>SpaceColor_rng_m(rng_m)
             },
             {
-                4,new Func<PointCloudV4,Vector4>( azi_deg=>SpaceColor_azi_deg(azi_deg))
+                4,azi_deg=>SpaceColor_azi_deg(azi_deg)
             },
             {
-                5,new Func<PointCloudV4,Vector4>( ele_deg=>SpaceColor_ele_deg(ele_deg))
+                5,ele_deg=>SpaceColor_ele_deg(ele_deg)
             },
             {
-                6,new Func<PointCloudV4,Vector4>( motion_status=>SpaceColor_motion_status(motion_status))
+                6,motion_status=>SpaceColor_motion_status(motion_status)
             },
              {
-                 7,new Func<PointCloudV4,Vector4>(dpl_unambi_mps=>SpaceColor_dpl_unambi_mps(dpl_unambi_mps))
+                 7,dpl_unambi_mps=>SpaceColor_dpl_unambi_mps(dpl_unambi_mps)
             },
 
                {
-                8,new Func<PointCloudV4,Vector4>(bandwidth_mode=>SpaceColor_bandwidth_mode(bandwidth_mode))
+                8,bandwidth_mode=>SpaceColor_bandwidth_mode(bandwidth_mode)
             },
                {
-                9,new Func<PointCloudV4,Vector4>(SNR_db=>SpaceColor_SNR_dB(SNR_db))
+                9,SNR_db=>SpaceColor_SNR_dB(SNR_db)
             },
                 {
-                10,new Func<PointCloudV4,Vector4>(RCS_db=>SpaceColor_RCS_dB(RCS_db))
+                10,RCS_db=>SpaceColor_RCS_dB(RCS_db)
             },
                 {
-                11,new Func<PointCloudV4,Vector4>(isPeak=>SpaceColor_isPeak(isPeak))
+                11,isPeak=>SpaceColor_isPeak(isPeak)
             },
                 {
-                12,new Func<PointCloudV4,Vector4>(isGhost=>SpaceColor_IsGhost(isGhost))
+                12,isGhost=>SpaceColor_IsGhost(isGhost)
             },
 
                {
-                13,new Func<PointCloudV4,Vector4>(dpl_raw_mps=>SpaceColor_dpl_raw_mps(dpl_raw_mps))
+                13,dpl_raw_mps=>SpaceColor_dpl_raw_mps(dpl_raw_mps)
             },
         };
     }
