@@ -99,9 +99,7 @@ public class InstancedIndirectExample : MonoBehaviour
 
         for (int i = 0; i < 20; i++)
         {
-            float fraction = i * 1f;
-            Color boardRCSColor = coloring_D.Evaluate(fraction / 20.0f);
-            allcolors[i] = boardRCSColor;
+            allcolors[i] = coloring_D.Evaluate(i / 20.0f);
         }
     }
     void Start()
