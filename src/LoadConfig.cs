@@ -18,7 +18,7 @@ public class LoadConfig : MonoBehaviour
     public GameObject udp;
     void Start()
     {
-        StartCoroutine(LoadIP(SwitchNetWork));
+        StartCoroutine(LoadNetworkMode(SwitchNetWork));
     }
 
     void SwitchNetWork()
@@ -43,7 +43,7 @@ public class LoadConfig : MonoBehaviour
     }
     
 
-    private IEnumerator LoadIP(Action A)
+    private IEnumerator LoadNetworkMode(Action A)
     {
         string filePath = Application.streamingAssetsPath + "/network"; //相对路径的创建！！！！！！
         string result = "";

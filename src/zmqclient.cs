@@ -26,7 +26,7 @@ public class zmqclient : MonoBehaviour
     ZMQC zMQC = null;
     bool isReceive;
     List<byte[]> data;
-    List<byte[]> data2;
+    List<byte[]> imageData;
     bool isTrackIngBox, isImageData;
     private ushort cmdPort, videoPort;
     private int cameraW = 720, cameraH = 540; // DataSpace.ImageData: 720 x 540 RGB after a 16-byte header
@@ -132,8 +132,8 @@ public class zmqclient : MonoBehaviour
                 subscriberImage.Connect(string.Format("tcp://{0}:{1}", Singleton<ManageData>.instance._ip, Singleton<ManageData>.instance._sysStatus.videoPort)); // 連接線上影像  for 近接超音波測試 S2
             };
 
-            TimeSpan time = new TimeSpan(0, 0, 0, 0, 5);
-            TimeSpan time2 = new TimeSpan(0, 0, 0, 0, 0);
+            TimeSpan receiveTimeout = new TimeSpan(0, 0, 0, 0, 5);
+            TimeSpan imageReceiveTimeout = new TimeSpan(0, 0, 0, 0, 0);
             system_data_t systemData = new system_data_t();
             Debug.Log("system_data_t: " + Marshal.SizeOf(systemData));
 
@@ -215,21 +215,21 @@ public class zmqclient : MonoBehaviour
             {
                 
                 data = new List<byte[]>();
-                data2 = new List<byte[]>();
+                imageData = new List<byte[]>();
                 isTrackIngBox = false;
                 isImageData = false;
-                isTrackIngBox = subscriber.TryReceiveMultipartBytes(time, ref this.data, 4);
-                isImageData = subscriberImage.TryReceiveMultipartBytes(time2, ref data2, 4);
+                isTrackIngBox = subscriber.TryReceiveMultipartBytes(receiveTimeout, ref this.data, 4);
+                isImageData = subscriberImage.TryReceiveMultipartBytes(imageReceiveTimeout, ref imageData, 4);
 
                 if (isTrackIngBox && this.data.Count > 1 && actions.TryGetValue(Encoding.UTF8.GetString(this.data[0]), out var action))  // key:topic 
                 {
                     action(this.data[1]);
                 }
-                if (isImageData && data2.Count > 1)
+                if (isImageData && imageData.Count > 1)
                 {
-                    if (Encoding.UTF8.GetString(data2[0]).Equals("S2C_ResponseFramesImage"))  // 指定byte[] ,大小
+                    if (Encoding.UTF8.GetString(imageData[0]).Equals("S2C_ResponseFramesImage"))  // 指定byte[] ,大小
                     {
-                        byte[] imageFrame = data2[1];
+                        byte[] imageFrame = imageData[1];
                         byte[] imageBuffer = Singleton<ManageData>.instance._cameraImageData;
                         if (imageFrame != null && imageBuffer != null && imageFrame.Length >= 16)
                         {

@@ -13,7 +13,7 @@ public class zmqserver : MonoBehaviour
     private byte[] reqdata;
     private string topickey;
     private System.Action requestActionEvent;
-    private DealerSocket publisher;
+    private DealerSocket dealer;
 
     private void Awake()
     {
@@ -30,7 +30,7 @@ public class zmqserver : MonoBehaviour
     {
         close();
         requestActionEvent = null;
-        publisher?.Dispose();
+        dealer?.Dispose();
         zMQS = new ZMQS();
         zMQS.InitializeStart(WorkEvent);
     }
@@ -39,11 +39,11 @@ public class zmqserver : MonoBehaviour
     {
         topickey = "";
         AsyncIO.ForceDotNet.Force(); // 強制使用AsyncIO庫中的.NET實現
-        publisher = new DealerSocket();
-        publisher.Connect(string.Format("tcp://{0}:{1}", Singleton<ManageData>.instance._ip, Singleton<ManageData>.instance._sysStatus.cmdPort));
+        dealer = new DealerSocket();
+        dealer.Connect(string.Format("tcp://{0}:{1}", Singleton<ManageData>.instance._ip, Singleton<ManageData>.instance._sysStatus.cmdPort));
         requestActionEvent = () =>
         {
-            publisher.SendMoreFrame(topickey).SendFrame(reqdata);
+            dealer.SendMoreFrame(topickey).SendFrame(reqdata);
             Debug.Log("SEND");
         };
     }
