@@ -20,7 +20,7 @@ public class FeatureDataMonitor : MonoBehaviour
             {
                 text_NaNError_TrackingBox.gameObject.SetActive(true);
                 text_NaNError_TrackingBox.text = $"Track Data NaN ErrorCount:{Singleton<ManageData>.instance._NaNErrorCount}\n" + $" 底层程序，已停止录制数据。及时反馈问题";
-                MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("RequestRecorder", 3);
+                MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod("RequestRecorder", DataSpace.Recorder.RecordingEnd);
             }
             if (Singleton<ManageData>.instance._sysStatus.mode == 3)//回放演示
             {

@@ -63,7 +63,7 @@ public class OnlineData_2D : MonoBehaviour
             if (isswitch)
             {
                 //更改开始录制状态
-                SingletonManager.Instance.InvokeMethod<int>("RequestRecorder", 1);
+                SingletonManager.Instance.InvokeMethod<int>("RequestRecorder", Recorder.Recording);
                 image_flage.sprite = sprite_Recordering;
                 image_flage.color = Color.red;
                 Singleton<ManageData>.instance._locationRecordingClose = false;
@@ -136,16 +136,16 @@ public class OnlineData_2D : MonoBehaviour
 
     void ShowOnlineInfo()
 	{
-		// The shared recorder ID is compared against the Recorder enum values cast to int.
+		// The shared recorder ID is compared against the Recorder constants.
 		switch (Singleton<ManageData>.instance._recorder.recorderID)
 		{
-		case (int)Recorder.Recording:
+		case Recorder.Recording:
                 textStatus.text = Singleton<ManageData>.instance._LanguagesID==0? "录制中。。。":"recording。。。";
                 break;
-		case (int)Recorder.RecordingEnd:
+		case Recorder.RecordingEnd:
                 textStatus.text = Singleton<ManageData>.instance._LanguagesID == 0 ?"录制结束":"End of recording";
                 break;
-		case (int)Recorder.RecordingFailure:
+		case Recorder.RecordingFailure:
                 textStatus.text = Singleton<ManageData>.instance._LanguagesID == 0 ? "录制失败": "recording failure";
                 break;
 

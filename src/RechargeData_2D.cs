@@ -4,7 +4,7 @@
  * and Stop sends RequestStatus with 5. Each tracking-box callback reads fileState from the
  * fill-back response, then either shows the returned frame ranges or hides them with an error
  * message. After that it refreshes the recording status text. The record button flips isswitch and
- * sends RequestRecorder with 1 or with Recorder.RecordingEnd.
+ * sends RequestRecorder with Recorder.Recording or Recorder.RecordingEnd.
  */
 using System;
 using UnityEngine;
@@ -114,7 +114,7 @@ public class RechargeData_2D : MonoBehaviour
             if (isswitch)
             {
                 //更改状态
-                SingletonManager.Instance.InvokeMethod<int>("RequestRecorder", 1);
+                SingletonManager.Instance.InvokeMethod<int>("RequestRecorder", Recorder.Recording);
 
                 image_flage.sprite = sprite_Recordering;
                 // The colors here are the reverse of OnlineData_2D: white while recording and red
@@ -125,7 +125,7 @@ public class RechargeData_2D : MonoBehaviour
             {
 
                 //更改状态
-                SingletonManager.Instance.InvokeMethod<int>("RequestRecorder", Convert.ToInt32(Recorder.RecordingEnd));
+                SingletonManager.Instance.InvokeMethod<int>("RequestRecorder", Recorder.RecordingEnd);
 
                 image_flage.sprite = sprite_Recordeend;
                 image_flage.color = Color.red;
@@ -147,13 +147,13 @@ public class RechargeData_2D : MonoBehaviour
         // ID blanks it.
         switch (Singleton<ManageData>.instance._recorder.recorderID)
         {
-            case (int)Recorder.Recording:
+            case Recorder.Recording:
                 textStatus.text = "录制中。。。";
                 break;
-            case (int)Recorder.RecordingEnd:
+            case Recorder.RecordingEnd:
                 textStatus.text = "录制结束";
                 break;
-            case (int)Recorder.RecordingFailure:
+            case Recorder.RecordingFailure:
                 textStatus.text = "录制失败";
                 break;
 
