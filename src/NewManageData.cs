@@ -12,8 +12,7 @@ public class SubResponseFramesData : IData
     {
         if (newData is ResponseFramesData)
         {
-            ResponseFramesData data = (ResponseFramesData)newData;
-            responseFramesData = data;
+            responseFramesData = (ResponseFramesData)newData;
         }
     }
 }

@@ -105,8 +105,7 @@ public class SendDataMethod : MonoBehaviour
        
         // Only key changes, and the rest of keyValueStatus is kept from earlier calls.
         keyValueStatus.key = keyvalue;
-        byte[] command = DataParser.StructToBytes(keyValueStatus);
-        sendData("C2S_KeyValueStatus", command);
+        sendData("C2S_KeyValueStatus", DataParser.StructToBytes(keyValueStatus));
     }
 
     /// <summary>
@@ -155,8 +154,7 @@ public class SendDataMethod : MonoBehaviour
     {
         // Sends plain UTF-8 text rather than a struct, on the same "C2S_RequestLabel" topic as
         // RequestLabelConfig. The receiver can only tell the two apart by their payload.
-        byte[] strToBytes = Encoding.UTF8.GetBytes(label);
-        sendData("C2S_RequestLabel", strToBytes);
+        sendData("C2S_RequestLabel", Encoding.UTF8.GetBytes(label));
     }
 
     private void RequestLabelConfig()

@@ -102,12 +102,11 @@ public class SetingSingleBinProperty : UIDrag
             MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<object>("RequestSinglePathFiles", Singleton<ManageData>.instance._singleFileInfoArr.fileInfo[index]);
 
 
-            FrameCount _frameCount = new FrameCount
+            Singleton<ManageData>.instance._frameCount = new FrameCount
             {
                 frameStartIndex = Singleton<ManageData>.instance._singleFileInfoArr.fileInfo[index].fileBeginCamFrameId,
                 frameCount = Singleton<ManageData>.instance._singleFileInfoArr.fileInfo[index].fileEndCamFrameId
             };
-            Singleton<ManageData>.instance._frameCount = _frameCount;
 
 
 

@@ -42,8 +42,7 @@ public class UdpClient : MonoBehaviour
         ipEnd = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 9001);
 
         socket_ServerReceive = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-        IPEndPoint senderIP = new IPEndPoint(IPAddress.Any, 0); 
-        serverIPEnd = (senderIP);//服务器端
+        serverIPEnd = new IPEndPoint(IPAddress.Any, 0);//服务器端
 
          
         SocketSend("request");

@@ -36,8 +36,7 @@ public class UdpClientA : MonoBehaviour
     {
         ipEnd_A = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 8888);
         clientSocket_Send = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-        IPEndPoint senderIP = new IPEndPoint(IPAddress.Any, 0); 
-        serverEnd = (senderIP);//服务器端
+        serverEnd = new IPEndPoint(IPAddress.Any, 0);//服务器端
         
         SocketSend("HELLO SERVER");
 

@@ -39,7 +39,7 @@ public class UdpClientB : MonoBehaviour
         clientipEnd = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 0);//用于端口留白，任何一个端口都可以参与到UDP链接中，用于接收服务端端口
         clientSocket_Receive = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);//实例化socket对象，并指定要使用的协议类型
 
-        serverEnd_Receive = (EndPoint)new IPEndPoint(IPAddress.Any, 0);//创建一个终端
+        serverEnd_Receive = new IPEndPoint(IPAddress.Any, 0);//创建一个终端
         SocketSend("Server");//发送连接标识
         //接收数据
         ReceiveDataThread = new Thread(SocketReceive);//创建数据接收的线程

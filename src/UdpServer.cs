@@ -35,8 +35,7 @@ public class UdpServer : MonoBehaviour
         socket_ServerReceive.Bind(ipEnd); //将IP端口绑定到socket上
 
         //创建远程连接点
-        IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
-        clientEnd = (EndPoint)sender; //定义一个EndPoint接收任意来自任意客户端的消息（endpoint是socket的终点）
+        clientEnd = new IPEndPoint(IPAddress.Any, 0); //定义一个EndPoint接收任意来自任意客户端的消息（endpoint是socket的终点）
         Debug.Log("waiting for UDP dgram client");
         Server_ReceiveThread = new Thread(SocketReceive); //创建数据接收的线程
         Server_ReceiveThread.Start();

@@ -99,10 +99,9 @@ namespace DataSpace
 
         public bool trajectoryPointIsNaN()
         {
-            Point2D[] trajectory = trajectoryPoint;
             // After unmarshalling, this loop visits all twelve ByValArray entries and returns true
             // on the first point whose X or Y is NaN.
-            foreach (Point2D point in trajectory)
+            foreach (Point2D point in trajectoryPoint)
             {
                 if (float.IsNaN(point.X) || float.IsNaN(point.Y))
                     return true;
