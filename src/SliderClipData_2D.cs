@@ -153,10 +153,10 @@ public class SliderClipData_2D : MonoBehaviour
         });
 
 
-        SingletonManager.Instance.AttachMethod(new SingletonManager.callBack(HideBackDataUI));
-        SingletonManager.Instance.AttachMethod(new SingletonManager.callBack(InitSliderClip));
-        SingletonManager.Instance.AttachMethod(new SingletonManager.callBack(SwitchStepFrameIndex));
-        SingletonManager.Instance.AttachMethod(new SingletonManager.callBack(UpdateDataFrameID));
+        SingletonManager.Instance.AttachMethod(HideBackDataUI);
+        SingletonManager.Instance.AttachMethod(InitSliderClip);
+        SingletonManager.Instance.AttachMethod(SwitchStepFrameIndex);
+        SingletonManager.Instance.AttachMethod(UpdateDataFrameID);
     }
 
 #region FrameID
