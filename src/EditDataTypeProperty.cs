@@ -76,15 +76,15 @@ public class EditDataTypeProperty : MonoBehaviour
     {
         int need_create = edit_Data_Collections.len;
         // childCount is the current number of bars under this transform.
-        int will_del = transform.childCount;
+        int current_count = transform.childCount;
         // When the counts already match, nothing is created or hidden; UpdateItemCollection still
         // re-lays every bar and shows it unless the bars are hidden.
-        if (will_del==need_create)//相等情况
+        if (current_count==need_create)//相等情况
         {
             return;
         }
 
-        if (will_del == 0)
+        if (current_count == 0)
         {
             //创建
             if (need_create > 0)
@@ -97,16 +97,16 @@ public class EditDataTypeProperty : MonoBehaviour
                 }
             }
             // Records the new count so the growth step below creates nothing more.
-            will_del = need_create;
+            current_count = need_create;
 
         }
        
         //不相等情况,才执行以下代码
 
-        if (will_del < need_create)
+        if (current_count < need_create)
         {
             //创建
-            int num = need_create - will_del;
+            int num = need_create - current_count;
             // Grows the pool by the difference, e.g. 3 bars and len 5 creates 2. With more bars
             // than len, none are removed; the extras stay hidden.
             for (int i = 0; i < num; i++)

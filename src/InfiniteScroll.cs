@@ -88,12 +88,12 @@ public class InfiniteScroll : MonoBehaviour, IBeginDragHandler, IDragHandler
         {
             content_y = (contentHight - Screen.height) - itemHight;
             content.transform.localPosition = new Vector3(content_x, content_y, 0);
-            int first_index = 0;
-            int.TryParse(content.transform.GetChild(count - 1).name, out first_index);
+            int last_child_index = 0;
+            int.TryParse(content.transform.GetChild(count - 1).name, out last_child_index);
          
             Transform temp = content.transform.GetChild(0);
-            temp.name = (first_index + 1).ToString();
-            temp.GetComponent<InfiniteUIProperty>().UpdateData(first_index + 1);
+            temp.name = (last_child_index + 1).ToString();
+            temp.GetComponent<InfiniteUIProperty>().UpdateData(last_child_index + 1);
             temp.SetAsLastSibling();
 
             // Rebases the drag offset so the next OnDrag keeps the content at the snapped y
@@ -108,15 +108,15 @@ public class InfiniteScroll : MonoBehaviour, IBeginDragHandler, IDragHandler
             content_y = (itemHight);
             content.transform.localPosition = new Vector3(content_x, content_y, 0);
 
-            int last_index = 0;
-            int.TryParse(content.transform.GetChild(0).name, out last_index);
+            int first_child_index = 0;
+            int.TryParse(content.transform.GetChild(0).name, out first_child_index);
             // Names can go negative when scrolling up past 0, but the data index stays positive:
             // first child 0 gives name -1 and data 1, first child -1 gives name -2 and data 2,
             // first child 5 gives 4 for both.
-            int abspit = last_index <= 0 ? -1 : 1;
+            int sign = first_child_index <= 0 ? -1 : 1;
             Transform temp = content.transform.GetChild(count - 1);
-            temp.name = (last_index - 1).ToString();
-            temp.GetComponent<InfiniteUIProperty>().UpdateData(abspit*(last_index - 1));
+            temp.name = (first_child_index - 1).ToString();
+            temp.GetComponent<InfiniteUIProperty>().UpdateData(sign*(first_child_index - 1));
             temp.SetAsFirstSibling();
 
             offset_y = Input.mousePosition.y - content_y;

@@ -135,9 +135,9 @@ public class ViewMove : MonoBehaviour
 
     void SetPoint_objTag()
     {
-        Vector3 cameratccc = cameraTop.WorldToScreenPoint(basetransform_Top.position);
+        Vector3 screenPoint = cameraTop.WorldToScreenPoint(basetransform_Top.position);
 
-        Point_objTag.rectTransform.position = cameratccc;
+        Point_objTag.rectTransform.position = screenPoint;
 
     }
 
