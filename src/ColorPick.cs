@@ -162,7 +162,7 @@ public class ColorPick : MonoBehaviour
         xx= Mathf.Clamp(rawImage_PickPoint.transform.localPosition.x,  0f, 159f);
         yy= Mathf.Clamp(rawImage_PickPoint.transform.localPosition.y, 0f, 159f);
         rawImage_PickPoint.transform.localPosition = new Vector3(xx, yy);
-        resultColor = (Color)texture2D_Saturation.GetPixel((int)xx, (int)yy);
+        resultColor = texture2D_Saturation.GetPixel((int)xx, (int)yy);
         rawImage_PickColor.color = resultColor;
         UpdateSelectTrackBox_Color(resultColor);
       
@@ -175,7 +175,7 @@ public class ColorPick : MonoBehaviour
         xx = Mathf.Clamp(rawImage_PickPoint.transform.localPosition.x, 0f, 159f);
         yy = Mathf.Clamp(rawImage_PickPoint.transform.localPosition.y, 0f, 159f);
         rawImage_PickPoint.transform.localPosition = new Vector3(xx, yy);
-        resultColor = (Color)texture2D_Saturation.GetPixel((int)xx, (int)yy);
+        resultColor = texture2D_Saturation.GetPixel((int)xx, (int)yy);
         rawImage_PickColor.color = resultColor;
         UpdateSelectTrackBox_Color(resultColor);
 

@@ -130,13 +130,11 @@ public class CommonFeature : MonoBehaviour
     /// <param name="modeStatus"></param>
     public void LocationSystemStatus(int modeStatus)
     {
-        DataSpace.SysStatus status;
         // Replaces the whole SysStatus, so any field other than mode goes back to its default.
-        status = new()
+        Singleton<ManageData>.instance._locationSysStatus = new()
         {
             mode = modeStatus
         };
-        Singleton<ManageData>.instance._locationSysStatus = status;
         Debug.Log("本地切换状态：" + Singleton<ManageData>.instance._locationSysStatus.mode);
     }
 

@@ -13,9 +13,7 @@ public class StructPropertyInfo
     {
 
        
-        var allFieldInfo = typeof(T).GetFields();
-
-        return allFieldInfo;
+        return typeof(T).GetFields();
     }
 
     public enum radar_system_data

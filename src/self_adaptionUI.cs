@@ -9,8 +9,8 @@ public class self_adaptionUI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-    	SingletonManager.Instance.AttachMethod(new SingletonManager.callBack(landscape));
-    	SingletonManager.Instance.AttachMethod(new SingletonManager.callBack(portrait));
+    	SingletonManager.Instance.AttachMethod(landscape);
+    	SingletonManager.Instance.AttachMethod(portrait);
     }
     /// <summary>
     /// 耳机输出 横向界面
