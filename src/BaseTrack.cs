@@ -91,7 +91,7 @@ public class BaseTrack : MonoBehaviour
             yield return new WaitForSeconds(ManageData.instance._RequestintervalTime);
 
             if (dataFrame.tboxlength != null) boxlenght = dataFrame.tboxlength[index];
-            if (index == 4) Debug.Log($"ghost:{boxlenght}");
+            if (index == (int)TrackTypes.GHOST) Debug.Log($"ghost:{boxlenght}");
 
             //生成MOdel列表
             if (boxlenght > tempAllTrackingBox.Count)

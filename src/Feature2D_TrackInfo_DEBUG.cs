@@ -2,7 +2,7 @@ public class Feature2D_TrackInfo_DEBUG : BaseTrackInfo
 {
     void Start()
     {
-        InitTrackBoxInfo(5);
+        InitTrackBoxInfo((int)DataSpace.TrackTypes.DEBUG);
         SingletonManager.Instance.AttachMethod(OnChangeTrack_DEBUG);
     }
 

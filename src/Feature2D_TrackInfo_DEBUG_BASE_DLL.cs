@@ -2,7 +2,7 @@ public class Feature2D_TrackInfo_DEBUG_BASE_DLL : BaseTrackInfo
 {
     void Start()
     {
-        InitTrackBoxInfo(7);
+        InitTrackBoxInfo((int)DataSpace.TrackTypes.DEBUG_BASE_DLL);
         SingletonManager.Instance.AttachMethod(OnChangeTrack_DEBUG_BASE_DLL);
     }
 

@@ -2,7 +2,7 @@ public class Feature2D_Trackinfo_DEBUG_DLL : BaseTrackInfo
 {
     void Start()
     {
-        InitTrackBoxInfo(6);
+        InitTrackBoxInfo((int)DataSpace.TrackTypes.DEBUG_DLL);
         SingletonManager.Instance.AttachMethod(OnChangeTrack_DEBUG_DLL);
     }
 

@@ -62,7 +62,7 @@ public class Feature_LabelSeting : Feature_LabelRead
         
         if(Singleton<ManageData>.instance._locationRecordingClose)
         {
-            MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("RequestRecorder", 3);
+            MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("RequestRecorder", DataSpace.Recorder.RecordingEnd);
         }
     }
 
@@ -92,7 +92,7 @@ public class Feature_LabelSeting : Feature_LabelRead
     void DelayClose()
     {
         canvas.gameObject.SetActive(false);
-        MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("RequestRecorder", 3);
+        MonoBehaviourSingleton<SingletonManager>.Instance.InvokeMethod<int>("RequestRecorder", DataSpace.Recorder.RecordingEnd);
         Singleton<ManageData>.instance._locationLabelPageOpen = false;
     }
 

@@ -5,7 +5,7 @@ public class Feature_TrackingBoxBaseDLL : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(3);
+        InitTrackBox((int)DataSpace.TrackTypes.RADAR_BASE_DLL);
         SingletonManager.Instance.AttachMethod(SwitchBaseDLLTrackBox);
     }
 

@@ -5,7 +5,7 @@ public class Feature_TrackingBoxDLL : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(2);
+        InitTrackBox((int)DataSpace.TrackTypes.RADAR_DLL);
         SingletonManager.Instance.AttachMethod(SwitchDllTrackBox);
     }
 

@@ -5,7 +5,7 @@ public class Feature_TrackingBoxGhost : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(4);
+        InitTrackBox((int)DataSpace.TrackTypes.GHOST);
         SingletonManager.Instance.AttachMethod(SwitchGhostTrackBox);
     }
 

@@ -6,7 +6,7 @@ public class Feature_TrackingBoxLidar : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(1);
+        InitTrackBox((int)TrackTypes.LIDAR);
         SingletonManager.Instance.AttachMethod(SwitchLidarTrackBox);
         SingletonManager.Instance.AttachMethod(OpenLidarTrackBox);
         SingletonManager.Instance.AttachMethod(CloseLidarTrackBox);

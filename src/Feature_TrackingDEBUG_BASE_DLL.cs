@@ -5,7 +5,7 @@ public class Feature_TrackingDEBUG_BASE_DLL : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(7);
+        InitTrackBox((int)DataSpace.TrackTypes.DEBUG_BASE_DLL);
         SingletonManager.Instance.AttachMethod(SwitchDEBUG_BASE_DLLTrackBox);
     }
 

@@ -5,7 +5,7 @@ public class Feature_TrackingDEBUG_DLL : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(6);
+        InitTrackBox((int)DataSpace.TrackTypes.DEBUG_DLL);
         SingletonManager.Instance.AttachMethod(SwitchDEBUG_DLLTrackBox);
     }
 

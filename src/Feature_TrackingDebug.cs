@@ -5,7 +5,7 @@ public class Feature_TrackingDebug : BaseTrack
     // Start is called before the first frame update
     void Start()
     {
-        InitTrackBox(5);
+        InitTrackBox((int)DataSpace.TrackTypes.DEBUG);
         SingletonManager.Instance.AttachMethod(SwitchDebugTrackBox);
     }
 

@@ -117,7 +117,7 @@ public class Tos_TrackProperty : MonoBehaviour
                 break;
         }
 
-        if (TargetIndex == 4)
+        if (aeb_Target == tos_aeb_target.C0)
         {
             TrackBoxMeshRender.material = TrackBoxMateria_targetIndex;
             TrackBoxMeshRender.enabled = true;
