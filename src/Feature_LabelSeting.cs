@@ -27,11 +27,11 @@ public class Feature_LabelSeting : Feature_LabelRead
     {
         GetAllSelectLabel();
         InitReadAllLabelToggle();
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(OpenLabelCanvas));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(CloseLabelCanvas));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(CarTypeitemDisable));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(CarTypeitemEnable));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(RecorderOpenLabelCanvas));
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(OpenLabelCanvas);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CloseLabelCanvas);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CarTypeitemDisable);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CarTypeitemEnable);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(RecorderOpenLabelCanvas);
     }
 
     /// <summary>

@@ -174,7 +174,7 @@ public class Feature_Measure_Distance : MonoBehaviour
         // Converts the cursor into canvas-local coordinates through the canvas's world camera.
         Vector2 pos = Vector2.one;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(_canvas.transform as RectTransform,
-            (Vector2)Input.mousePosition, _canvas.worldCamera, out pos);
+            Input.mousePosition, _canvas.worldCamera, out pos);
         return pos;
     }
 
@@ -188,8 +188,7 @@ public class Feature_Measure_Distance : MonoBehaviour
         // maps the cursor onto the plane y = 0.
         float zzz = _camera.transform.position.y;
         Vector3 screenposition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, zzz);
-        Vector3 worldPointpos = _camera.ScreenToWorldPoint(screenposition);
-        return worldPointpos;
+        return _camera.ScreenToWorldPoint(screenposition);
     }
 
 

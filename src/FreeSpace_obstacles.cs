@@ -28,8 +28,8 @@ public class FreeSpace_obstacles : MonoBehaviour
     {
         enumerator = Feature_DrawFreespaceObstacles();
 
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(OpenFreeSpace_Obstacles));
-        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(new SingletonManager.callBack(CloseFreeSpace_Obstacles));
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(OpenFreeSpace_Obstacles);
+        MonoBehaviourSingleton<SingletonManager>.Instance.AttachMethod(CloseFreeSpace_Obstacles);
 
         //开启GPU 实例化
         osd_mat.enableInstancing = true;

@@ -482,10 +482,10 @@ public class TrackingBoxProperty : MonoBehaviour
     void SimulateMotionPath(TrackingBox tbox)
     {
         trajectorPoints.Clear();
-        trajectorPoints.Add(new Vector3(-1.0f*tbox.CenterX,(float)tbox.CenterZ,-1.0f*tbox.CenterY));
+        trajectorPoints.Add(new Vector3(-1.0f*tbox.CenterX,tbox.CenterZ,-1.0f*tbox.CenterY));
         for (int i = 0; i < 6; i++)
         {
-            trajectorPoints.Add(new Vector3(-1.0f*tbox.trajectoryPoint[i].X,(float)tbox.CenterZ,-1.0f*tbox.trajectoryPoint[i].Y));
+            trajectorPoints.Add(new Vector3(-1.0f*tbox.trajectoryPoint[i].X,tbox.CenterZ,-1.0f*tbox.trajectoryPoint[i].Y));
         }
         lineRenderer.positionCount = trajectorPoints.Count;
         lineRenderer.SetPositions(trajectorPoints.ToArray());
