@@ -27,7 +27,7 @@ public class Feature_Measure_Distance : MonoBehaviour
     /// <summary>
     /// Toggle state of the measure button; it is also cleared when SelectStatus moves away from 3.
     /// </summary>
-    private bool is_closeMeasure = false;
+    private bool is_measureOn = false;
 
     [Header("测量线段端点")] public RawImage measureA;
     [Header("测量线段端点")] public RawImage measureB;
@@ -55,8 +55,8 @@ public class Feature_Measure_Distance : MonoBehaviour
     {
         // Each call flips the tool: turning it on colours the button blue, turning it off colours
         // it grey and clears any line.
-        is_closeMeasure = !is_closeMeasure;
-        if (is_closeMeasure)
+        is_measureOn = !is_measureOn;
+        if (is_measureOn)
         {
             Singleton<ManageData>.instance.SelectStatus = 3;
             buttonMeasure.GetComponent<Image>().color = new Color((float)(63.0 / 255.0), (float)(151.0 / 255.0),
@@ -99,7 +99,7 @@ public class Feature_Measure_Distance : MonoBehaviour
         // Keeps the button grey and the toggle off when SelectStatus was changed elsewhere.
         if (Singleton<ManageData>.instance.SelectStatus != 3)
         {
-            is_closeMeasure = false;
+            is_measureOn = false;
             buttonMeasure.GetComponent<Image>().color = new Color((float)(190.0 / 255.0), (float)(190.0 / 255.0),
                 (float)(190.0 / 255.0));
         }
@@ -186,8 +186,8 @@ public class Feature_Measure_Distance : MonoBehaviour
     {
         // Uses the camera height as the depth, so a camera looking straight down from height h
         // maps the cursor onto the plane y = 0.
-        float zzz = _camera.transform.position.y;
-        Vector3 screenposition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, zzz);
+        float depth = _camera.transform.position.y;
+        Vector3 screenposition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, depth);
         return _camera.ScreenToWorldPoint(screenposition);
     }
 

@@ -86,7 +86,7 @@ public class SelectionBrush : MonoBehaviour
             {
                 isDrawing = true;
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(drawingArea.rectTransform, Input.mousePosition, null, out previousPoint);
-                DrawC(previousPoint);
+                DrawCircle(previousPoint);
                 imageMouseCursor.gameObject.SetActive(true);
                 _action = InitializeTexture;
             }
@@ -147,17 +147,17 @@ public class SelectionBrush : MonoBehaviour
     }
     void DrawLine(Vector2 start, Vector2 end)
     {
-        int max = 2; 
+        int minSteps = 2; 
 
         // 根据距离计算更新的步数 (a dot every brush radius, so the dots overlap)
-        int steps = (int)Mathf.Max(Vector2.Distance(start, end) / brushSize, max);
+        int steps = (int)Mathf.Max(Vector2.Distance(start, end) / brushSize, minSteps);
         Debug.Log("steps:"+steps);
         // 在起点和终点之间的每个小步上绘制点
         for (int i = 0; i <= steps; i++)
         {
             float t = (float)i / steps;
             Vector2 interpolatedPoint = Vector2.Lerp(start, end, t);
-            DrawC(interpolatedPoint);
+            DrawCircle(interpolatedPoint);
             count++;
         }
     }
@@ -179,7 +179,7 @@ public class SelectionBrush : MonoBehaviour
         texture.Apply();
       
     }
-    void DrawC(Vector2 point)
+    void DrawCircle(Vector2 point)
     {
         int x = (int)(point.x + drawingArea.rectTransform.rect.width * 0.5f);
         int y = (int)(point.y + drawingArea.rectTransform.rect.height * 0.5f);
