@@ -73,9 +73,9 @@ public class BaseTrack : MonoBehaviour
             for (int i = 0; i < 50; i++)
             {
                 //生成Obj
-                GameObject spawnPos = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
-                tempAllTrackingBox.Add(spawnPos.GetComponent<TrackingBoxProperty>());
-                spawnPos.SetActive(false);
+                GameObject spawnObj = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
+                tempAllTrackingBox.Add(spawnObj.GetComponent<TrackingBoxProperty>());
+                spawnObj.SetActive(false);
             }
         }
 
@@ -100,9 +100,9 @@ public class BaseTrack : MonoBehaviour
                 for (int i = 0; i < addlen; i++)
                 {
                     //生成Obj
-                    GameObject spawnPos = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
-                    tempAllTrackingBox.Add(spawnPos.GetComponent<TrackingBoxProperty>());
-                    spawnPos.SetActive(false);
+                    GameObject spawnObj = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
+                    tempAllTrackingBox.Add(spawnObj.GetComponent<TrackingBoxProperty>());
+                    spawnObj.SetActive(false);
                 }
             }
 

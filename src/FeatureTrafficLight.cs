@@ -14,8 +14,8 @@ public class FeatureTrafficLight : MonoBehaviour
 
     List<LightProperty> tempAllLightProperty = new List<LightProperty>();
 
-    int boxlenght;
-    int tempboxlenght;
+    int lightCount;
+    int tempLightCount;
     void Start()
     {
         StartCoroutine(Feature_DrawTrafficLight());
@@ -29,11 +29,11 @@ public class FeatureTrafficLight : MonoBehaviour
         {
             for (int i = 0; i < 100; i++)
             {
-                GameObject newTrackbox = Instantiate(TrafficLightPrefab, TrafficLightParentObj.transform);
+                GameObject newLight = Instantiate(TrafficLightPrefab, TrafficLightParentObj.transform);
 
-                tempAllLightProperty.Add(newTrackbox.GetComponent<LightProperty>());
+                tempAllLightProperty.Add(newLight.GetComponent<LightProperty>());
 
-                newTrackbox.SetActive(false);
+                newLight.SetActive(false);
             }
         }
 
@@ -45,19 +45,19 @@ public class FeatureTrafficLight : MonoBehaviour
                 allTrafficLight = Singleton<ManageData>.instance._trafficLightInfo.LightInfo;
             }
 
-            boxlenght = allTrafficLight.Count;
+            lightCount = allTrafficLight.Count;
 
-            if (tempboxlenght < boxlenght)
+            if (tempLightCount < lightCount)
             {
-                tempboxlenght = boxlenght;
+                tempLightCount = lightCount;
             }
             else
             {
-                HideTrackingBoxObj(boxlenght);
+                HideLightObj(lightCount);
             }
-            if (boxlenght > 0)
+            if (lightCount > 0)
             {
-                for (int i = 0; i < boxlenght; i++)
+                for (int i = 0; i < lightCount; i++)
                 {
                     tempAllLightProperty[i].UpdateLightStatus(allTrafficLight[i]);
 
@@ -66,14 +66,14 @@ public class FeatureTrafficLight : MonoBehaviour
             }
             else
             {
-                HideTrackingBoxObj(0);
+                HideLightObj(0);
             }
         }
     }
 
-    void HideTrackingBoxObj(int startindex)
+    void HideLightObj(int startindex)
     {
-        for (int i = startindex; i < tempboxlenght; i++)
+        for (int i = startindex; i < tempLightCount; i++)
         {
             tempAllLightProperty[i].gameObject.SetActive(false);
         }

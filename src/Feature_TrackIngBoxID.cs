@@ -55,7 +55,7 @@ public class Feature_TrackIngBoxID : MonoBehaviour
     IEnumerator Feature_DrawTrackingbox()
     {
         ManageData.instance.radarTrackCount = 0;
-        GameObjectInfo nullinfo = new GameObjectInfo();
+        GameObjectInfo sameIdInfo = new GameObjectInfo();
         GameObjectInfo freeinfo = new GameObjectInfo();
         
         //构建Obj预制件
@@ -64,9 +64,9 @@ public class Feature_TrackIngBoxID : MonoBehaviour
             for (int i = 0; i < 20; i++)
             {
                 //生成Obj
-                GameObject spawnPos = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
-                spawnPos.SetActive(false);
-                gameObjectInfos.Add(new GameObjectInfo(){trackGameObject = spawnPos,objID = -1,isUsed = false});
+                GameObject spawnObj = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
+                spawnObj.SetActive(false);
+                gameObjectInfos.Add(new GameObjectInfo(){trackGameObject = spawnObj,objID = -1,isUsed = false});
             }
         }
 
@@ -94,9 +94,9 @@ public class Feature_TrackIngBoxID : MonoBehaviour
                 for (int i = 0; i < addlen; i++)
                 {
                     //生成Obj
-                    GameObject spawnPos = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
-                    spawnPos.SetActive(false);
-                    gameObjectInfos.Add(new GameObjectInfo(){trackGameObject = spawnPos,objID = -1,isUsed = false});
+                    GameObject spawnObj = Instantiate(TrackingBoxPrefab, TrackingBoxParentObj.transform);
+                    spawnObj.SetActive(false);
+                    gameObjectInfos.Add(new GameObjectInfo(){trackGameObject = spawnObj,objID = -1,isUsed = false});
                 }
             }
             
@@ -112,13 +112,13 @@ public class Feature_TrackIngBoxID : MonoBehaviour
                 {
                     trackingBoxinfo.Add(dataFrame.AlltrackingBoxes[0].trackingBoxes[i]);
                     int objid = dataFrame.AlltrackingBoxes[0].trackingBoxes[i].ObjectId;
-                    nullinfo = gameObjectInfos.FirstOrDefault(objinfo => objinfo.objID == objid);
-                    if (nullinfo != null)
+                    sameIdInfo = gameObjectInfos.FirstOrDefault(objinfo => objinfo.objID == objid);
+                    if (sameIdInfo != null)
                     {
-                        nullinfo.trackGameObject.GetComponent<TrackingBoxProperty>().DrawTrackBox(dataFrame.AlltrackingBoxes[0].trackingBoxes[i]);
-                        nullinfo.trackGameObject.SetActive(true);
-                        nullinfo.objID = objid;
-                        nullinfo.isUsed = true;
+                        sameIdInfo.trackGameObject.GetComponent<TrackingBoxProperty>().DrawTrackBox(dataFrame.AlltrackingBoxes[0].trackingBoxes[i]);
+                        sameIdInfo.trackGameObject.SetActive(true);
+                        sameIdInfo.objID = objid;
+                        sameIdInfo.isUsed = true;
                         continue;
                     }
                     freeinfo = gameObjectInfos.FirstOrDefault(objInfo => !objInfo.isUsed);
